@@ -1,5 +1,4 @@
 using UnityEngine;
-using SwiftSDK;
 
 public class Achievement : MonoBehaviour 
 {

@@ -1,4 +1,3 @@
-using SerializableSprings;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,7 +29,7 @@ public class CarController : MonoBehaviour
 	public static float zombie_kill_last_time = 0;
 	public int health = 1000;
 	int start_health = 1000;
-	public static float maxShootAng = 10;
+	public static float maxShootAng = Mathf.Cos(10*Mathf.Deg2Rad);
 	float fuel = 1500;
 	float fuel_decrease = 60;
 	float nitro_decrease = 330;
@@ -303,9 +302,6 @@ public class CarController : MonoBehaviour
 			// compared directly against a dot product in FixedUpdate. Running Awake twice on the
 			// same instance would take the cosine of a cosine.
 			maxAngZ = Mathf.Cos(maxAngZ*Mathf.Deg2Rad);
-			// Same conversion as maxAngZ: maxShootAng becomes the cosine of the angle. With the
-			// default of 10 degrees it becomes about 0.985.
-			maxShootAng = Mathf.Cos(maxShootAng*Mathf.Deg2Rad);
 		}
         isShowAddFuel = false;
 	}
@@ -355,7 +351,7 @@ public class CarController : MonoBehaviour
 	public static float max_dist = 10.5f;
 	public static float camera_z_pos = 0;
 
-	public void SetDecal(int id, bool isSaveToPlayerPrefs)
+	public void SetDecal(int id, bool isSaveToPlayerPrefs = true)
 	{
 		if (id < decals_textures.Length && decals.Length > 0) {
 			if (id >= 0) {
@@ -819,7 +815,7 @@ public class CarController : MonoBehaviour
 
 
 
-						Vector3 pos = Menu.I.nitro_block.localPosition;
+						pos = Menu.I.nitro_block.localPosition;
 						pos.y = indicators_block_y - step * 2 - 0.01f;
 						Menu.I.nitro_block.localPosition = pos;
 					}
@@ -1751,7 +1747,7 @@ public class CarController : MonoBehaviour
 
 	#region HINTS, EFFECTS
 
-	public void ShowHint(string _text, HintType type, bool isRefresh, bool isDestroyOld = false)
+	public void ShowHint(string _text, HintType type, bool isRefresh = false, bool isDestroyOld = false)
     {
 		if (is_gameover && !Main.allow_to_show_hint_on_gameover) {
 			return;

@@ -2,7 +2,19 @@ using UnityEngine;
 
 public enum FinishType{
 	Gates,
-	Tank
+	Tank,
+	tutorial,
+	tunnel,
+	bunker_standart,
+	forest_camp,
+	air_balloon,
+	plane_an_72,
+	tank,
+	barge,
+	mi6,
+	space_rocket,
+	forest_water,
+	transport_mode
 }
 
 public class Finish : MonoBehaviour {

@@ -149,7 +149,7 @@ public class Fuel : MonoBehaviour {
 			int add_value = total_seconds/fuel_timeout;
 			Main.DebugLog("total_seconds: "+total_seconds + ", fuel_add: "+add_value);
 			
-			int new_fuel_timer = total_seconds-fuel_timeout;
+			int new_fuel_timer = total_seconds%fuel_timeout;
 			if(new_fuel_timer<0) new_fuel_timer = 0;			
 			// The countdown continues only if fuel stays below the maximum after the refill.
 			if(global_fuel+add_value<fuel_max){
@@ -209,9 +209,9 @@ public class Fuel : MonoBehaviour {
 				StartTimer(0);
 			}		
 			if(MyNotifications.is_active==1){
-				// Seconds after the saved start until fuel is full. For example, max 12, new 10
-				// and timer 100 gives 1100.
-				double time_interval = (fuel_timeout*(fuel_max-new_fuel))-fuel_timer;
+				// Seconds after the saved start until fuel is full. For example, max 12 and new 10
+				// gives 1200.
+				double time_interval = fuel_timeout*(fuel_max-new_fuel);
 				System.DateTime time_full_refresh =  System.DateTime.Parse(PlayerPrefs.GetString("fuel_time",System.DateTime.Now.ToString()));
 				time_full_refresh = time_full_refresh.AddSeconds(time_interval);
 				Main.DebugLog("time_full_refresh: "+time_interval+", Notifications in: "+time_full_refresh);

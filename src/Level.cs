@@ -473,7 +473,7 @@ public class Level : MonoBehaviour
 	/// Counts tasks whose saved value reaches the target. Tasks with a zero count and pumpkin tasks
 	/// never count and show "---".
 	/// </summary>
-	public int GetCurrentStars(bool is_update_gui)
+	public int GetCurrentStars(bool is_update_gui = false)
 	{
 		int stars_count = 0;
 
@@ -843,7 +843,7 @@ public class Level : MonoBehaviour
 	/// Sums points only for ids 0-8; with is_use_cache true it trusts current_points as last read
 	/// or set.
 	/// </summary>
-	public static int GrandTotalPoints(bool is_use_cache)
+	public static int GrandTotalPoints(bool is_use_cache = false)
 	{
 		int result = 0;
 		foreach(Level level in Menu.I.levels)

@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
-using SWS;
 using UnityEngine.UI;
 using System.Text;
 using System.Security.Cryptography;
@@ -28,7 +27,10 @@ public class Main : MonoBehaviour
 	public static GFX GraphicsQuality = GFX.ULTRA;
 	public static int current_car_id = 0;
 	public static MainMenu main_menu;
-	public static Level current_level;
+	public static global::Level current_level;
+	// Build indices of two scenes the race camera treats specially. The scripts fix only loader (0)
+	// and garage (2); these two numbers are chosen here, and the build's scene list must match them.
+	public enum Level { Web_14_space_rocket = 17, Surv_2_ufo_1 = 18 }
 	public static int current_level_clicks = 0;
 	public static float start_time_loading_scene = 0.0f;
 	public static float start_realtime = 0.0f;
@@ -324,7 +326,7 @@ public class Main : MonoBehaviour
 	/// width past max_size, it starts a new line. A single word wider than max_size still sits
 	/// alone on its line. Returns the number of lines.
 	/// </summary>
-	public static int SetText(TextMesh textMesh, string text, float max_size)
+	public static int SetText(TextMesh textMesh, string text, float max_size = 7f)
 	{
 		int lines_count = 1;
 		string previous_text = string.Empty;

@@ -302,7 +302,7 @@ public partial class Menu : MonoBehaviour
 		Main.isMusic = _value == 0 ? false : true;
 	}
 
-	void ChangeMusic(bool is_change)
+	void ChangeMusic(bool is_change = true)
 	{
 		if (is_change) {
 			Main.isMusic = !Main.isMusic;
@@ -965,7 +965,7 @@ public partial class Menu : MonoBehaviour
 		w_garage_tutorial.Show(true);
 	}
 
-	public void GarageBlockBG(bool is_active)
+	public void GarageBlockBG(bool is_active = true)
 	{
 		garage_block_bg.SetActive(is_active);
 	}

@@ -516,8 +516,8 @@ public partial class Menu : MonoBehaviour {
 			starter_pack_button2.SetActive(false);
 			starter_pack_button3.SetActive(false);
 			
-			// Each car id shows its own starter-pack button. Ids 0 and 6 both check key d6, and id
-			// 2 checks d7.
+			// Each car id shows its own starter-pack button. Id 0 checks key d6, id 2 checks d7,
+			// and id 6 checks d11.
 			if(Main.current_car_id == 0) {
 				int times_play_level_1 = PlayerPrefs.GetInt("play_level_1", 0);
 				if(times_play_level_1 >= 3 && !Main.HAS_KeyPlayersPrefs("d6")) {
@@ -538,7 +538,7 @@ public partial class Menu : MonoBehaviour {
 					starter_pack_button2.SetActive(true);
 				}
 			} else if(Main.current_car_id == (6)) {
-				if(!Main.HAS_KeyPlayersPrefs("d6")) {
+				if(!Main.HAS_KeyPlayersPrefs("d11")) {
 					starter_pack_block.SetActive(true);
 					starter_pack_button3.SetActive(true);
 				}

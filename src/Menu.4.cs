@@ -579,7 +579,7 @@ public partial class Menu : MonoBehaviour {
 		return Main.GET_SecurePlayersPrefs("co", 0);
 	}
 
-	public void AddCoins(int value, string item_type, string item_id) {
+	public void AddCoins(int value, string item_type = null, string item_id = null) {
 		if(item_type != null && item_id != null) {
 			Main.AnalyticsAddCoins(value, item_type, item_id);
 		}
@@ -768,7 +768,7 @@ public partial class Menu : MonoBehaviour {
 		BuyItem(true);
 	}
 
-	void ResetUpgradeRewardedItem(bool reset_init) {
+	void ResetUpgradeRewardedItem(bool reset_init = true) {
 		upgrade_rewarded_item = null;
 		PlayerPrefs.DeleteKey("rewarded_item_id");
 

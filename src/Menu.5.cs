@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PHP;
 using UnityEngine.Networking;
 using JsonFx.Json;
 using UnityEngine.SocialPlatforms;
 using System;
 using UnityEngine.UI;
-using Swift.Api;
 
 public partial class Menu : MonoBehaviour
 {
@@ -561,7 +559,7 @@ public partial class Menu : MonoBehaviour
 		StartCoroutine(AnimateMapPanelSlide(SlideWindow.Show));
 	}
 
-    public void HideMapPanel(bool is_anim)
+    public void HideMapPanel(bool is_anim = true)
 	{
         // With a gamepad, the level stays selected with its click count reset to 0, so the next
         // click reopens the panel. Without a gamepad, the selection is cleared.

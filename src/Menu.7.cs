@@ -198,7 +198,7 @@ public partial class Menu : MonoBehaviour
         StartCoroutine(AnimateElement(decals_panel.transform, to_pos, from_pos, 3f));
     }
 
-    private void SwitchUpgradesOrDecals(bool isEnableUpgrades, bool is_animate)
+    private void SwitchUpgradesOrDecals(bool isEnableUpgrades, bool is_animate = true)
     {
         upgrades_panel.SetActive(isEnableUpgrades);
         decals_panel.SetActive(!isEnableUpgrades);
@@ -360,7 +360,7 @@ public partial class Menu : MonoBehaviour
 
         }
     }
-    private void BuyItem(bool is_free)
+    private void BuyItem(bool is_free = false)
     {
         ShopItem[] arr = shop_items;
         foreach (ShopItem item in arr)
@@ -434,7 +434,7 @@ public partial class Menu : MonoBehaviour
     {
         timer_show_tutorial = show_tutorial_duration - (Time.realtimeSinceStartup - last_time_show_tutorial);
     }
-    public void ShowHelp(int index, bool is_autotutorial)
+    public void ShowHelp(int index = 0, bool is_autotutorial = false)
     {
 
         is_now_auto_tutorial = is_autotutorial;
@@ -608,7 +608,7 @@ public partial class Menu : MonoBehaviour
         }
     }
 
-    public void ShowSettings(bool is_open_setting)
+    public void ShowSettings(bool is_open_setting = true)
     {
 
         GraphicsToggle();

@@ -249,7 +249,7 @@ public partial class Menu : MonoBehaviour {
         if (WindowGUI.current!=w_logos) w_main_menu.Show(false);
     }
 
-    private void ConfirmSaves(bool is_server) {
+    private void ConfirmSaves(bool is_server = false) {
         is_selected_server_save = is_server;
         Main.SetText(save_confirm_label, Translate.I.DoTranslate(is_server ? "SERVER_CONFIRM" : "DEVICE_CONFIRM"), 7);
         w_saves_confirm.Show(false);

@@ -5,6 +5,7 @@ public class MyAdvertising : MonoBehaviour {
     public enum RewardType { None, Coins, Fuel, Revive, Upgrade, DonateCoins };
     public static float AdmobPercentHeight = 100f;
     public enum AdvPartner { UnityADS, Charstboost };
+    public static class PromoName { public const int PromoAd_01 = 1, PromoAd_02 = 2, PromoAd_03 = 3, PromoAd_04 = 4; }
     private float adv_interval = 6f;
     private bool is_init;
     private float adv_next_show_time;

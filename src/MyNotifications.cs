@@ -76,7 +76,7 @@ public class MyNotifications : MonoBehaviour {
         }
     }
 
-    public static void ClearAll(bool is_cancel_too) {
+    public static void ClearAll(bool is_cancel_too = true) {
         if (is_cancel_too) active_notifications.Clear();
     }
 

@@ -70,6 +70,11 @@ public class Purchaser : MonoBehaviour
 	[TextArea()]
 	public string google_play_signature_key = string.Empty;
 
+    void Awake()
+    {
+        I = this;
+    }
+
     void Start()
     {
 		

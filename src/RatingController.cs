@@ -154,7 +154,7 @@ public class RatingController : MonoBehaviour
 	
 	public void LoadRatingFromWWW (int rating_tab_id, int segment_id, Rating[] rat)
 	{
-		if (rating_tab_id < rating.Length)
+		if (rating_tab_id < rating.GetLength(0))
 		{
 			// Clearing is_loading lets ChangeTab and ChangeSegment act again.
 			is_loading = false;

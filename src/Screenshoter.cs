@@ -156,6 +156,7 @@ public class Screenshoter : MonoBehaviour {
 	}
 	
 	public IEnumerator Share(ShareType share_type) {
+		if (share_type == ShareType.to_disk) share_type = ShareType.to_device_devaice;
 		Texture2D tex_final = null;
 		
 		if (Menu.is_garage) {
@@ -222,7 +223,7 @@ public class Screenshoter : MonoBehaviour {
 		yield return null;
 	}
 	
-	public void ScreenshotSaved(ShareType share_type, string path) {
+	public void ScreenshotSaved(ShareType share_type, string path = null) {
 		//IF RACE
 		if (CarController.I != null) {
 			Main.allow_to_show_hint_on_gameover = true;

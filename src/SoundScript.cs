@@ -188,6 +188,16 @@ public class SoundScript : MonoBehaviour
             if(i == 0)
                 RaceMusic = RaceMusicArray[i];
         }
+
+        CreateNewVoice(ref FlipVoice, FlipVoiceClip, 1f);
+        CreateNewVoice(ref Crush1Voice, Crush1VoiceClip, 1f);
+        CreateNewVoice(ref Crush2Voice, Crush2VoiceClip, 1f);
+        CreateNewVoice(ref TooSlowVoice, TooSlowVoiceClip, 1f);
+        CreateNewVoice(ref BirdVoice, BirdVoiceClip, 1f);
+        CreateNewVoice(ref ComboVoice, ComboVoiceClip, 1f);
+        CreateNewVoice(ref SplatterBonusVoice, SplatterBonusVoiceClip, 1f);
+        CreateNewVoice(ref ExtraStyleVoice, ExtraStyleVoiceClip, 1f);
+        CreateNewVoice(ref CheckpointVoice, CheckpointVoiceClip, 1f);
     }
 
     /// <summary>

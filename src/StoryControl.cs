@@ -598,11 +598,11 @@ public class StoryControl : MonoBehaviour
         // StorySprite must have a Button component, or this throws. Taps stay blocked for
         // storyInvalidTime. This covers the fade only if that time is at least hideTime plus
         // showTime.
-        StorySprite.GetComponent<Button>().enabled = false;
+        StorySprite.GetComponent<UnityEngine.UI.Button>().enabled = false;
 
         yield return new WaitForSeconds(storyInvalidTime);
 
-        StorySprite.GetComponent<Button>().enabled = true;
+        StorySprite.GetComponent<UnityEngine.UI.Button>().enabled = true;
 
         nextObj.SetActive(true);
     }

@@ -387,11 +387,11 @@ public class StoryControl02 : MonoBehaviour
 
     private IEnumerator StoryBtnDelay()
     {
-        StorySprite.GetComponent<Button>().enabled = false;
+        StorySprite.GetComponent<UnityEngine.UI.Button>().enabled = false;
 
         yield return new WaitForSeconds(storyInvalidTime);
 
-        StorySprite.GetComponent<Button>().enabled = true;
+        StorySprite.GetComponent<UnityEngine.UI.Button>().enabled = true;
     }
 
     private void HideStoryLine()
