@@ -83,8 +83,8 @@ namespace UnityEngine
 			float length = clip.length;
 			if (position >= length)
 			{
-				if (loop && length > 0f)
-					position %= length;
+				if (loop)
+					position = length > 0f ? position % length : 0f;
 				else
 				{
 					playing = false;

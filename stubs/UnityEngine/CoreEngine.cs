@@ -142,6 +142,24 @@ namespace UnityEngine
 					WakeObject(go);
 		}
 
+		// Makes a prefab: an object tree that stands outside the scenes, never wakes, and is copied by Instantiate.
+		public static GameObject Prefab(Func<GameObject> make)
+		{
+			int first = objects.Count;
+			bool was = building;
+			building = true;
+			try
+			{
+				GameObject prefab = make();
+				objects.RemoveRange(first, objects.Count - first);
+				return prefab;
+			}
+			finally
+			{
+				building = was;
+			}
+		}
+
 		static void WakeObject(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
@@ -397,7 +415,8 @@ namespace UnityEngine
 
 		// Gives each unassigned serialized reference of the component (public or [SerializeField], GameObject or
 		// Component typed, and [Serializable] classes inside) a blank object of its type, as a saved scene would
-		// have it assigned. Arrays stay as the host sets them.
+		// have it assigned (assets such as clips and materials too, blank); a blank game script gets its own references the same way. A saved scene never holds
+		// a null array, list or string: those become empty. Arrays that the host sets stay as they are.
 		public static void FillReferences(Component component)
 		{
 			FillObject(component, component.gameObject, 0);
@@ -409,17 +428,30 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsInitOnly || f.IsNotSerialized)
+					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0)
 						continue;
 					object value = f.GetValue(target);
 					Type ft = f.FieldType;
 					if (ft == typeof(GameObject) && !(value as GameObject))
-						f.SetValue(target, Blank(f.Name, owner, null));
+						f.SetValue(target, Blank(f.Name, owner, null, depth));
 					else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !(value as Component))
-						f.SetValue(target, Blank(f.Name, owner, ft));
-					else if (value == null && depth < 2 && ft.IsClass && !ft.IsArray && !ft.IsAbstract && ft != typeof(string)
-						&& !typeof(Object).IsAssignableFrom(ft) && ft.GetCustomAttribute<SerializableAttribute>() != null
-						&& ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft))
+						f.SetValue(target, Blank(f.Name, owner, ft, depth));
+					else if (value == null && typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
+						&& (ft == typeof(Material) || ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null))
+					{
+						Object asset = ft == typeof(Material) ? new Material(Shader.Find("Standard")) : (Object)Activator.CreateInstance(ft, true);
+						asset.name = f.Name;
+						f.SetValue(target, asset);
+					}
+					else if (value == null && ft.IsArray)
+						f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (value == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(target, Activator.CreateInstance(ft));
+					else if (value == null && ft == typeof(string))
+						f.SetValue(target, "");
+					else if (value == null && depth < 3 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft)
+						&& ft.GetCustomAttribute<SerializableAttribute>() != null && ft.GetConstructor(Type.EmptyTypes) != null
+						&& !typeof(Delegate).IsAssignableFrom(ft))
 					{
 						object inner = Activator.CreateInstance(ft);
 						FillObject(inner, owner, depth + 1);
@@ -429,8 +461,9 @@ namespace UnityEngine
 			}
 		}
 
-		// A blank object for a reference: a child of the owner; a game script's component sleeps on an inactive object.
-		static Object Blank(string name, GameObject owner, Type component)
+		// A blank object for a reference, made a child of the owner; one holding a game script waits inactive,
+		// as a hidden window or a template does in a saved scene, until the code shows it.
+		static Object Blank(string name, GameObject owner, Type component, int depth)
 		{
 			bool was = building;
 			building = true;
@@ -442,9 +475,14 @@ namespace UnityEngine
 					return go;
 				if (component == typeof(Transform))
 					return go.transform;
-				if (component.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(component))
+				Component c = go.AddComponent(component);
+				if (component.Assembly != typeof(Engine).Assembly)
+				{
 					go.active_self = false;
-				return go.AddComponent(component);
+					if (depth < 3)
+						FillObject(c, go, depth + 1);
+				}
+				return c;
 			}
 			finally
 			{
@@ -495,7 +533,19 @@ namespace UnityEngine.SceneManagement
 
 		internal static void RaiseSceneLoaded(Scene scene)
 		{
-			sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
+			if (sceneLoaded == null)
+				return;
+			foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+			{
+				try
+				{
+					handler(scene, LoadSceneMode.Single);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
 		}
 
 		public static int sceneCountInBuildSettings

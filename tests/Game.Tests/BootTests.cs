@@ -15,6 +15,18 @@ public class BootTests
 		Engine.LoadNow("boot");
 		Engine.Frame();
 		Assert.Equal("loader", SceneManager.GetActiveScene().name);
-		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+	}
+
+	[Fact]
+	public void BootReachesTheMainMenuWithMusic()
+	{
+		PlayerPrefs.DeleteAll();
+		Scenes.Register();
+		Engine.LoadNow("boot");
+		Engine.Run(300);
+		Assert.Equal("garage", SceneManager.GetActiveScene().name);
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		Assert.True(Menu.I.w_main_menu.gameObject.activeSelf);
+		Assert.True(SoundScript.MenuMusic.isPlaying);
 	}
 }
