@@ -156,7 +156,6 @@ public class Screenshoter : MonoBehaviour {
 	}
 	
 	public IEnumerator Share(ShareType share_type) {
-		if (share_type == ShareType.to_disk) share_type = ShareType.to_device_devaice;
 		Texture2D tex_final = null;
 		
 		if (Menu.is_garage) {
@@ -199,6 +198,7 @@ public class Screenshoter : MonoBehaviour {
 			
 			switch (share_type) {
 				case ShareType.to_device_devaice:
+				case ShareType.to_disk:
 					ScreenshotManager.SaveImageMy(tex_final, "Zombie Derby 2", "ZD2", "jpg");
 					break;
 					
