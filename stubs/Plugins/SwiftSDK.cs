@@ -1,5 +1,4 @@
 // Stand-in for SwiftSDK, the iOS ad, billing and analytics SDK: no ad is shown and no charge is paid.
-using System.Collections.Generic;
 using UnityEngine;
 
 // Results go back as the device's SDK sends them: on a later frame, as a "handleResult" message to the
@@ -38,54 +37,13 @@ public static class SwiftSDK
 			watched = NextVideoWatched;
 			NextVideoWatched = false;
 		}
-		SwiftSDKAnswers.Send("AdVedioCallBack", watched ? "1" : "0");
+		Engine.UnitySendMessage("AdVedioCallBack", "handleResult", watched ? "1" : "0");
 	}
 
 	public static void doCharge(string productId)
 	{
 		bool paid = NextChargePaid;
 		NextChargePaid = false;
-		SwiftSDKAnswers.Send("PayCallback", (paid ? "1_" : "0_") + productId);
-	}
-}
-
-// Holds the SDK's answers on a "[SwiftSDK]" object kept across scene loads and delivers each on the
-// frame after it was made, by GameObject.Find(name).SendMessage("handleResult", payload).
-internal class SwiftSDKAnswers : MonoBehaviour
-{
-	static SwiftSDKAnswers runner;
-
-	List<(string name, string payload, int frame)> queue = new List<(string, string, int)>();
-
-	internal static void Send(string name, string payload)
-	{
-		if (!runner)
-		{
-			GameObject go = new GameObject("[SwiftSDK]");
-			Object.DontDestroyOnLoad(go);
-			runner = go.AddComponent<SwiftSDKAnswers>();
-		}
-		runner.queue.Add((name, payload, Time.frameCount));
-	}
-
-	void Update()
-	{
-		foreach (var answer in queue.ToArray())
-		{
-			if (answer.frame >= Time.frameCount)
-			{
-				continue;
-			}
-			queue.Remove(answer);
-			GameObject go = GameObject.Find(answer.name);
-			if (go)
-			{
-				go.SendMessage("handleResult", answer.payload);
-			}
-			else
-			{
-				Debug.LogWarning("SwiftSDK: object " + answer.name + " not found for handleResult");
-			}
-		}
+		Engine.UnitySendMessage("PayCallback", "handleResult", (paid ? "1_" : "0_") + productId);
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaClass, AndroidJavaObject) and the Java classes src names behind it.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -62,14 +61,11 @@ namespace UnityEngine
 	// does, with a "handleResult" message to the object named by setHandleName, on the frame after the call:
 	// a video "1" (watched) or "0" (not), a full-screen ad "0" (no ad), a charge "1_id" (paid) or "0_id" (not).
 	// The device and advertising ids are SystemInfo.deviceUniqueIdentifier.
-	internal class AndroidJavaDevice : MonoBehaviour
+	internal static class AndroidJavaDevice
 	{
 		static string ad_handle_name;
 		static string pay_handle_name;
 		static AndroidJavaObject activity;
-		static AndroidJavaDevice runner;
-
-		List<(string name, string payload, int frame)> queue = new List<(string, string, int)>();
 
 		internal static object GetStatic(string className, string fieldName)
 		{
@@ -127,41 +123,14 @@ namespace UnityEngine
 			return args != null && index < args.Length ? args[index] : null;
 		}
 
-		// Queued on the "[AndroidJava]" object, kept across scene loads; nothing goes out without a handle name.
+		// Sent as the device does, through UnitySendMessage; nothing goes out without a handle name.
 		static void Answer(string name, string payload)
 		{
 			if (name == null)
 			{
 				return;
 			}
-			if (!runner)
-			{
-				GameObject go = new GameObject("[AndroidJava]");
-				DontDestroyOnLoad(go);
-				runner = go.AddComponent<AndroidJavaDevice>();
-			}
-			runner.queue.Add((name, payload, Time.frameCount));
-		}
-
-		void Update()
-		{
-			foreach (var answer in queue.ToArray())
-			{
-				if (answer.frame >= Time.frameCount)
-				{
-					continue;
-				}
-				queue.Remove(answer);
-				GameObject go = GameObject.Find(answer.name);
-				if (go)
-				{
-					go.SendMessage("handleResult", answer.payload);
-				}
-				else
-				{
-					Debug.LogWarning("AndroidJava: object " + answer.name + " not found for handleResult");
-				}
-			}
+			Engine.UnitySendMessage(name, "handleResult", payload);
 		}
 	}
 }

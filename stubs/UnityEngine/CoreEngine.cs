@@ -45,6 +45,7 @@ namespace UnityEngine
 		static int active_scene = -1;
 		static (int index, AsyncOperation op)? pending_load;
 		static float fixed_accumulator;
+		static List<(string obj, string method, string message, int frame)> native_messages = new List<(string, string, string, int)>();
 
 		public static void AddScene(string name, Action build)
 		{
@@ -70,6 +71,7 @@ namespace UnityEngine
 			scenes.Clear();
 			active_scene = -1;
 			pending_load = null;
+			native_messages.Clear();
 			building = false;
 			fixed_accumulator = 0.0f;
 			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.fixedTime = 0.0f;
@@ -290,6 +292,7 @@ namespace UnityEngine
 					mb.started = true;
 					mb.ReceiveMessage("Start", null);
 				}
+			DeliverNativeMessages();
 			foreach (MonoBehaviour mb in LiveBehaviours())
 				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
 					mb.ReceiveMessage("Update", null);
@@ -330,6 +333,27 @@ namespace UnityEngine
 				LoadNow(load.index);
 				if (load.op != null)
 					load.op.Finish();
+			}
+		}
+
+		// A native plug-in's message to the object of that name, as UnitySendMessage: delivered on the next frame.
+		public static void UnitySendMessage(string obj, string method, string message)
+		{
+			native_messages.Add((obj, method, message, Time.frameCount));
+		}
+
+		static void DeliverNativeMessages()
+		{
+			foreach (var m in native_messages.ToArray())
+			{
+				if (m.frame >= Time.frameCount)
+					continue;
+				native_messages.Remove(m);
+				GameObject go = GameObject.Find(m.obj);
+				if (go)
+					go.SendMessage(m.method, m.message);
+				else
+					Debug.LogWarning("UnitySendMessage: object " + m.obj + " not found");
 			}
 		}
 
