@@ -4,7 +4,7 @@ using UnityEngine;
 // The scenes the game loads, built as the saved scenes would hold them: the game's own components, their
 // references filled with blank objects by the engine's helper, and the content a job needs (cars, levels,
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
-public static class Scenes
+public static partial class Scenes
 {
 	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3" };
 
@@ -47,7 +47,6 @@ public static class Scenes
 		Add<MyNotifications>(data);
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
 		Add<ReplayController>(data);
-		Add<RatingController>(data);
 		return data;
 	}
 
@@ -127,6 +126,11 @@ public static class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		// The ghost race button and the replay title show themselves (Menu.Start takes their renderer and text).
+		menu.map_go_with_ghost.AddComponent<MeshRenderer>();
+		menu.replay_title.AddComponent<TextMesh>();
+		// The rating window's lists, tabs and filters (its script wakes when the window first shows).
+		Add<RatingController>(menu.w_rating.gameObject);
 	}
 
 	static void Garage()
