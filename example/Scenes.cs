@@ -131,6 +131,12 @@ public static partial class Scenes
 		menu.replay_title.AddComponent<TextMesh>();
 		// The rating window's lists, tabs and filters (its script wakes when the window first shows).
 		Add<RatingController>(menu.w_rating.gameObject);
+		// The settings' nickname field; the end of typing tells InputNickname, as the scene binds it.
+		UnityEngine.UI.InputField field = new GameObject("input_nickname").AddComponent<UnityEngine.UI.InputField>();
+		field.transform.SetParent(menu.Canvas_InputField.transform);
+		InputNickname nickname = field.gameObject.AddComponent<InputNickname>();
+		nickname.input = field;
+		field.onEndEdit.AddListener(text => nickname.IsEndEdit());
 	}
 
 	static void Garage()

@@ -138,8 +138,14 @@ namespace UnityEngine.UI
 		}
 	}
 
+	/// <summary>onEndEdit is raised with the text when the player finishes typing.</summary>
 	public class InputField : Selectable
 	{
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
+
 		public string text = "";
+		public SubmitEvent onEndEdit = new SubmitEvent();
 	}
 }
