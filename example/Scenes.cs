@@ -18,6 +18,7 @@ public static partial class Scenes
 		Engine.AddScene("garage", Garage);
 		foreach (string name in level_scenes)
 			Engine.AddScene(name, () => new GameObject(name));
+		RegisterStory();
 	}
 
 	// Adds a component and fills its unassigned references.
