@@ -4,7 +4,7 @@ using UnityEngine;
 // The scenes the game loads, built as the saved scenes would hold them: the game's own components, their
 // references filled with blank objects by the engine's helper, and the content a job needs (cars, levels,
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
-public static class Scenes
+public static partial class Scenes
 {
 	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3" };
 
@@ -18,6 +18,7 @@ public static class Scenes
 		Engine.AddScene("garage", Garage);
 		foreach (string name in level_scenes)
 			Engine.AddScene(name, () => new GameObject(name));
+		RegisterStory();
 	}
 
 	// Adds a component and fills its unassigned references.
@@ -47,7 +48,6 @@ public static class Scenes
 		Add<MyNotifications>(data);
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
 		Add<ReplayController>(data);
-		Add<RatingController>(data);
 		return data;
 	}
 
@@ -127,6 +127,17 @@ public static class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		// The ghost race button and the replay title show themselves (Menu.Start takes their renderer and text).
+		menu.map_go_with_ghost.AddComponent<MeshRenderer>();
+		menu.replay_title.AddComponent<TextMesh>();
+		// The rating window's lists, tabs and filters (its script wakes when the window first shows).
+		Add<RatingController>(menu.w_rating.gameObject);
+		// The settings' nickname field; the end of typing tells InputNickname, as the scene binds it.
+		UnityEngine.UI.InputField field = new GameObject("input_nickname").AddComponent<UnityEngine.UI.InputField>();
+		field.transform.SetParent(menu.Canvas_InputField.transform);
+		InputNickname nickname = field.gameObject.AddComponent<InputNickname>();
+		nickname.input = field;
+		field.onEndEdit.AddListener(text => nickname.IsEndEdit());
 	}
 
 	static void Garage()
