@@ -127,6 +127,37 @@ public static class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		menu.donate_items_ios = DonateItems(menu);
+		// The pack windows' own buy buttons.
+		PackButton(menu.w_starter_pack, 6);
+		PackButton(menu.w_special_pack_2, 7);
+		PackButton(menu.w_special_pack_3, 11);
+		PackButton(menu.w_halloween_pack, 8);
+		// Buttons whose renderer or collider the menu caches on start.
+		foreach (GameObject button in new[] { menu.coins_rewarded_button.gameObject, menu.donate_coins_rewarded,
+			menu.arrow_car_prev, menu.arrow_car_next, menu.map_go_with_ghost, menu.car_buy, menu.butt_go, menu.car_hp_progress.gameObject })
+		{
+			button.AddComponent<MeshRenderer>();
+			button.AddComponent<BoxCollider>();
+		}
+	}
+
+	// The shop's packs d1..d11, each sold as the store product "donate_pack_" + its number.
+	static DonateItem[] DonateItems(Menu menu)
+	{
+		DonateItem[] items = new DonateItem[11];
+		for (int i = 0; i < items.Length; i++)
+			items[i] = PackButton(menu.w_donate, i + 1);
+		return items;
+	}
+
+	static DonateItem PackButton(WindowGUI window, int pack)
+	{
+		GameObject go = new GameObject("d" + pack);
+		go.transform.SetParent(window.transform);
+		DonateItem item = go.AddComponent<DonateItem>();
+		item.id = "donate_pack_" + pack;
+		return item;
 	}
 
 	static void Garage()
@@ -150,11 +181,14 @@ public static class Scenes
 			go.AddComponent<BoxCollider>();
 		go.layer = 8;
 		Camera cam = Menu.I.cam_menu;
+		Vector3 old_position = go.transform.position;
 		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
 		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
 		Engine.Frame();
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
 		Engine.Frame();
+		// Out of the way again, so the next button tapped at the same point is the one hit.
+		go.transform.position = old_position;
 	}
 }

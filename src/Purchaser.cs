@@ -97,7 +97,7 @@ public class Purchaser : MonoBehaviour
 
     public void RestorePurchases()
     {
-       
+        OnTransactionsRestored(IsInitialized());
     }
     
 	string CleanStringOfNonDigits(string title)
@@ -167,5 +167,6 @@ public class Purchaser : MonoBehaviour
     void OnTransactionsRestored(bool success)
     {
         Main.DebugLog("Transactions restored.");
+        Menu.I.ShowRestorePurchasesWindow(success);
     }
 }
