@@ -19,6 +19,7 @@ public class ShopAdsTests
 	{
 		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AdMangager.Instance = null;
+		Menu.is_first_load_garage = true;
 		Menu.is_coins_doubler = false;
 		Menu.is_already_use_rewarded = false;
 		Fuel.is_unlimit = false;
@@ -54,5 +55,52 @@ public class ShopAdsTests
 		Assert.Equal(0, Coins());
 		Tap("d5", paid: true);
 		Assert.Equal(5000, Coins());
+	}
+
+	[Theory]
+	[InlineData("starter_pack_button", "d6", 5000, 0)]
+	[InlineData("starter_pack_button2", "d7", 15000, 2)]
+	[InlineData("starter_pack_button3", "d11", 0, 6)]
+	[InlineData("halloween_pack_button", "d8", 1000, -1)]
+	public void PackWindowGrantsItsFlagCoinsAndUpgradesOncePaid(string window_button, string pack, int coins, int upgraded_car)
+	{
+		Boot();
+		Tap(window_button);
+		WindowGUI window = WindowGUI.current;
+		Tap(pack);
+		Assert.False(Main.HAS_KeyPlayersPrefs(pack));
+		Assert.Same(window, WindowGUI.current);
+		Tap(pack, paid: true);
+		Assert.Equal(1, Main.GET_SecurePlayersPrefs(pack));
+		Assert.Equal(coins, Coins());
+		Assert.NotSame(window, WindowGUI.current);
+		foreach (ShopItem item in Menu.I.shop_items)
+			if (!item.is_decal && upgraded_car >= 0)
+				Assert.Equal(item.MaxLvl(), item.CurrentLvl(upgraded_car));
+	}
+
+	[Fact]
+	public void RestorePurchaseShowsThatNothingWasRestored()
+	{
+		Boot();
+		Tap("main_settings");
+		Tap("restore_purchase");
+		Assert.True(Menu.I.w_restore_purchases.gameObject.activeSelf);
+		Assert.Equal(Translate.I.DoTranslate("RESTORE_PURCHASES_FAIL"), Menu.I.w_restore_purchases_label.text.Replace("\n", " ").Trim());
+		Assert.Equal(0, Coins());
+	}
+
+	[Fact]
+	public void PackFlagCountsOnTheNextStartOnlyWithItsHash()
+	{
+		Boot();
+		Tap("donate_button");
+		Tap("d4", paid: true);
+		PlayerPrefs.SetInt("d7", 1);
+		Start();
+		Assert.True(Array.Find(Menu.I.donate_items, item => item.name == "d4").is_disabled);
+		Assert.True(Menu.is_coins_doubler && Fuel.is_unlimit);
+		Assert.False(Array.Find(Menu.I.donate_items, item => item.name == "d7").is_disabled);
+		Assert.Equal(0, Main.GET_SecurePlayersPrefs("d7"));
 	}
 }
