@@ -103,4 +103,58 @@ public class ShopAdsTests
 		Assert.False(Array.Find(Menu.I.donate_items, item => item.name == "d7").is_disabled);
 		Assert.Equal(0, Main.GET_SecurePlayersPrefs("d7"));
 	}
+
+	[Theory]
+	[InlineData("freecoins", 500, 0)]
+	[InlineData("butt_video1500", 1500, 1)]
+	[InlineData("butt_video500", 500, 1)]
+	public void GarageVideoGivesCoinsOnlyWhenWatched(string button, int coins, int views_today)
+	{
+		Boot();
+		Tap(button);
+		Assert.Equal(0, Coins());
+		Tap(button, watched: true);
+		Assert.Equal(coins, Coins());
+		Assert.Equal(views_today, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
+	}
+
+	[Theory]
+	[InlineData(0, 4)]
+	[InlineData(1, 0)]
+	public void GarageVideoCounterStartsAgainOnTheNextDay(int days_since_last_view, int views)
+	{
+		Boot();
+		DateTime last = DateTime.Now.AddDays(-days_since_last_view);
+		PlayerPrefs.SetInt("watchGargeVideo_year_tordero", last.Year);
+		PlayerPrefs.SetInt("watchGargeVideo_month_tordero", last.Month);
+		PlayerPrefs.SetInt("watchGargeVideo_day_tordero", last.Day);
+		PlayerPrefs.SetInt("watchGargeVideoTime_tordero", 3);
+		Tap("butt_video500", watched: true);
+		Assert.Equal(views, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
+		Assert.Equal(views < 3, Menu.I.butt_video1500.activeSelf);
+		Assert.Equal(views >= 3, Menu.I.butt_video500.activeSelf);
+	}
+
+	// The results window as a finished race leaves it (out of the garage): 120 coins won, 50 more offered for
+	// a video.
+	[Theory]
+	[InlineData("doubleaward", 120, "240")]
+	[InlineData("coins_rewarded_button", 50, "120+50")]
+	public void ResultsVideoRewardIsGivenOncePerRace(string button, int coins, string shown)
+	{
+		Boot();
+		Main.current_level = Menu.I.levels[1];
+		Menu.is_garage = false;
+		Menu.coins_rewarded = 50;
+		Menu.I.complete_coins_label.text = "120";
+		Menu.I.w_complete.Show();
+		Tap(button);
+		Assert.Equal(0, Coins());
+		Tap(button, watched: true);
+		Assert.Equal(coins, Coins());
+		Assert.Equal(shown, Menu.I.complete_coins_label.text);
+		Tap("doubleaward", watched: true);
+		Tap("coins_rewarded_button", watched: true);
+		Assert.Equal(coins, Coins());
+	}
 }
