@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Shop packs, rewarded videos, photos and reminders, started from the menu buttons as a player taps them.
+// The store answers unpaid and the ad network not watched unless a test sets the next answer.
+public class ShopAdsTests
+{
+	static void Boot()
+	{
+		PlayerPrefs.DeleteAll();
+		Start();
+	}
+
+	// A start of the game on the saved prefs, with the game's statics from earlier tests cleared.
+	static void Start()
+	{
+		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		AdMangager.Instance = null;
+		Menu.is_first_load_garage = true;
+		Menu.is_coins_doubler = false;
+		Menu.is_already_use_rewarded = false;
+		Fuel.is_unlimit = false;
+		MyNotifications.is_init = false;
+		AndroidJavaClass.NextChargePaid = false;
+		AndroidJavaClass.NextVideoWatched = false;
+		Scenes.Register();
+		Engine.LoadNow("boot");
+		Engine.Run(300);
+	}
+
+	// A tap, then the frames the store or the ad network takes to answer.
+	static void Tap(string button, bool paid = false, bool watched = false)
+	{
+		AndroidJavaClass.NextChargePaid = paid;
+		AndroidJavaClass.NextVideoWatched = watched;
+		Scenes.Tap(button);
+		Engine.Run(30);
+	}
+
+	static int Coins()
+	{
+		return Main.GET_SecurePlayersPrefs("co", 0);
+	}
+
+	[Fact]
+	public void CoinPackIsGrantedOnlyWhenTheStoreAnswersPaid()
+	{
+		Boot();
+		Tap("donate_button");
+		Assert.Same(Menu.I.w_donate, WindowGUI.current);
+		Tap("d5");
+		Assert.Equal(0, Coins());
+		Tap("d5", paid: true);
+		Assert.Equal(5000, Coins());
+	}
+
+	[Theory]
+	[InlineData("starter_pack_button", "d6", 5000, 0)]
+	[InlineData("starter_pack_button2", "d7", 15000, 2)]
+	[InlineData("starter_pack_button3", "d11", 0, 6)]
+	[InlineData("halloween_pack_button", "d8", 1000, -1)]
+	public void PackWindowGrantsItsFlagCoinsAndUpgradesOncePaid(string window_button, string pack, int coins, int upgraded_car)
+	{
+		Boot();
+		Tap(window_button);
+		WindowGUI window = WindowGUI.current;
+		Tap(pack);
+		Assert.False(Main.HAS_KeyPlayersPrefs(pack));
+		Assert.Same(window, WindowGUI.current);
+		Tap(pack, paid: true);
+		Assert.Equal(1, Main.GET_SecurePlayersPrefs(pack));
+		Assert.Equal(coins, Coins());
+		Assert.NotSame(window, WindowGUI.current);
+		foreach (ShopItem item in Menu.I.shop_items)
+			if (!item.is_decal && upgraded_car >= 0)
+				Assert.Equal(item.MaxLvl(), item.CurrentLvl(upgraded_car));
+	}
+
+	[Fact]
+	public void RestorePurchaseShowsThatNothingWasRestored()
+	{
+		Boot();
+		Tap("main_settings");
+		Tap("restore_purchase");
+		Assert.True(Menu.I.w_restore_purchases.gameObject.activeSelf);
+		Assert.Equal(Translate.I.DoTranslate("RESTORE_PURCHASES_FAIL"), Menu.I.w_restore_purchases_label.text.Replace("\n", " ").Trim());
+		Assert.Equal(0, Coins());
+	}
+
+	[Fact]
+	public void PackFlagCountsOnTheNextStartOnlyWithItsHash()
+	{
+		Boot();
+		Tap("donate_button");
+		Tap("d4", paid: true);
+		PlayerPrefs.SetInt("d7", 1);
+		Start();
+		Assert.True(Array.Find(Menu.I.donate_items, item => item.name == "d4").is_disabled);
+		Assert.True(Menu.is_coins_doubler && Fuel.is_unlimit);
+		Assert.False(Array.Find(Menu.I.donate_items, item => item.name == "d7").is_disabled);
+		Assert.Equal(0, Main.GET_SecurePlayersPrefs("d7"));
+	}
+
+	[Theory]
+	[InlineData("freecoins", 500, 0)]
+	[InlineData("butt_video1500", 1500, 1)]
+	[InlineData("butt_video500", 500, 1)]
+	public void GarageVideoGivesCoinsOnlyWhenWatched(string button, int coins, int views_today)
+	{
+		Boot();
+		Tap(button);
+		Assert.Equal(0, Coins());
+		Tap(button, watched: true);
+		Assert.Equal(coins, Coins());
+		Assert.Equal(views_today, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
+	}
+
+	[Theory]
+	[InlineData(0, 4)]
+	[InlineData(1, 0)]
+	public void GarageVideoCounterStartsAgainOnTheNextDay(int days_since_last_view, int views)
+	{
+		Boot();
+		DateTime last = DateTime.Now.AddDays(-days_since_last_view);
+		PlayerPrefs.SetInt("watchGargeVideo_year_tordero", last.Year);
+		PlayerPrefs.SetInt("watchGargeVideo_month_tordero", last.Month);
+		PlayerPrefs.SetInt("watchGargeVideo_day_tordero", last.Day);
+		PlayerPrefs.SetInt("watchGargeVideoTime_tordero", 3);
+		Tap("butt_video500", watched: true);
+		Assert.Equal(views, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
+		Assert.Equal(views < 3, Menu.I.butt_video1500.activeSelf);
+		Assert.Equal(views >= 3, Menu.I.butt_video500.activeSelf);
+	}
+
+	// The results window as a finished race leaves it (out of the garage): 120 coins won, 50 more offered for
+	// a video.
+	[Theory]
+	[InlineData("doubleaward", 120, "240")]
+	[InlineData("coins_rewarded_button", 50, "120+50")]
+	public void ResultsVideoRewardIsGivenOncePerRace(string button, int coins, string shown)
+	{
+		Boot();
+		Main.current_level = Menu.I.levels[1];
+		Menu.is_garage = false;
+		Menu.coins_rewarded = 50;
+		Menu.I.complete_coins_label.text = "120";
+		Menu.I.w_complete.Show();
+		Tap(button);
+		Assert.Equal(0, Coins());
+		Tap(button, watched: true);
+		Assert.Equal(coins, Coins());
+		Assert.Equal(shown, Menu.I.complete_coins_label.text);
+		Tap("doubleaward", watched: true);
+		Tap("coins_rewarded_button", watched: true);
+		Assert.Equal(coins, Coins());
+	}
+}
