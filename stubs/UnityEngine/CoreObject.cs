@@ -154,21 +154,24 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+			return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
-			foreach (GameObject go in Engine.objects.ToArray())
+			foreach (GameObject go in Engine.objects)
 			{
-				if (!go || !go.activeInHierarchy)
+				if (go.destroyed)
 					continue;
+				int before = found.Count;
 				if (type.IsInstanceOfType(go))
 					found.Add(go);
 				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c) && c)
+					if (!c.destroyed && type.IsInstanceOfType(c))
 						found.Add(c);
+				if (found.Count > before && !go.activeInHierarchy)
+					found.RemoveRange(before, found.Count - before);
 			}
 			return found.ToArray();
 		}

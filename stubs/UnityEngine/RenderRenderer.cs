@@ -128,7 +128,7 @@ namespace UnityEngine
 				{
 					if (c is Camera cam && cam && cam.isActiveAndEnabled)
 						cameras.Add(cam);
-					else if (c is Renderer r && r)
+					else if (c is Renderer r && r && go.components.Exists(m => m is MonoBehaviour mb && (mb.HasMessage("OnBecameVisible") || mb.HasMessage("OnBecameInvisible"))))
 						renderers.Add(r);
 				}
 			}
