@@ -440,8 +440,10 @@ namespace UnityEngine
 
 		// Gives each unassigned serialized reference of the component (public or [SerializeField], GameObject or
 		// Component typed, and [Serializable] classes inside) a blank object of its type, as a saved scene would
-		// have it assigned (assets such as clips and materials too, blank); a blank game script gets its own references the same way. A saved scene never holds
-		// a null array, list or string: those become empty. Arrays that the host sets stay as they are.
+		// have it assigned; assets such as clips and materials get blank ones too. A blank game script gets its
+		// own GameObject and engine-typed references the same way, while its links to other game scripts (a
+		// window's back window) stay unset. A saved scene never holds a null array, list or string: those become
+		// empty. Arrays that the host sets stay as they are.
 		public static void FillReferences(Component component)
 		{
 			FillObject(component, component.gameObject, 0);
@@ -459,7 +461,8 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft == typeof(GameObject) && !(value as GameObject))
 						f.SetValue(target, Blank(f.Name, owner, null, depth));
-					else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !(value as Component))
+					else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !(value as Component)
+						&& (depth == 0 || ft.Assembly == typeof(Engine).Assembly))
 						f.SetValue(target, Blank(f.Name, owner, ft, depth));
 					else if (value == null && typeof(Object).IsAssignableFrom(ft) && !typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
 						&& (ft == typeof(Material) || ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null))
