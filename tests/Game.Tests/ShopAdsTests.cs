@@ -40,6 +40,13 @@ public class ShopAdsTests
 		Engine.Run(30);
 	}
 
+	// The garage past the tutorial race, on the given car.
+	static void InGarageOnCar(int car)
+	{
+		Menu.I.levels[0].SetPoints(100);
+		Main.current_car_id = car;
+	}
+
 	static int Coins()
 	{
 		return Main.GET_SecurePlayersPrefs("co", 0);
@@ -156,5 +163,77 @@ public class ShopAdsTests
 		Tap("doubleaward", watched: true);
 		Tap("coins_rewarded_button", watched: true);
 		Assert.Equal(coins, Coins());
+	}
+
+	[Fact]
+	public void FuelVideoGivesAUnitOnceWatched()
+	{
+		Boot();
+		Fuel.I.SetGlobalFuel(0);
+		Tap("butt_addFuel");
+		Assert.True(Menu.I.rewarded_fuel.activeSelf);
+		Tap("rewarded_fuel");
+		Assert.Equal(0, Fuel.GetGlobalFuel());
+		Tap("rewarded_fuel", watched: true);
+		Assert.Equal(1, Fuel.GetGlobalFuel());
+		Assert.False(Menu.I.rewarded_fuel.activeSelf);
+		Assert.True(DateTime.Parse(PlayerPrefs.GetString("fuel_reward")) > DateTime.Now.AddMinutes(59));
+	}
+
+	[Fact]
+	public void CarVideoCountsViewsAndGivesTheCarAtTheFifth()
+	{
+		Boot();
+		PlayerPrefs.SetInt("watchBuyCar_tordero2", 3);
+		InGarageOnCar(2);
+		Tap("car_video");
+		Tap("car_video", watched: true);
+		Assert.Equal("4/5", Menu.I.item_Videoprice.text);
+		Assert.False(Car.CurrentAvailable(2));
+		Tap("car_video", watched: true);
+		Assert.True(Car.CurrentAvailable(2));
+		Assert.Equal(1, PlayerPrefs.GetInt("buyCarIsVideo_tordero2"));
+	}
+
+	[Fact]
+	public void UpgradeVideoGivesTheOfferedLevelFree()
+	{
+		Boot();
+		Main.SET_SecurePlayersPrefs("co", 1000);
+		InGarageOnCar(0);
+		foreach (ShopItem item in Menu.I.shop_items)
+			if (item.buy_button.GetComponent<Renderer>() == null)
+				item.buy_button.AddComponent<MeshRenderer>();
+		Tap("wh");
+		Tap("item_ok");
+		Tap("nit");
+		Assert.True(Menu.I.buy_button_item_ok_rewarded.gameObject.activeSelf);
+		ShopItem nitro = Array.Find(Menu.I.shop_items, item => item.buy_button.name == "nit");
+		Tap("item_ok_rewarded");
+		Assert.Equal(0, nitro.CurrentLvl());
+		Tap("item_ok_rewarded", watched: true);
+		Assert.Equal(1, nitro.CurrentLvl());
+		Assert.Equal(900, Coins());
+	}
+
+	[Fact]
+	public void MainMenuAsksForAnInterstitialThatGrantsNothing()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Boot();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("+++ ShowFullScreenAd: " + (int)AdTool.AdShowType.TableScreenAd01, log.ToString());
+		Assert.Contains("+++AdVedioCallBack handleResult: 0", log.ToString());
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		Assert.True(SoundScript.MenuMusic.isPlaying);
+		Assert.Equal(0, Coins());
 	}
 }
