@@ -46,6 +46,7 @@ public static class Scenes
 		Add<Purchaser>(data);
 		Add<MyNotifications>(data);
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
+		data.GetComponentInChildren<Screenshoter>(true).renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera").AddComponent<Camera>().gameObject);
 		Add<ReplayController>(data);
 		Add<RatingController>(data);
 		return data;

@@ -236,4 +236,52 @@ public class ShopAdsTests
 		Assert.True(SoundScript.MenuMusic.isPlaying);
 		Assert.Equal(0, Coins());
 	}
+
+	[Fact]
+	public void GaragePhotoIsPreviewedAndSavedToTheGallery()
+	{
+		string gallery = Path.Combine(Path.GetTempPath(), "h9a_gallery_" + Guid.NewGuid().ToString("N"));
+		ScreenshotManager.GalleryFolder = gallery;
+		Boot();
+		Tap("take_photo");
+		Assert.Same(Menu.I.w_take_photo, WindowGUI.current);
+		Tap("take_photo_action");
+		Engine.Run(60);
+		Screenshoter photo = Screenshoter.I;
+		Assert.True(photo.screenshot_preview_block.activeSelf);
+		Assert.Same(photo.garage_screenshot_final, photo.screenshot_renderer.material.mainTexture);
+		Tap("screenshot_to_disk");
+		Tap("screenshot_to_facebook");
+		Tap("screenshot_to_twitter");
+		string[] saved = Directory.GetFiles(gallery, "*.png", SearchOption.AllDirectories);
+		Assert.Single(saved);
+		Assert.StartsWith("ZD2_", Path.GetFileName(saved[0]));
+		Assert.True(new FileInfo(saved[0]).Length > 0);
+		Directory.Delete(gallery, true);
+	}
+
+	// The results window as a finished race leaves it: the race's photo taken, its small preview shown.
+	[Fact]
+	public void RacePhotoPreviewOpensBigAndGoesBack()
+	{
+		Boot();
+		Main.current_level = Menu.I.levels[1];
+		Menu.is_garage = false;
+		CarController.I.SendMessage("CreateScreenShot");
+		Engine.Run(5);
+		Menu.I.w_complete.Show(false);
+		Screenshoter photo = Screenshoter.I;
+		photo.complete_screenshot_renderer.gameObject.SetActive(false);
+		photo.ShowInCompleteSmallPreview();
+		Engine.Run(120);
+		Assert.True(photo.complete_screenshot_renderer.gameObject.activeSelf);
+		Assert.IsType<RenderTexture>(photo.complete_screenshot_renderer.material.mainTexture);
+		Tap("complete_screenshot_preview");
+		Engine.Run(60);
+		Assert.False(Menu.I.complete_main_block.activeSelf);
+		Assert.True(Menu.I.complete_screenshot_block.activeSelf);
+		Tap("complete_photo_back");
+		Assert.True(Menu.I.complete_main_block.activeSelf);
+		Assert.False(Menu.I.complete_screenshot_block.activeSelf);
+	}
 }
