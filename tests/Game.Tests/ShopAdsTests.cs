@@ -284,4 +284,39 @@ public class ShopAdsTests
 		Assert.True(Menu.I.complete_main_block.activeSelf);
 		Assert.False(Menu.I.complete_screenshot_block.activeSelf);
 	}
+
+	// A profile not yet asked about notifications: the question window comes first on the start.
+	[Theory]
+	[InlineData("notif_ok", 1, 2)]
+	[InlineData("notif_cancel", 0, 0)]
+	public void NotificationAnswerDecidesTheRemindersPlanned(string answer, int saved, int planned)
+	{
+		Boot();
+		Main.SET_SecurePlayersPrefs("is_notifications", -1);
+		Start();
+		Assert.Same(Menu.I.w_notifications, WindowGUI.current);
+		Tap(answer);
+		Assert.Equal(saved, Main.GET_SecurePlayersPrefs("is_notifications"));
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		MyNotifications.Init();
+		Assert.Equal(planned, MyNotifications.active_notifications.Count);
+		if (planned > 0)
+			Assert.Equal(DateTime.Now.AddDays(7).Date, MyNotifications.active_notifications["7days"].date_time.Date);
+		Start();
+		Assert.Empty(MyNotifications.active_notifications);
+	}
+
+	[Fact]
+	public void FuelReminderIsCancelledByTheUnlimitedFuelPackAndADueOneIsDropped()
+	{
+		Boot();
+		Fuel.I.DecreaseGlobalFuel();
+		Assert.True(MyNotifications.active_notifications["fuel"].is_active);
+		Tap("donate_button");
+		Tap("d4", paid: true);
+		Assert.False(MyNotifications.active_notifications["fuel"].is_active);
+		MyNotifications.PushLocalStart(DateTime.Now.AddSeconds(10), "soon", "l_rnd", 4);
+		Engine.Run(6 * 60);
+		Assert.False(MyNotifications.active_notifications["l_rnd"].is_active);
+	}
 }
