@@ -182,14 +182,13 @@ public static class Scenes
 			go.AddComponent<BoxCollider>();
 		go.layer = 8;
 		Camera cam = Menu.I.cam_menu;
-		Vector3 old_position = go.transform.position;
 		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
 		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
 		Engine.Frame();
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
 		Engine.Frame();
-		// Out of the way again, so the next button tapped at the same point is the one hit.
-		go.transform.position = old_position;
+		// Then behind the camera, so a later tap at the same point reaches only its own button.
+		go.transform.position = cam.transform.position - cam.transform.forward;
 	}
 }
