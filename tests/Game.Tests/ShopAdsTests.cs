@@ -40,6 +40,13 @@ public class ShopAdsTests
 		Engine.Run(30);
 	}
 
+	// The garage past the tutorial race, on the given car.
+	static void InGarageOnCar(int car)
+	{
+		Menu.I.levels[0].SetPoints(100);
+		Main.current_car_id = car;
+	}
+
 	static int Coins()
 	{
 		return Main.GET_SecurePlayersPrefs("co", 0);
@@ -156,5 +163,160 @@ public class ShopAdsTests
 		Tap("doubleaward", watched: true);
 		Tap("coins_rewarded_button", watched: true);
 		Assert.Equal(coins, Coins());
+	}
+
+	[Fact]
+	public void FuelVideoGivesAUnitOnceWatched()
+	{
+		Boot();
+		Fuel.I.SetGlobalFuel(0);
+		Tap("butt_addFuel");
+		Assert.True(Menu.I.rewarded_fuel.activeSelf);
+		Tap("rewarded_fuel");
+		Assert.Equal(0, Fuel.GetGlobalFuel());
+		Tap("rewarded_fuel", watched: true);
+		Assert.Equal(1, Fuel.GetGlobalFuel());
+		Assert.False(Menu.I.rewarded_fuel.activeSelf);
+		Assert.True(DateTime.Parse(PlayerPrefs.GetString("fuel_reward")) > DateTime.Now.AddMinutes(59));
+	}
+
+	[Fact]
+	public void CarVideoCountsViewsAndGivesTheCarAtTheFifth()
+	{
+		Boot();
+		PlayerPrefs.SetInt("watchBuyCar_tordero2", 3);
+		InGarageOnCar(2);
+		Tap("car_video");
+		Tap("car_video", watched: true);
+		Assert.Equal("4/5", Menu.I.item_Videoprice.text);
+		Assert.False(Car.CurrentAvailable(2));
+		Tap("car_video", watched: true);
+		Assert.True(Car.CurrentAvailable(2));
+		Assert.Equal(1, PlayerPrefs.GetInt("buyCarIsVideo_tordero2"));
+	}
+
+	[Fact]
+	public void UpgradeVideoGivesTheOfferedLevelFree()
+	{
+		Boot();
+		Main.SET_SecurePlayersPrefs("co", 1000);
+		InGarageOnCar(0);
+		foreach (ShopItem item in Menu.I.shop_items)
+			if (item.buy_button.GetComponent<Renderer>() == null)
+				item.buy_button.AddComponent<MeshRenderer>();
+		Tap("wh");
+		Tap("item_ok");
+		Tap("nit");
+		Assert.True(Menu.I.buy_button_item_ok_rewarded.gameObject.activeSelf);
+		ShopItem nitro = Array.Find(Menu.I.shop_items, item => item.buy_button.name == "nit");
+		Tap("item_ok_rewarded");
+		Assert.Equal(0, nitro.CurrentLvl());
+		Tap("item_ok_rewarded", watched: true);
+		Assert.Equal(1, nitro.CurrentLvl());
+		Assert.Equal(900, Coins());
+	}
+
+	[Fact]
+	public void MainMenuAsksForAnInterstitialThatGrantsNothing()
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			Boot();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("+++ ShowFullScreenAd: " + (int)AdTool.AdShowType.TableScreenAd01, log.ToString());
+		Assert.Contains("+++AdVedioCallBack handleResult: 0", log.ToString());
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		Assert.True(SoundScript.MenuMusic.isPlaying);
+		Assert.Equal(0, Coins());
+	}
+
+	[Fact]
+	public void GaragePhotoIsPreviewedAndSavedToTheGallery()
+	{
+		string gallery = Path.Combine(Path.GetTempPath(), "h9a_gallery_" + Guid.NewGuid().ToString("N"));
+		ScreenshotManager.GalleryFolder = gallery;
+		Boot();
+		Tap("take_photo");
+		Assert.Same(Menu.I.w_take_photo, WindowGUI.current);
+		Tap("take_photo_action");
+		Engine.Run(60);
+		Screenshoter photo = Screenshoter.I;
+		Assert.True(photo.screenshot_preview_block.activeSelf);
+		Assert.Same(photo.garage_screenshot_final, photo.screenshot_renderer.material.mainTexture);
+		Tap("screenshot_to_disk");
+		Tap("screenshot_to_facebook");
+		Tap("screenshot_to_twitter");
+		string[] saved = Directory.GetFiles(gallery, "*.png", SearchOption.AllDirectories);
+		Assert.Single(saved);
+		Assert.StartsWith("ZD2_", Path.GetFileName(saved[0]));
+		Assert.True(new FileInfo(saved[0]).Length > 0);
+		Directory.Delete(gallery, true);
+	}
+
+	// The results window as a finished race leaves it: the race's photo taken, its small preview shown.
+	[Fact]
+	public void RacePhotoPreviewOpensBigAndGoesBack()
+	{
+		Boot();
+		Main.current_level = Menu.I.levels[1];
+		Menu.is_garage = false;
+		CarController.I.SendMessage("CreateScreenShot");
+		Engine.Run(5);
+		Menu.I.w_complete.Show(false);
+		Screenshoter photo = Screenshoter.I;
+		photo.complete_screenshot_renderer.gameObject.SetActive(false);
+		photo.ShowInCompleteSmallPreview();
+		Engine.Run(120);
+		Assert.True(photo.complete_screenshot_renderer.gameObject.activeSelf);
+		Assert.IsType<RenderTexture>(photo.complete_screenshot_renderer.material.mainTexture);
+		Tap("complete_screenshot_preview");
+		Engine.Run(60);
+		Assert.False(Menu.I.complete_main_block.activeSelf);
+		Assert.True(Menu.I.complete_screenshot_block.activeSelf);
+		Tap("complete_photo_back");
+		Assert.True(Menu.I.complete_main_block.activeSelf);
+		Assert.False(Menu.I.complete_screenshot_block.activeSelf);
+	}
+
+	// A profile not yet asked about notifications: the question window comes first on the start.
+	[Theory]
+	[InlineData("notif_ok", 1, 2)]
+	[InlineData("notif_cancel", 0, 0)]
+	public void NotificationAnswerDecidesTheRemindersPlanned(string answer, int saved, int planned)
+	{
+		Boot();
+		Main.SET_SecurePlayersPrefs("is_notifications", -1);
+		Start();
+		Assert.Same(Menu.I.w_notifications, WindowGUI.current);
+		Tap(answer);
+		Assert.Equal(saved, Main.GET_SecurePlayersPrefs("is_notifications"));
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		MyNotifications.Init();
+		Assert.Equal(planned, MyNotifications.active_notifications.Count);
+		if (planned > 0)
+			Assert.Equal(DateTime.Now.AddDays(7).Date, MyNotifications.active_notifications["7days"].date_time.Date);
+		Start();
+		Assert.Empty(MyNotifications.active_notifications);
+	}
+
+	[Fact]
+	public void FuelReminderIsCancelledByTheUnlimitedFuelPackAndADueOneIsDropped()
+	{
+		Boot();
+		Fuel.I.DecreaseGlobalFuel();
+		Assert.True(MyNotifications.active_notifications["fuel"].is_active);
+		Tap("donate_button");
+		Tap("d4", paid: true);
+		Assert.False(MyNotifications.active_notifications["fuel"].is_active);
+		MyNotifications.PushLocalStart(DateTime.Now.AddSeconds(10), "soon", "l_rnd", 4);
+		Engine.Run(6 * 60);
+		Assert.False(MyNotifications.active_notifications["l_rnd"].is_active);
 	}
 }
