@@ -38,7 +38,9 @@ public static class Scenes
 		for (int i = 0; i < main.cars.Length; i++)
 			main.cars[i] = new Car { name = "car_" + i, price = i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
 		Engine.FillReferences(main);
-		Add<SoundScript>(data);
+		SoundScript sound = data.AddComponent<SoundScript>();
+		sound.RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
+		Engine.FillReferences(sound);
 		Add<Fuel>(data);
 		Add<BridgePHP>(data);
 		Add<Translate>(data);
@@ -57,10 +59,15 @@ public static class Scenes
 		{
 			GameObject car = new GameObject("car_" + id);
 			car.AddComponent<Rigidbody>();
+			car.AddComponent<AudioSource>();
 			CarController controller = car.AddComponent<CarController>();
 			controller.wheel_low = Blanks(car, "wheel_low", 4);
 			controller.wheel_middle = Blanks(car, "wheel_middle", 4);
 			controller.wheel_top = Blanks(car, "wheel_top", 4);
+			controller.decals = new Decal[2];
+			for (int i = 0; i < controller.decals.Length; i++)
+				controller.decals[i] = Renderers(car, "decal", 1)[0].gameObject.AddComponent<Decal>();
+			controller.decals_textures = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 			Engine.FillReferences(controller);
 			return car;
 		});
@@ -90,9 +97,10 @@ public static class Scenes
 			item.is_decal = buttons[i].StartsWith("d_");
 			item.decal_id = item.is_decal ? i - 5 : 0;
 			item.price = item.is_decal ? new[] { 1000 } : new[] { 100, 250, 500, 1000, 2000 };
-			item.buy_button = new GameObject(buttons[i]);
-			item.buy_button.transform.SetParent(go.transform);
+			item.buy_button = Button(go, buttons[i]);
 			item.trans = go.transform;
+			item.is_need_respawn_car = !item.is_decal;
+			item.view_cam = buttons[i] == "wh" ? ViewCamera.wheels : ViewCamera.forward;
 			Engine.FillReferences(item);
 			items[i] = item;
 		}
@@ -101,14 +109,66 @@ public static class Scenes
 
 	static Level AddLevel(Menu menu, int id)
 	{
-		GameObject go = new GameObject("lvl_" + id);
+		GameObject go = new GameObject("level_" + id);
 		go.transform.SetParent(menu.w_map.transform);
 		Level level = go.AddComponent<Level>();
 		level.id = id;
 		level.scene_id = level_scenes[Mathf.Min(id, level_scenes.Length - 1)];
 		level.translate_key = "LVL_" + id;
+		// The map point is the level's button; every level's is named "lvl_1", as the code's case reads it.
+		level.point_ren = Button(go, "lvl_1").GetComponent<Renderer>();
+		level.stars = Renderers(go, "star", 3);
+		level.tasks = new[] {
+			new LevelTasks { type = TaskType.ZombiesKill, count = 10 },
+			new LevelTasks { type = TaskType.Flips, count = 3 },
+			new LevelTasks { type = TaskType.BirdsKill, count = 2 } };
 		Engine.FillReferences(level);
+		// No road leads to the first level.
+		if (id == 0)
+			level.road_renderer = null;
 		return level;
+	}
+
+	// A menu button as the scene holds it: a renderer to tint and a collider to tap.
+	public static GameObject Button(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	// A blank reference made the named button in its window.
+	static void AsButton(GameObject go, Transform parent, string name)
+	{
+		go.name = name;
+		go.transform.SetParent(parent);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+	}
+
+	// A unit quad that the code measures by its bounds.
+	static void Quad(GameObject go)
+	{
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(1, 1, 0)) };
+	}
+
+	public static Renderer[] Renderers(GameObject parent, string name, int count)
+	{
+		Renderer[] list = new Renderer[count];
+		for (int i = 0; i < count; i++)
+			list[i] = Blanks(parent, name, 1)[0].AddComponent<MeshRenderer>();
+		return list;
+	}
+
+	static LevelTaskGUI[] TaskLines(GameObject parent, string name)
+	{
+		LevelTaskGUI[] list = new LevelTaskGUI[3];
+		for (int i = 0; i < list.Length; i++)
+			list[i] = new LevelTaskGUI { icon = Renderers(parent, name + "_icon", 1)[0], text = Blanks(parent, name + "_text", 1)[0].AddComponent<TextMesh>() };
+		return list;
 	}
 
 	static void Loader()
@@ -120,18 +180,46 @@ public static class Scenes
 		cam.transform.position = new Vector3(0, 0, -10);
 		cam.orthographic = true;
 		menu.cam_menu = cam;
+		// The map panel's and loader's stars and task lines, the results' stars, and the buttons the code tints.
+		menu.lvl_stars = Renderers(go, "lvl_star", 3);
+		menu.loader_lvl_stars = Renderers(go, "loader_lvl_star", 3);
+		menu.complete_stars = Renderers(go, "complete_star", 3);
+		menu.map_panel_tasks = TaskLines(go, "map_panel_task");
+		menu.loader_panel_tasks = TaskLines(go, "loader_panel_task");
+		menu.map_tasks_textures = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 		Engine.FillReferences(menu);
+		// A window goes back to the one it came from unless the scene names another.
+		foreach (WindowGUI window in go.GetComponentsInChildren<WindowGUI>(true))
+			window.back_window = null;
+		menu.lvl_panel_tr.SetParent(menu.w_map.transform);
+		AsButton(menu.map_go, menu.lvl_panel_tr, "map_go");
+		AsButton(menu.map_go_with_ghost, menu.lvl_panel_tr, "map_go_with_ghost");
+		AsButton(menu.butt_go, menu.w_garage.transform, "butt_go");
+		AsButton(menu.car_buy, menu.w_garage.transform, "car_buy");
+		AsButton(menu.arrow_car_next, menu.w_garage.transform, "car_next");
+		AsButton(menu.arrow_car_prev, menu.w_garage.transform, "car_prev");
+		menu.car_hp_progress.gameObject.AddComponent<MeshRenderer>();
+		Quad(menu.lvl_panel_replay_bg.gameObject);
+		Quad(menu.lvl_panel_halloween_rating_bg.gameObject);
 		menu.levels = new Level[4];
 		for (int i = 0; i < menu.levels.Length; i++)
 			menu.levels[i] = AddLevel(menu, i);
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		AsButton(menu.buy_button_item_ok.gameObject, menu.w_item_buy.transform, "item_ok");
 	}
 
 	static void Garage()
 	{
 		new GameObject("garage");
+		// The garage camera orbits the place where the car stands.
+		GameObject cam = new GameObject("cam_garage");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		CameraGarage orbit = cam.AddComponent<CameraGarage>();
+		orbit.car_object = new GameObject("car_place").transform;
+		Engine.FillReferences(orbit);
 	}
 
 	// A player's tap on the named menu button: the button stands in front of the menu camera with a collider
@@ -150,11 +238,14 @@ public static class Scenes
 			go.AddComponent<BoxCollider>();
 		go.layer = 8;
 		Camera cam = Menu.I.cam_menu;
+		Vector3 old_position = go.transform.position;
 		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
 		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
 		Engine.Frame();
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
 		Engine.Frame();
+		// Back to its place, out of the way of the next tap.
+		go.transform.position = old_position;
 	}
 }

@@ -575,19 +575,19 @@ public partial class Menu : MonoBehaviour
 				break;
 			
 			case "tilt_toggle":
-				TiltToggle();
+				TiltToggle(true);
 				break;
 			case "notification_toggle":
-				NotificationToggle();
+				NotificationToggle(true);
 				break;
 			case "vibration_toggle":
-				VibrationToggle();
+				VibrationToggle(true);
 				break;
 			case "graphics_toggle":
-				GraphicsToggle();
+				GraphicsToggle(true);
 				break;
 			case "fps_toggle":
-				FPSToggle();
+				FPSToggle(true);
 				break;
 			case "facebook_toggle":
 				FacebookToggle();

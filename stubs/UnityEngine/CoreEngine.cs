@@ -68,6 +68,7 @@ namespace UnityEngine
 			objects.Clear();
 			to_destroy.Clear();
 			scenes.Clear();
+			SceneManager.ClearSceneLoaded();
 			active_scene = -1;
 			pending_load = null;
 			building = false;
@@ -530,6 +531,12 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+		// A fresh start (Engine.Reset) has no handlers from the objects of the run before.
+		internal static void ClearSceneLoaded()
+		{
+			sceneLoaded = null;
+		}
 
 		internal static void RaiseSceneLoaded(Scene scene)
 		{

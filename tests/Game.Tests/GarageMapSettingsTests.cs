@@ -1,0 +1,290 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Settings, save protection, garage (browse, buy, upgrade, decals), map and texts: jobs 2-8 and 26 of JOBS.md.
+public class GarageMapSettingsTests : IDisposable
+{
+	// The shipped text table comes back after a test that gave its own, and the game's statics that these
+	// tests move are as a fresh start has them.
+	public void Dispose()
+	{
+		Resources.Register("Translate", new TextAsset(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"))));
+		ResetStatics();
+	}
+
+	static void ResetStatics()
+	{
+		WindowGUI.current = WindowGUI.current_child = WindowGUI.last_window = null;
+		Main.current_level = null;
+		Level.last_finished = -1;
+		Menu.is_first_load_garage = Menu.is_garage = true;
+		Menu.is_load_map = Menu.is_paused = false;
+		CarController.is_multiplayer = CarController.is_play_with_ghost = false;
+		AndroidJavaClass.NextVideoWatched = false;
+		// The ads bridge is made once a run, with its answer object; a new start makes it again.
+		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	// Starts the game to the main menu; saved values (secure prefs, as the game keeps them) are given first.
+	static void Start(bool keep_prefs = false, params (string key, int value)[] saved)
+	{
+		if (!keep_prefs)
+			PlayerPrefs.DeleteAll();
+		Scenes.Register();
+		Main.LoadMainMenu();
+		foreach (var (key, value) in saved)
+			Main.SET_SecurePlayersPrefs(key, value);
+		ResetStatics();
+		Engine.LoadNow("boot");
+		Engine.Run(300);
+	}
+
+	// A player's tap, and the frames until its action has run.
+	static void Tap(params string[] buttons)
+	{
+		foreach (string button in buttons)
+		{
+			Scenes.Tap(button);
+			Engine.Run(20);
+		}
+	}
+
+	// The garage for the first level's car: level 0 scored, so level 1 and its garage are open.
+	static void OpenGarage(params (string key, int value)[] saved)
+	{
+		Start(false, saved.Append(("l0", 100)).ToArray());
+		Tap("main_play", "level_1/lvl_1", "map_go");
+		Assert.Same(Menu.I.w_garage, WindowGUI.current);
+	}
+
+	[Fact]
+	public void SettingsFlagsFlipAreSavedAndComeBackOnTheNextStart()
+	{
+		Start();
+		Tap("main_settings");
+		Assert.Same(Menu.I.w_settings, WindowGUI.current);
+		Assert.True(Main.isSound && Main.isMusic && !Main.isFPS && !Main.isTiltWithButtons && TouchSense.is_vibro_enabled);
+		Assert.Equal(GFX.HIGH, Main.GraphicsQuality);
+		Assert.Equal(1, MyNotifications.is_active);
+
+		Tap("main_sound", "main_music", "graphics_toggle", "fps_toggle", "tilt_toggle", "notification_toggle", "vibration_toggle");
+		Assert.False(Main.isSound || Main.isMusic || !Main.isFPS || !Main.isTiltWithButtons || TouchSense.is_vibro_enabled);
+		Assert.False(SoundScript.MenuMusic.isPlaying);
+		Assert.Equal(GFX.ULTRA, Main.GraphicsQuality);
+		Assert.Equal(0, MyNotifications.is_active);
+		Assert.True(Menu.I.fps_counter.activeSelf);
+		Tap("settings_close");
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+
+		// Saved under their hashes: the next start reads them back.
+		Main.isSound = Main.isMusic = TouchSense.is_vibro_enabled = true;
+		Main.isFPS = Main.isTiltWithButtons = false;
+		Main.GraphicsQuality = GFX.HIGH;
+		MyNotifications.is_active = 1;
+		Start(keep_prefs: true);
+		Assert.False(Main.isSound || Main.isMusic || !Main.isFPS || !Main.isTiltWithButtons || TouchSense.is_vibro_enabled);
+		Assert.Equal(GFX.ULTRA, Main.GraphicsQuality);
+		Assert.Equal(0, MyNotifications.is_active);
+		Assert.False(SoundScript.MenuMusic.isPlaying);
+	}
+
+	[Fact]
+	public void LanguageSwitchTranslatesTheTextsAgainAndIsKept()
+	{
+		// A table of two languages: the shipped one and a second that brackets each text.
+		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"));
+		string table = string.Join("\n", lines.Select((line, i) => line + "\t" + (i == 0 ? "Bracketed" : "[" + line.Split('\t')[1] + "]")));
+		Resources.Register("Translate", new TextAsset(System.Text.Encoding.UTF8.GetBytes(table)));
+		Start();
+		GameObject go = new GameObject("title");
+		go.SetActive(false);
+		go.AddComponent<TextMesh>();
+		go.AddComponent<TranslateTextMesh>().translate_key = "LVL_CITY";
+		go.SetActive(true);
+		Assert.Equal("City", go.GetComponent<TextMesh>().text);
+
+		Tap("main_settings", "lang_selector");
+		Assert.Equal("[City]", go.GetComponent<TextMesh>().text);
+		Start(keep_prefs: true);
+		Assert.Equal(1, Translate.lang_id);
+		Assert.Equal("[High]", Translate.I.DoTranslate("GFX_HIGH"));
+	}
+
+	[Fact]
+	public void SecurePrefsResetAValueWhoseHashDoesNotMatch()
+	{
+		PlayerPrefs.DeleteAll();
+		Scenes.Register();
+		Main.LoadMainMenu();
+		Main.SET_SecurePlayersPrefs("co", 700);
+		Assert.Equal(700, Main.GET_SecurePlayersPrefs("co", 0));
+
+		PlayerPrefs.SetInt("co", 99999);
+		Assert.Equal(0, Main.GET_SecurePlayersPrefs("co", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("co"));
+		PlayerPrefs.SetString("lang_hash", "1");
+		PlayerPrefs.SetInt("lang", 1);
+		Assert.Equal(0, Main.GET_SecurePlayersPrefs("lang", 0));
+		Assert.Equal(5, Main.GET_SecurePlayersPrefs("missing", 5));
+	}
+
+	[Fact]
+	public void BrowsingCarsMovesTheBlocksArrowsAndTheLastCar()
+	{
+		OpenGarage(("c1", 1));
+		Menu menu = Menu.I;
+		Assert.Equal(0, Main.current_car_id);
+		Assert.False(menu.car_locked_block.activeSelf);
+		Assert.False(menu.arrow_car_prev.activeSelf);
+		Assert.True(menu.arrow_car_next.activeSelf);
+
+		Tap("car_next");
+		Assert.Equal(1, Main.current_car_id);
+		Assert.False(menu.car_locked_block.activeSelf);
+		Assert.True(menu.arrow_car_prev.activeSelf);
+		Assert.Equal(1, Car.GetLastCarID());
+		Assert.Equal("car_1", menu.car_label.text);
+
+		Tap("car_next");
+		Assert.Equal(2, Main.current_car_id);
+		Assert.True(menu.car_locked_block.activeSelf);
+		Assert.False(menu.car_buy.activeSelf);
+		Assert.True(menu.car_locked_label.gameObject.activeSelf);
+		Assert.Equal(1, Car.GetLastCarID());
+
+		Tap("car_prev");
+		Assert.Equal(1, Main.current_car_id);
+
+		CameraGarage.SetView(ViewCamera.back);
+		Assert.Contains((int)CameraGarage.next_y, new[] { CameraGarage.camera_angles[2], CameraGarage.camera_angles[3] });
+		Engine.Run(60);
+		Assert.Equal(0f, CameraGarage.start_set_view_time);
+	}
+
+	[Fact]
+	public void BuyingACarTakesItsPriceAndMakesItAvailable()
+	{
+		OpenGarage(("l1", 100), ("co", 6000), ("c0fuel", 1));
+		Tap("car_next");
+		Assert.True(Menu.I.car_buy.activeSelf);
+		Assert.Equal("5000", Menu.I.car_create_price.text);
+
+		Tap("car_buy");
+		Assert.Equal(1000, Menu.GetCoins());
+		Assert.Equal(1, Main.GET_SecurePlayersPrefs("c1", 0));
+		Assert.True(Car.CurrentAvailable());
+		Assert.False(Menu.I.car_locked_block.activeSelf);
+		Assert.Equal(1, Car.GetLastCarID());
+	}
+
+	[Fact]
+	public void BuyingACarWithTooFewCoinsOpensTheNoMoneyWindow()
+	{
+		OpenGarage(("l1", 100), ("co", 1200), ("c0fuel", 1));
+		Tap("car_next", "car_buy");
+		Assert.Same(Menu.I.w_garage_no_money, WindowGUI.current_child);
+		Assert.Equal(1200, Menu.GetCoins());
+		Assert.False(Car.CurrentAvailable());
+	}
+
+	[Fact]
+	public void UpgradingAPartTakesItsPriceAndStopsAtTheMaxLevel()
+	{
+		OpenGarage(("co", 1000));
+		ShopItem wheels = Menu.I.shop_items.First(item => item.buy_button.name == "wh");
+		Tap("wh");
+		Assert.Same(Menu.I.w_item_buy, WindowGUI.current_child);
+		Assert.Equal("100", Menu.I.item_price.text);
+
+		Tap("item_ok");
+		Assert.Equal(900, Menu.GetCoins());
+		Assert.Equal(1, wheels.CurrentLvl());
+		Assert.Equal(1.34f / 5, wheels.progress.localScale.x, 3);
+		Assert.Same(Menu.I.w_garage, WindowGUI.current);
+		Assert.Equal(0, wheels.CurrentLvl(1));
+
+		// At the last level the window tells it is bought and offers no buy.
+		wheels.Buy(5);
+		Tap("wh");
+		Assert.False(Menu.I.buy_button_item_ok.gameObject.activeSelf);
+		Tap("item_ok");
+		Assert.Equal(900, Menu.GetCoins());
+		Assert.Equal(5, wheels.CurrentLvl());
+	}
+
+	[Theory]
+	[InlineData(145, 1.0f, 140)]  // 14.5 rounds to even: 14
+	[InlineData(155, 1.0f, 160)]  // 15.5 rounds to even: 16
+	[InlineData(1000, 1.25f, 1250)]
+	[InlineData(333, 1.5f, 500)]  // 499 → 49.9 → 50
+	public void PriceFinalScalesByTheCarAndRoundsToTens(int price, float koef, int expected)
+	{
+		Start();
+		Main.I.cars[Main.current_car_id].upgrades_koef = koef;
+		ShopItem item = Menu.I.shop_items[0];
+		item.price = new[] { price };
+		Assert.Equal(expected, item.PriceFinal(0));
+		Assert.Equal(0, item.PriceFinal(1));
+	}
+
+	[Fact]
+	public void DecalIsUnlockedByAWatchedVideoSavedAndShown()
+	{
+		OpenGarage();
+		CarController car = CarController.I;
+		Tap("butt_paint");
+		Assert.True(Menu.I.decals_panel.activeSelf);
+
+		// The video is not watched: nothing is unlocked.
+		Tap("d_1", "item_ok");
+		Engine.Run(5);
+		Assert.Equal(-1, Car.GetCurrentDecal());
+
+		AndroidJavaClass.NextVideoWatched = true;
+		Tap("d_0", "item_ok");
+		Engine.Run(5);
+		Assert.Equal(0, Car.GetCurrentDecal());
+		Assert.Same(car.decals_textures[0], CarController.I.decals[0].materialnew.mainTexture);
+		Assert.True(CarController.I.decals[0].gameObject.activeSelf);
+
+		Tap("d_empty");
+		Assert.Equal(-1, Car.GetCurrentDecal());
+		Assert.False(CarController.I.decals[0].gameObject.activeSelf);
+		Tap("d_0");
+		Assert.Equal(0, Car.GetCurrentDecal());
+	}
+
+	[Fact]
+	public void MapShowsTheLevelPanelRefusesLockedLevelsAndStartsTheLevel()
+	{
+		Start(false, ("l0", 100), ("l1", 250), ("l1t0", 10), ("l1t1", 1));
+		Tap("main_play");
+		Menu menu = Menu.I;
+		Assert.Same(menu.w_map, WindowGUI.current);
+		Assert.False(menu.levels[3].gameObject.activeSelf);
+
+		Tap("level_3/lvl_1");
+		Assert.Null(Main.current_level);
+		Assert.False(menu.lvl_panel_tr.gameObject.activeSelf);
+
+		Tap("level_1/lvl_1");
+		Assert.Same(menu.levels[1], Main.current_level);
+		Assert.True(menu.lvl_panel_tr.gameObject.activeSelf);
+		Assert.Equal("250", menu.lvl_points.text);
+		Assert.Equal("10/10", menu.map_panel_tasks[0].text.text);
+		Assert.Equal("1/3", menu.map_panel_tasks[1].text.text);
+		Assert.Equal(Color.white, menu.lvl_stars[0].material.color);
+		Assert.Equal(menu.inactive_color, menu.lvl_stars[1].material.color);
+
+		Tap("map_back");
+		Assert.Same(menu.w_main_menu, WindowGUI.current);
+
+		Tap("main_play", "level_0/lvl_1", "map_go");
+		Assert.Equal("lvl_1", SceneManager.GetActiveScene().name);
+	}
+}
