@@ -69,6 +69,7 @@ namespace UnityEngine
 			objects.Clear();
 			to_destroy.Clear();
 			scenes.Clear();
+			SceneManager.ClearSceneLoaded();
 			active_scene = -1;
 			pending_load = null;
 			native_messages.Clear();
@@ -78,7 +79,6 @@ namespace UnityEngine
 			Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0.0f;
 			Time.timeScale = 1.0f;
 			Time.frameCount = 0;
-			SceneManagement.SceneManager.ClearHandlers();
 		}
 
 		internal static Scene ActiveScene
@@ -559,8 +559,8 @@ namespace UnityEngine.SceneManagement
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-		// A fresh start has no handlers from the objects of an earlier one.
-		internal static void ClearHandlers()
+		// A fresh start (Engine.Reset) has no handlers from the objects of the run before.
+		internal static void ClearSceneLoaded()
 		{
 			sceneLoaded = null;
 		}

@@ -76,8 +76,7 @@ public class RatingTests
 			return line;
 		});
 		GameObject bg = Menu.I.lvl_panel_replay_bg.gameObject;
-		bg.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(4f, 3.5f, 0f)) };
-		bg.AddComponent<MeshRenderer>();
+		bg.GetComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(4f, 3.5f, 0f)) };
 	}
 
 	static ReplayGUI[] Lines()
