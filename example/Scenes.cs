@@ -208,6 +208,16 @@ public static class Scenes
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
 		AsButton(menu.buy_button_item_ok.gameObject, menu.w_item_buy.transform, "item_ok");
+		// The about window's easter egg, off until found; the FPS and log overlays.
+		AboutEasterEgg egg = menu.w_about.gameObject.AddComponent<AboutEasterEgg>();
+		egg.enabled = false;
+		egg.trans_array = new Transform[3];
+		for (int i = 0; i < egg.trans_array.Length; i++)
+			egg.trans_array[i] = Blanks(menu.w_about.gameObject, "egg_flyer", 1)[0].transform;
+		Engine.FillReferences(egg);
+		Engine.FillReferences(menu.fps_counter.AddComponent<FPSCounter>());
+		menu.test_logs.gameObject.AddComponent<LogsScroll>();
+		menu.test_logs.gameObject.SetActive(false);
 	}
 
 	static void Garage()

@@ -44,6 +44,15 @@ public class GarageMapSettingsTests : IDisposable
 		Engine.Run(300);
 	}
 
+	// The shipped text table with more languages: language n > 0 shows each text as "n:text".
+	static void Languages(int count)
+	{
+		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"));
+		string table = string.Join("\n", lines.Select((line, i) => line + string.Concat(Enumerable.Range(1, count - 1)
+			.Select(n => "\t" + (i == 0 ? "lang" + n : n + ":" + line.Split('\t')[1])))));
+		Resources.Register("Translate", new TextAsset(System.Text.Encoding.UTF8.GetBytes(table)));
+	}
+
 	// A player's tap, and the frames until its action has run.
 	static void Tap(params string[] buttons)
 	{
@@ -96,10 +105,7 @@ public class GarageMapSettingsTests : IDisposable
 	[Fact]
 	public void LanguageSwitchTranslatesTheTextsAgainAndIsKept()
 	{
-		// A table of two languages: the shipped one and a second that brackets each text.
-		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"));
-		string table = string.Join("\n", lines.Select((line, i) => line + "\t" + (i == 0 ? "Bracketed" : "[" + line.Split('\t')[1] + "]")));
-		Resources.Register("Translate", new TextAsset(System.Text.Encoding.UTF8.GetBytes(table)));
+		Languages(2);
 		Start();
 		GameObject go = new GameObject("title");
 		go.SetActive(false);
@@ -109,10 +115,10 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.Equal("City", go.GetComponent<TextMesh>().text);
 
 		Tap("main_settings", "lang_selector");
-		Assert.Equal("[City]", go.GetComponent<TextMesh>().text);
+		Assert.Equal("1:City", go.GetComponent<TextMesh>().text);
 		Start(keep_prefs: true);
 		Assert.Equal(1, Translate.lang_id);
-		Assert.Equal("[High]", Translate.I.DoTranslate("GFX_HIGH"));
+		Assert.Equal("1:High", Translate.I.DoTranslate("GFX_HIGH"));
 	}
 
 	[Fact]
@@ -286,5 +292,55 @@ public class GarageMapSettingsTests : IDisposable
 
 		Tap("main_play", "level_0/lvl_1", "map_go");
 		Assert.Equal("lvl_1", SceneManager.GetActiveScene().name);
+	}
+
+	[Theory]
+	[InlineData("rate_me_later", 10)]
+	[InlineData("rate_me_never", -1)]
+	[InlineData("rate_me_now", -1)]
+	public void RateMeAnswersKeepOrEndTheCounter(string button, int saved)
+	{
+		Start(false, ("rm", 10));
+		Assert.Equal(10, Menu.counter_rate_me);
+		// The window the game opens on the tenth return from a race.
+		Menu.I.w_rate_me.Show(false);
+		Tap(button);
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
+		Assert.Equal(saved, Menu.counter_rate_me);
+		Assert.Equal(saved, Main.GET_SecurePlayersPrefs("rm", 0));
+	}
+
+	[Fact]
+	public void AboutLogoFindsTheLogsAndTheEasterEggWhileTheFpsOverlayRuns()
+	{
+		// The hidden switches answer in the ninth language only.
+		Languages(9);
+		Start(false, ("lang", 8));
+		Menu menu = Menu.I;
+		Tap("main_settings", "fps_toggle");
+		Engine.Run(60);
+		Assert.True(menu.fps_counter.activeSelf);
+		Assert.Equal("60", menu.fps_counter.GetComponent<FPSCounter>().fps_label.text);
+
+		Tap("settings_close", "main_credits");
+		Assert.Same(menu.w_about, WindowGUI.current);
+		Tap("about_main_logo");
+		Assert.True(Main.isLogs);
+		Assert.Equal(1, Main.GET_SecurePlayersPrefs("isLogs", 0));
+		Assert.True(menu.test_logs.gameObject.activeSelf);
+		Assert.Contains("isLogs enabled.", menu.test_logs.text);
+
+		AboutEasterEgg egg = menu.w_about.GetComponent<AboutEasterEgg>();
+		for (int i = 2; i < 25; i++)
+			Tap("about_main_logo");
+		Assert.False(egg.enabled);
+		Tap("about_main_logo");
+		Assert.True(egg.enabled);
+		Engine.Run(240);
+		Assert.Contains("<3", egg.text_label.text);
+		Assert.NotEqual(0f, egg.trans_array[0].localPosition.y);
+
+		Tap("about_back");
+		Assert.Same(menu.w_main_menu, WindowGUI.current);
 	}
 }
