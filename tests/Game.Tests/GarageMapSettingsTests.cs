@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Settings, save protection, garage (browse, buy, upgrade, decals), map and texts: jobs 2-8 and 26 of JOBS.md.
+// Settings, save protection, garage (browse, buy, upgrade, decals), map, texts, rate me, about and overlays:
+// jobs 2-8, 26 and 27 of JOBS.md.
 public class GarageMapSettingsTests : IDisposable
 {
 	// The shipped text table comes back after a test that gave its own, and the game's statics that these
