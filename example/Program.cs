@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // The start: loads the boot scene and runs the frame loop; taps given by button name reach the menu.
-// Usage: dotnet run --project example [frames] [button ...]
+// Usage: dotnet run --project example [frames] [button | drive ...]
 public static class Program
 {
 	public static int Main(string[] args)
@@ -22,6 +22,12 @@ public static class Program
 		for (int i = first_tap; i < args.Length; i++)
 		{
 			Console.WriteLine("tap: " + args[i]);
+			// drive: the car rolls on along the road with the throttle held for the frames (the physics' part).
+			if (args[i] == "drive")
+			{
+				Scenes.Drive(frames);
+				continue;
+			}
 			Scenes.Tap(args[i]);
 			Engine.Run(frames);
 		}

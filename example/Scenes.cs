@@ -4,7 +4,7 @@ using UnityEngine;
 // The scenes the game loads, built as the saved scenes would hold them: the game's own components, their
 // references filled with blank objects by the engine's helper, and the content a job needs (cars, levels,
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
-public static class Scenes
+public static partial class Scenes
 {
 	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3" };
 
@@ -17,7 +17,7 @@ public static class Scenes
 		Engine.AddScene("boot", () => new GameObject("boot").AddComponent<LoadMainMenuWhenStart>());
 		Engine.AddScene("garage", Garage);
 		foreach (string name in level_scenes)
-			Engine.AddScene(name, () => new GameObject(name));
+			Engine.AddScene(name, () => LevelScene(name));
 	}
 
 	// Adds a component and fills its unassigned references.
@@ -48,6 +48,7 @@ public static class Scenes
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
 		Add<ReplayController>(data);
 		Add<RatingController>(data);
+		RaceData(main);
 		return data;
 	}
 
@@ -57,10 +58,13 @@ public static class Scenes
 		{
 			GameObject car = new GameObject("car_" + id);
 			car.AddComponent<Rigidbody>();
+			car.AddComponent<AudioSource>();
 			CarController controller = car.AddComponent<CarController>();
 			controller.wheel_low = Blanks(car, "wheel_low", 4);
 			controller.wheel_middle = Blanks(car, "wheel_middle", 4);
 			controller.wheel_top = Blanks(car, "wheel_top", 4);
+			controller.min_fuel = 600;
+			controller.max_fuel = 1500;
 			Engine.FillReferences(controller);
 			return car;
 		});
@@ -127,6 +131,7 @@ public static class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		RaceMenu(menu);
 	}
 
 	static void Garage()
@@ -146,15 +151,6 @@ public static class Scenes
 			if (window != null)
 				go.transform.SetParent(window.transform);
 		}
-		if (go.GetComponent<Collider>() == null)
-			go.AddComponent<BoxCollider>();
-		go.layer = 8;
-		Camera cam = Menu.I.cam_menu;
-		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
-		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
-		Engine.Frame();
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
-		Engine.Frame();
+		Tap(go);
 	}
 }

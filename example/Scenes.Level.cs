@@ -1,0 +1,284 @@
+using System;
+using UnityEngine;
+
+// The race's content: what a level scene holds (camera, road, finish, zombies, a checkpoint, the finish scene
+// objects) and what the menu's race windows hold (the touch buttons, the stars and task lines, the help pages).
+public static partial class Scenes
+{
+	public const int level_length = 150;
+
+	// A level scene: the car is spawned by Menu.SceneLoaded (RespawnCar), the rest stands here.
+	public static void LevelScene(string name)
+	{
+		new GameObject(name);
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		// The road: one long floor box under the car's path.
+		GameObject floor = new GameObject("floor");
+		floor.layer = (int)Physics_layers.floor;
+		BoxCollider road = floor.AddComponent<BoxCollider>();
+		road.center = new Vector3(0, -1, level_length / 2);
+		road.size = new Vector3(10, 1, level_length + 100);
+		// A zombie on the road and a fuel checkpoint.
+		AddZombie(new Vector3(0, 0, 40));
+		GameObject checkpoint = new GameObject("checkpoint");
+		checkpoint.tag = "checkpoint_endless";
+		checkpoint.transform.position = new Vector3(0, 0, 100);
+		checkpoint.AddComponent<BoxCollider>().isTrigger = true;
+		Add<Checkpoint>(checkpoint);
+		// The finish: the plain gates on lvl_1, a barge on lvl_2, a helicopter on lvl_3.
+		FinishType type = name == "lvl_2" ? FinishType.barge : name == "lvl_3" ? FinishType.mi6 : FinishType.Gates;
+		GameObject finish = new GameObject("finish");
+		finish.transform.position = new Vector3(0, 0, level_length);
+		finish.AddComponent<BoxCollider>().isTrigger = true;
+		Finish script = finish.AddComponent<Finish>();
+		script.type = type;
+		script.obj_for_activate = type == FinishType.Gates ? null : FinishObject(type);
+		Engine.FillReferences(script);
+	}
+
+	public static Zombie AddZombie(Vector3 position, ZombieType type = ZombieType.walk)
+	{
+		GameObject go = new GameObject("zombie_walk");
+		go.tag = "zombie";
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		Zombie zombie = go.AddComponent<Zombie>();
+		zombie.type = type;
+		zombie.ztr = go.transform;
+		zombie.impulse = 0.2f;
+		Engine.FillReferences(zombie);
+		// Zombies stand idle until a camera sees them.
+		zombie.enabled = false;
+		ZombiePartsAccessor parts = go.AddComponent<ZombiePartsAccessor>();
+		parts.zombie = zombie;
+		parts.root_obj = go;
+		Engine.FillReferences(parts);
+		return zombie;
+	}
+
+	// The object a finish of that type sets off, its script switched off until the finish runs it
+	// (the airplane's runs by its own trigger).
+	public static GameObject FinishObject(FinishType type)
+	{
+		GameObject go = new GameObject("finish_" + type);
+		go.transform.position = new Vector3(0, 0, level_length + 10);
+		MonoBehaviour script;
+		switch (type)
+		{
+			case FinishType.barge:
+				script = Add<Barge>(go);
+				((Barge)script).finish_stop.position = new Vector3(0, 0, level_length + 5);
+				break;
+			case FinishType.mi6:
+				go.AddComponent<AudioSource>();
+				script = Add<Helicopter>(go);
+				break;
+			case FinishType.air_balloon:
+				script = Add<AirBalloon>(go);
+				go.transform.position = new Vector3(0, 10, level_length + 10);
+				// The door stands open at 90 degrees and turns shut.
+				((AirBalloon)script).door_trans.localRotation = Quaternion.Euler(0, 0, 90);
+				break;
+			case FinishType.space_rocket:
+				script = Add<SpaceRocket>(go);
+				break;
+			case FinishType.plane_an_72:
+				go.AddComponent<BoxCollider>().isTrigger = true;
+				return Add<AirplaneFinish>(go).gameObject;
+			default:
+				return go;
+		}
+		script.enabled = false;
+		return go;
+	}
+
+	// The services' race content: the race music, the zombies' roars, the blood splashes, the wheels' dust, the camera that takes the race's picture and the zombie prefab the airplane finish spawns.
+	static void RaceData(Main main)
+	{
+		main.GetComponent<SoundScript>().RaceMusicClip = new[] { new AudioClip() };
+		main.GetComponent<SoundScript>().ZombieRoarClips = new[] { new AudioClip(), new AudioClip() };
+		main.zombie_run_reverse_prefab = Engine.Prefab(() => AddZombie(Vector3.zero, ZombieType.run).gameObject);
+		main.blood_small = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_small"));
+		main.blood_big = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_big"));
+		main.GetComponentInChildren<Screenshoter>().renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera", typeof(Camera)));
+		main.bullet_trail = Engine.Prefab(() => Pooled<objDestructorTrail>("bullet_trail"));
+		main.bullet_impact_ground = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("bullet_impact_ground"));
+		main.expl_very_small_fast = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_very_small_fast"));
+		main.expl_very_big_fast = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_very_big_fast"));
+		main.expl_plus_small = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_small"));
+		main.expl_plus_big = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_big"));
+		main.wheels_dust = Engine.Prefab(() => new GameObject("wheels_dust", typeof(ParticleSystem)));
+		for (int i = 0; i < main.zombie_parts_array.Length; i++)
+			main.zombie_parts_array[i] = Engine.Prefab(() => new GameObject("zombie_parts"));
+	}
+
+	// An effect that waits hidden in its pool until the car shows it.
+	static GameObject Pooled<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name, typeof(MeshRenderer), typeof(ParticleSystem));
+		T effect = go.AddComponent<T>();
+		if (effect is objDestructorTrail trail)
+			trail.trans = go.transform;
+		if (effect is WFX_AutoDestructShuriken shuriken)
+		{
+			shuriken.trans = go.transform;
+			shuriken.OnlyDeactivate = true;
+		}
+		go.SetActive(false);
+		return go;
+	}
+
+	// The menu's race windows: touch buttons on the gameplay window, the stars and task lines of the map
+	// panel, loader and results, the help pages, and the levels' stars and tasks (kill zombies, flips, birds).
+	static void RaceMenu(Menu menu)
+	{
+		string[] names = { "butt_accel", "butt_fire", "butt_nitro", "butt_pause", "butt_tilt_left", "butt_tilt_right" };
+		Button[] buttons = { menu.butt_accel, menu.butt_fire, menu.butt_nitro, menu.butt_pause, menu.butt_tilt_left, menu.butt_tilt_right };
+		for (int i = 0; i < names.Length; i++)
+		{
+			GameObject go = new GameObject(names[i]);
+			go.layer = 8;
+			go.transform.SetParent(menu.w_gameplay.transform);
+			go.transform.position = menu.cam_menu.transform.position + new Vector3(-2.5f + i, -3, 1);
+			buttons[i].col = go.AddComponent<BoxCollider>();
+			buttons[i].trans = go.transform;
+		}
+		// The hints over the race, one for each HintType, hidden until shown.
+		menu.hints_instance = new objDestructorHints[7];
+		for (int i = 0; i < menu.hints_instance.Length; i++)
+		{
+			GameObject go = new GameObject("hint_" + (HintType)i);
+			go.transform.SetParent(menu.w_gameplay.transform);
+			go.AddComponent<MeshRenderer>();
+			menu.hints_instance[i] = Add<objDestructorHints>(go);
+			menu.hints_instance[i].type = (HintType)i;
+			go.SetActive(false);
+		}
+		menu.lvl_stars = Blanks<Renderer>(menu.w_map, "lvl_star", 3);
+		menu.loader_lvl_stars = Blanks<Renderer>(menu.w_loader, "loader_star", 3);
+		menu.complete_stars = Blanks<Renderer>(menu.w_complete, "complete_star", 3);
+		menu.map_panel_tasks = TaskLines(menu.w_map);
+		menu.loader_panel_tasks = TaskLines(menu.w_loader);
+		menu.map_tasks_textures = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		menu.help_items = new HelpItem[8];
+		for (int i = 0; i < menu.help_items.Length; i++)
+		{
+			menu.help_items[i] = new HelpItem { type = (HelpPage)i };
+			menu.help_items[i].go = new GameObject("help_page_" + i);
+			menu.help_items[i].go.transform.SetParent(menu.w_help.transform);
+		}
+		foreach (Level level in menu.levels)
+		{
+			// Each level marker holds its button, named lvl_1 as the code reads every level's.
+			level.name = "level_" + level.id;
+			GameObject button = new GameObject("lvl_1");
+			button.transform.SetParent(level.transform);
+			level.stars = Blanks<Renderer>(level, "star", 3);
+			level.tasks = new[] {
+				new LevelTasks { type = TaskType.ZombiesKill, count = 1 },
+				new LevelTasks { type = TaskType.Flips, count = 1 },
+				new LevelTasks { type = TaskType.BirdsKill, count = 1 } };
+		}
+		// The go buttons of the map panel and the garage: on their windows, drawn and tappable.
+		menu.map_go.transform.SetParent(menu.w_map.transform);
+		menu.map_go_with_ghost.transform.SetParent(menu.w_map.transform);
+		menu.butt_go.transform.SetParent(menu.w_garage.transform);
+		foreach (GameObject go in new[] { menu.map_go, menu.map_go_with_ghost, menu.butt_go })
+		{
+			go.AddComponent<MeshRenderer>();
+			go.AddComponent<BoxCollider>();
+			go.layer = 8;
+		}
+		menu.lvl_panel_replay_bg.gameObject.AddComponent<MeshRenderer>();
+		// No road leads to the first level.
+		menu.levels[0].road_renderer = null;
+	}
+
+	// A player's tap on that very button: it stands in front of the menu camera with a collider on the menu's
+	// raycast layer while a touch begins and ends on it, then goes back to its place.
+	public static void Tap(GameObject button)
+	{
+		if (button.GetComponent<Collider>() == null)
+			button.AddComponent<BoxCollider>();
+		button.layer = 8;
+		Camera cam = Menu.I.cam_menu;
+		Vector3 place = button.transform.position;
+		button.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
+		Vector2 point = cam.WorldToScreenPoint(button.transform.position);
+		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
+		Engine.Frame();
+		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
+		Engine.Frame();
+		if (button)
+			button.transform.position = place;
+	}
+
+	// A finger put down on the named race button and held there (Release lifts it).
+	public static void Hold(string button)
+	{
+		Transform tr = GameObject.Find(button).transform;
+		Input.SetTouches(new Touch { position = Menu.I.cam_menu.WorldToScreenPoint(tr.position), phase = TouchPhase.Began });
+	}
+
+	public static void Release()
+	{
+		Touch[] touches = Input.touches;
+		for (int i = 0; i < touches.Length; i++)
+			touches[i].phase = TouchPhase.Ended;
+		Input.SetTouches(touches);
+	}
+
+	// The physics' part, played by the host: while a finger holds the throttle, the started car rolls on along the
+	// road at speed (metres a second) for the frames, and each trigger it reaches gets OnTriggerEnter both ways
+	// (the car's and the trigger's), as the engine sends them.
+	public static void Drive(int frames, float speed = 20f)
+	{
+		Hold("butt_accel");
+		for (int i = 0; i < frames; i++)
+		{
+			CarController car = CarController.I;
+			if (car != null && CarController.is_started && !CarController.is_gameover)
+			{
+				float from = car.mytrans.position.z;
+				car.rig.velocity = car.mytrans.forward * speed;
+				car.mytrans.position += car.mytrans.forward * speed * Time.deltaTime;
+				float to = car.mytrans.position.z;
+				foreach (Collider col in UnityEngine.Object.FindObjectsOfType<Collider>())
+					if (col.isTrigger && col.enabled && col.gameObject.activeInHierarchy && from < col.bounds.min.z && to >= col.bounds.min.z)
+					{
+						car.SendMessage("OnTriggerEnter", col);
+						col.SendMessage("OnTriggerEnter", car.GetComponentInChildren<Collider>(), SendMessageOptions.DontRequireReceiver);
+					}
+			}
+			Engine.Frame();
+		}
+		Release();
+		Engine.Frame();
+	}
+
+	static T[] Blanks<T>(Component parent, string name, int count) where T : Component
+	{
+		T[] list = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = new GameObject(name + "_" + i);
+			go.transform.SetParent(parent.transform);
+			list[i] = typeof(T) == typeof(Renderer) ? (T)(Component)go.AddComponent<MeshRenderer>() : go.AddComponent<T>();
+		}
+		return list;
+	}
+
+	static LevelTaskGUI[] TaskLines(Component parent)
+	{
+		LevelTaskGUI[] lines = new LevelTaskGUI[3];
+		for (int i = 0; i < lines.Length; i++)
+		{
+			GameObject go = new GameObject("task_" + i);
+			go.transform.SetParent(parent.transform);
+			lines[i] = new LevelTaskGUI { icon = go.AddComponent<MeshRenderer>(), text = go.AddComponent<TextMesh>() };
+		}
+		return lines;
+	}
+}
