@@ -69,7 +69,7 @@ public static partial class Scenes
 		{
 			case FinishType.barge:
 				script = Add<Barge>(go);
-				((Barge)script).finish_stop.position = new Vector3(0, 0, level_length + 5);
+				((Barge)script).finish_stop.position = new Vector3(0, 0, level_length - 5);
 				break;
 			case FinishType.mi6:
 				go.AddComponent<AudioSource>();
@@ -83,8 +83,11 @@ public static partial class Scenes
 				break;
 			case FinishType.space_rocket:
 				script = Add<SpaceRocket>(go);
+				((SpaceRocket)script).big_dust.AddComponent<ParticleSystem>();
 				break;
 			case FinishType.plane_an_72:
+				// The plane stands open on the road just before the finish line; the car drives into it.
+				go.transform.position = new Vector3(0, 0, level_length - 1);
 				go.AddComponent<BoxCollider>().isTrigger = true;
 				return Add<AirplaneFinish>(go).gameObject;
 			default:
@@ -94,7 +97,7 @@ public static partial class Scenes
 		return go;
 	}
 
-	// The services' race content: the race music, the zombies' roars, the blood splashes, the wheels' dust, the camera that takes the race's picture and the zombie prefab the airplane finish spawns.
+	// The services' race content: the race music, the zombies' roars, the blood splashes, a killed zombie's parts, the wheels' dust, the camera that takes the race's picture, the gun's targets (the default layer) and the zombie prefab the airplane finish spawns.
 	static void RaceData(Main main)
 	{
 		main.GetComponent<SoundScript>().RaceMusicClip = new[] { new AudioClip() };
@@ -103,6 +106,7 @@ public static partial class Scenes
 		main.blood_small = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_small"));
 		main.blood_big = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_big"));
 		main.GetComponentInChildren<Screenshoter>().renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera", typeof(Camera)));
+		main.fire_layers = 1;
 		main.bullet_trail = Engine.Prefab(() => Pooled<objDestructorTrail>("bullet_trail"));
 		main.bullet_impact_ground = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("bullet_impact_ground"));
 		main.expl_very_small_fast = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_very_small_fast"));
@@ -111,7 +115,7 @@ public static partial class Scenes
 		main.expl_plus_big = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_big"));
 		main.wheels_dust = Engine.Prefab(() => new GameObject("wheels_dust", typeof(ParticleSystem)));
 		for (int i = 0; i < main.zombie_parts_array.Length; i++)
-			main.zombie_parts_array[i] = Engine.Prefab(() => new GameObject("zombie_parts"));
+			main.zombie_parts_array[i] = Engine.Prefab(() => Add<ZombieParts>(new GameObject("zombie_parts")).gameObject);
 	}
 
 	// An effect that waits hidden in its pool until the car shows it.
@@ -145,6 +149,9 @@ public static partial class Scenes
 			buttons[i].col = go.AddComponent<BoxCollider>();
 			buttons[i].trans = go.transform;
 		}
+		menu.fuel_nitro_max_scale = 1;
+		// Leaving the pause goes back to the race.
+		menu.w_pause.back_window = menu.w_gameplay;
 		// The hints over the race, one for each HintType, hidden until shown.
 		menu.hints_instance = new objDestructorHints[7];
 		for (int i = 0; i < menu.hints_instance.Length; i++)
@@ -192,6 +199,11 @@ public static partial class Scenes
 			go.layer = 8;
 		}
 		menu.lvl_panel_replay_bg.gameObject.AddComponent<MeshRenderer>();
+		// The garage on the way to the race: its car arrows and health bar are drawn.
+		menu.arrow_car_prev.AddComponent<MeshRenderer>();
+		menu.arrow_car_next.AddComponent<MeshRenderer>();
+		menu.car_hp_progress.gameObject.AddComponent<MeshRenderer>();
+		menu.car_hp_value.gameObject.AddComponent<MeshRenderer>();
 		// No road leads to the first level.
 		menu.levels[0].road_renderer = null;
 	}

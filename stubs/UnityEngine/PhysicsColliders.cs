@@ -161,7 +161,7 @@ namespace UnityEngine
 			get { return new Vector3(m_radius * 2f, m_radius * 2f, m_radius * 2f); }
 		}
 
-		// Nothing touches the ground, so the wheel hangs at full suspension droop.
+		// The wheel is not simulated: it hangs at full suspension droop.
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)
 		{
 			Transform t = transform;
@@ -169,10 +169,18 @@ namespace UnityEngine
 			quat = t.rotation;
 		}
 
+		// The wheel touches what lies under it within its suspension travel and radius (other wheels and
+		// triggers aside), as the engine's wheel probe finds the ground.
 		public bool GetGroundHit(out WheelHit hit)
 		{
 			hit = new WheelHit();
-			return false;
+			RaycastHit ground;
+			if (!enabled || !Physics.Raycast(transform.position, -transform.up, out ground, m_suspensionDistance + m_radius, ~(1 << gameObject.layer))
+				|| ground.collider.isTrigger)
+				return false;
+			hit.collider = ground.collider;
+			hit.point = ground.point;
+			return true;
 		}
 	}
 }

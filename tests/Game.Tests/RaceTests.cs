@@ -1,0 +1,358 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The race (jobs 9, 10, 11, 24 and the race tutorial of 23): started from the map as a player starts it, the car
+// driven by the touch buttons, the physics' part played by Scenes.Drive (the car rolls on, triggers get
+// OnTriggerEnter) and by moving the car.
+public class RaceTests
+{
+	// Boots to the main menu (then, with the game's save key known, level 0 is scored unless it is the one raced,
+	// so level 1 is open and its car is car 0, and the test's prefs are set), then main_play, the level's lvl_1 button, map_go and, past level 0, the garage's butt_go.
+	static void ToRace(int level, System.Action prefs = null)
+	{
+		PlayerPrefs.DeleteAll();
+		// The game's statics as a fresh start has them.
+		Menu.is_first_load_garage = true;
+		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = false;
+		Level.last_finished = -1;
+		Scenes.Register();
+		Engine.LoadNow("boot");
+		Engine.Run(300);
+		if (level > 0)
+			Main.SET_SecurePlayersPrefs("l0", 100);
+		prefs?.Invoke();
+		Tap("main_play");
+		Scenes.Tap(Menu.I.levels[level].transform.Find("lvl_1").gameObject);
+		Engine.Run(30);
+		Tap("map_go");
+		if (level > 0)
+			Tap("butt_go");
+		Engine.Run(180);
+		// The first race on level 1 opens with the intro window.
+		if (Menu.I.w_intro_2.gameObject.activeSelf)
+			Tap("intro_2_go");
+	}
+
+	// A menu button acts a tenth of a second after the tap.
+	static void Tap(string button)
+	{
+		Scenes.Tap(button);
+		Engine.Run(30);
+	}
+
+	static int Saved(string key)
+	{
+		return Main.GET_SecurePlayersPrefs(key, 0);
+	}
+
+	[Fact]
+	public void RaceStartsOnThrottleFuelDrainsCheckpointRefuelsKillsAndFlipsScoreAndTooSlowEndsIt()
+	{
+		ToRace(1);
+		Assert.Equal("lvl_2", SceneManager.GetActiveScene().name);
+		CarController car = CarController.I;
+		Engine.Run(60);
+		Assert.False(CarController.is_started);
+
+		Scenes.Drive(150);
+		Assert.True(CarController.is_started);
+		Assert.True(SoundScript.RaceMusic.isPlaying);
+		// 600 of 1500 at the start, less after 2.5 s of throttle; the zombie at 40 m paid 5.
+		float fuel_shown = Menu.I.fuel_bar.localScale.x;
+		Assert.InRange(fuel_shown, 0.25f, 0.39f);
+		Assert.Equal("5", Menu.I.coins_label_gameplay.tm.text);
+		Assert.Null(GameObject.Find("zombie_walk"));
+
+		Scenes.Drive(180);
+		Assert.True(Menu.I.fuel_bar.localScale.x > fuel_shown + 0.1f);
+
+		// A front flip in the air, paid on landing.
+		Vector3 road = car.mytrans.position;
+		car.mytrans.position = road + Vector3.up * 5;
+		car.mytrans.rotation = Quaternion.Euler(0, 180, 180);
+		Engine.Run(5);
+		car.mytrans.rotation = Quaternion.Euler(335, 0, 0);
+		Engine.Run(5);
+		car.mytrans.rotation = Quaternion.identity;
+		car.mytrans.position = road;
+		Engine.Run(5);
+		Assert.Equal("35", Menu.I.coins_label_gameplay.tm.text);
+
+		// Stopped, the car is too slow: a hint, then the race ends with its results.
+		car.rig.velocity = Vector3.zero;
+		Engine.Run(300);
+		Assert.Equal(Translate.I.DoTranslate("TOO_SLOW").ToUpper(), Menu.I.hints_instance[(int)HintType.big_top].tm.text);
+		Engine.Run(200);
+		Assert.True(CarController.is_gameover);
+		Assert.False(CarController.is_finished);
+		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+		Assert.Equal("35", Menu.I.complete_points_label.text);
+	}
+
+	[Fact]
+	public void ThrottleBrakeTiltNitroAndFireDriveTheCar()
+	{
+		ToRace(1, () =>
+		{
+			Main.SET_SecurePlayersPrefs("c0nit", 1);
+			Main.SET_SecurePlayersPrefs("c0gun", 1);
+		});
+		CarController car = CarController.I;
+		WheelCollider[] wheels = car.GetComponentsInChildren<WheelCollider>();
+		Scenes.Drive(60);
+		Scenes.Hold("butt_accel");
+		Engine.Run(2);
+		Assert.All(wheels, w => Assert.True(w.motorTorque > 0 && w.brakeTorque == 0));
+		// Let go at speed: no motor, a light brake.
+		Scenes.Release();
+		Engine.Run(4);
+		Assert.All(wheels, w => Assert.True(w.motorTorque == 0 && w.brakeTorque > 0));
+
+		Input.acceleration = new Vector3(0.5f, 0, 0);
+		Engine.Run(2);
+		Input.acceleration = Vector3.zero;
+		Assert.True(car.rig.angularVelocity.x > 0);
+
+		float speed = car.rig.velocity.z;
+		float nitro_shown = Menu.I.nitro_bar.localScale.x;
+		Scenes.Hold("butt_nitro");
+		Engine.Run(30);
+		Scenes.Release();
+		Engine.Frame();
+		Assert.True(car.rig.velocity.z > speed);
+		Assert.True(Menu.I.nitro_bar.localScale.x < nitro_shown);
+
+		// The gun shoots the zombie 20 m ahead: one of 20 rounds spent, 5 points.
+		Assert.Equal("20", Menu.I.gun_ammo_label.text);
+		Scenes.Tap(Menu.I.butt_fire.trans.gameObject);
+		Engine.Run(30);
+		Assert.Equal("19", Menu.I.gun_ammo_label.text);
+		Assert.Null(GameObject.Find("zombie_walk"));
+		Assert.Equal("5", Menu.I.coins_label_gameplay.tm.text);
+	}
+
+	// The crash: a bomb the car runs into; the revive window offers a video.
+	static void Crash()
+	{
+		Scenes.Drive(60);
+		GameObject bomb = new GameObject("bomb");
+		bomb.tag = "bomb";
+		Collider col = bomb.AddComponent<BoxCollider>();
+		col.isTrigger = true;
+		bomb.AddComponent<DynamicAccessor>().is_can_revive = true;
+		CarController.I.SendMessage("OnTriggerEnter", col);
+	}
+
+	// Out of fuel: a slow crawl of 11 s empties the 600 of car 0, then the car stalls.
+	static void RunDry()
+	{
+		Scenes.Drive(660, 5f);
+		CarController.I.rig.velocity = Vector3.zero;
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void CrashOrEmptyTankOffersReviveAndTheWatchedVideoRestoresTheCar(bool crash)
+	{
+		ToRace(1);
+		if (crash)
+			Crash();
+		else
+			RunDry();
+		Engine.Run(200);
+		Assert.True(Menu.I.w_revive.gameObject.activeSelf);
+		Assert.True(CarController.is_gameover);
+
+		AndroidJavaClass.NextVideoWatched = true;
+		Tap("rewarded_revive");
+		Assert.False(CarController.is_gameover);
+		Assert.Same(Menu.I.w_gameplay, WindowGUI.current);
+		Assert.All(CarController.I.GetComponentsInChildren<WheelCollider>(), w => Assert.True(w.enabled));
+		if (!crash)
+			Assert.True(Menu.I.fuel_bar.localScale.x > 0);
+	}
+
+	[Theory]
+	[InlineData("revive_cancel")]
+	[InlineData("rewarded_revive")]
+	public void ReviveCancelledOrVideoNotWatchedEndsTheRace(string button)
+	{
+		ToRace(1);
+		Crash();
+		Engine.Run(200);
+		Tap(button);
+		Engine.Run(150);
+		Assert.True(CarController.is_gameover);
+		Assert.False(Menu.I.w_revive.gameObject.activeSelf);
+		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+	}
+
+	[Fact]
+	public void FinishSavesPointsDistanceTasksAndCoinsFillsTheResultsAndExitsToTheMap()
+	{
+		ToRace(1);
+		Scenes.Drive(600);
+		Assert.True(CarController.is_finished);
+		Engine.Run(400);
+		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+		Assert.Equal(5, Saved("l1"));
+		Assert.Equal(Scenes.level_length, Saved("l1d"));
+		Assert.Equal(1, Saved("l1t" + (int)TaskType.ZombiesKill));
+		Assert.Equal(5, Saved("co"));
+		Assert.Equal("5", Menu.I.complete_points_label.text);
+		Assert.Equal("1/1", Menu.I.complete_kill_zombies_label.text);
+		Assert.Equal("5", Menu.I.complete_coins_label.text);
+		Assert.True(Menu.I.mission_complete_stamp.gameObject.activeSelf);
+		Assert.True(Menu.I.new_record_stamp.activeSelf);
+		// One task of three done: one star lit.
+		Assert.Equal(1, Menu.I.levels[1].GetCurrentStars());
+		Assert.Equal(Menu.I.color_red_text, Menu.I.complete_stars[0].material.color);
+		Assert.NotEqual(Menu.I.color_red_text, Menu.I.complete_stars[1].material.color);
+
+		Tap("complete_to_garage");
+		Engine.Run(180);
+		Assert.Equal("garage", SceneManager.GetActiveScene().name);
+		Assert.Same(Menu.I.w_map, WindowGUI.current);
+	}
+
+	[Theory]
+	[InlineData(FinishType.Gates)]
+	[InlineData(FinishType.barge)]
+	[InlineData(FinishType.mi6)]
+	[InlineData(FinishType.air_balloon)]
+	[InlineData(FinishType.space_rocket)]
+	[InlineData(FinishType.plane_an_72)]
+	public void EachFinishSceneObjectRuns(FinishType type)
+	{
+		ToRace(1);
+		Finish finish = GameObject.Find("finish").GetComponent<Finish>();
+		GameObject obj = null;
+		Engine.Build(() => obj = Scenes.FinishObject(type));
+		finish.type = type;
+		finish.obj_for_activate = type == FinishType.plane_an_72 ? null : obj;
+		Vector3 start = obj.transform.position;
+		Scenes.Drive(600);
+		Engine.Run(1200);
+		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+		switch (type)
+		{
+			case FinishType.barge:
+				Assert.True(obj.transform.position.z > start.z);
+				break;
+			case FinishType.mi6:
+			case FinishType.space_rocket:
+				Assert.True(obj.transform.position.y > start.y);
+				break;
+			case FinishType.air_balloon:
+				Assert.True(obj.GetComponent<AirBalloon>().is_move_up);
+				break;
+			case FinishType.plane_an_72:
+				// Five zombies ran at the plane, which flew off after 15 s.
+				Assert.Equal(5, Object.FindObjectsOfType<Zombie>().Count(z => z.type == ZombieType.run));
+				Assert.False(obj.activeSelf);
+				break;
+		}
+	}
+
+	[Theory]
+	[InlineData(0, 0, 5, 1, true)]
+	[InlineData(1000, 3, 1000, 3, false)]
+	public void PointsAndTasksAreSavedOnlyWhenBetter(int points_before, int kills_before, int points_after, int kills_after, bool record)
+	{
+		ToRace(1, () =>
+		{
+			Main.SET_SecurePlayersPrefs("l1", points_before);
+			Main.SET_SecurePlayersPrefs("l1t" + (int)TaskType.ZombiesKill, kills_before);
+		});
+		Scenes.Drive(600);
+		Engine.Run(400);
+		Assert.Equal(points_after, Saved("l1"));
+		Assert.Equal(kills_after, Saved("l1t" + (int)TaskType.ZombiesKill));
+		Assert.Equal(record, Menu.I.new_record_stamp.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false, 5)]
+	[InlineData(true, 10)]
+	public void TheDoublerDoublesTheCoins(bool doubler, int coins)
+	{
+		ToRace(1);
+		Menu.is_coins_doubler = doubler;
+		Scenes.Drive(600);
+		Engine.Run(400);
+		Menu.is_coins_doubler = false;
+		Assert.Equal(coins, Saved("co"));
+		Assert.Equal(doubler, Menu.I.complete_coins_doubler_icon.activeSelf);
+	}
+
+	[Fact]
+	public void NoGlobalFuelLeftRefusesTheRace()
+	{
+		ToRace(1, () => Main.SET_SecurePlayersPrefs("gf", 0));
+		Assert.Equal("garage", SceneManager.GetActiveScene().name);
+		Assert.True(Menu.I.w_fuel_low.gameObject.activeSelf);
+		Assert.Equal(0, Fuel.GetGlobalFuel());
+	}
+
+	[Fact]
+	public void PauseStopsTimeResumesRestartsAndExits()
+	{
+		ToRace(1);
+		Scenes.Drive(30);
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Same(Menu.I.w_pause, WindowGUI.current);
+		Tap("pause_cancel");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Same(Menu.I.w_gameplay, WindowGUI.current);
+
+		int fuel = Fuel.GetGlobalFuel();
+		CarController first = CarController.I;
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.Equal(0f, Time.timeScale);
+		Tap("restart_without_fuel");
+		Engine.Run(60);
+		Assert.NotSame(first, CarController.I);
+		Assert.False(CarController.is_started);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(fuel, Fuel.GetGlobalFuel());
+
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
+		Tap("restart_with_fuel");
+		Engine.Run(60);
+		Assert.Equal(fuel - 1, Fuel.GetGlobalFuel());
+
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
+		Tap("pause_to_garage");
+		Engine.Run(180);
+		Assert.Equal("garage", SceneManager.GetActiveScene().name);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void TutorialPagesShowOnTheTutorialLevelAndAreSavedCompleted()
+	{
+		ToRace(0);
+		Assert.Equal("lvl_1", SceneManager.GetActiveScene().name);
+		Assert.Same(Menu.I.w_help, WindowGUI.current_child);
+		Assert.Equal(0, Menu.auto_tutorial_index);
+
+		Scenes.Drive(60);
+		Assert.Equal(1, Saved("h0"));
+		// Past 33 m the fire page stops time until the player fires.
+		Scenes.Drive(120);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal((int)HelpPage.fire, Menu.auto_tutorial_index);
+		Assert.Same(Menu.I.w_help, WindowGUI.current_child);
+		Assert.Equal(0, Saved("h1"));
+		Engine.Run(100);
+		Scenes.Tap(Menu.I.butt_fire.trans.gameObject);
+		Assert.Equal(1, Saved("h1"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
