@@ -17,6 +17,8 @@ public class RaceTests
 		Menu.is_first_load_garage = true;
 		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = false;
 		Level.last_finished = -1;
+		// The ads bridge makes its answer object once, in the engine that first asks for it.
+		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
