@@ -115,14 +115,14 @@ public static partial class Scenes
 		main.expl_plus_big = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_big"));
 		main.wheels_dust = Engine.Prefab(() => new GameObject("wheels_dust", typeof(ParticleSystem)));
 		for (int i = 0; i < main.zombie_parts_array.Length; i++)
-			main.zombie_parts_array[i] = Engine.Prefab(() => Add<ZombieParts>(new GameObject("zombie_parts")).gameObject);
+			main.zombie_parts_array[i] = Engine.Prefab(() => Pooled<ZombieParts>("zombie_parts"));
 	}
 
 	// An effect that waits hidden in its pool until the car shows it.
 	static GameObject Pooled<T>(string name) where T : Component
 	{
 		GameObject go = new GameObject(name, typeof(MeshRenderer), typeof(ParticleSystem));
-		T effect = go.AddComponent<T>();
+		T effect = Add<T>(go);
 		if (effect is objDestructorTrail trail)
 			trail.trans = go.transform;
 		if (effect is WFX_AutoDestructShuriken shuriken)

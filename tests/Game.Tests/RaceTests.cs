@@ -6,19 +6,30 @@ using Xunit;
 // The race (jobs 9, 10, 11, 24 and the race tutorial of 23): started from the map as a player starts it, the car
 // driven by the touch buttons, the physics' part played by Scenes.Drive (the car rolls on, triggers get
 // OnTriggerEnter) and by moving the car.
-public class RaceTests
+public class RaceTests : System.IDisposable
 {
+	// The game's statics that a race changes, as a fresh start has them (before each race and after it, for the
+	// tests that follow).
+	static void Fresh()
+	{
+		Menu.is_first_load_garage = true;
+		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = Menu.is_show_intro_1 = false;
+		Level.last_finished = -1;
+		// The ads bridge makes its answer object once, in the engine that first asks for it.
+		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+	}
+
+	public void Dispose()
+	{
+		Fresh();
+	}
+
 	// Boots to the main menu (then, with the game's save key known, level 0 is scored unless it is the one raced,
 	// so level 1 is open and its car is car 0, and the test's prefs are set), then main_play, the level's lvl_1 button, map_go and, past level 0, the garage's butt_go.
 	static void ToRace(int level, System.Action prefs = null)
 	{
 		PlayerPrefs.DeleteAll();
-		// The game's statics as a fresh start has them.
-		Menu.is_first_load_garage = true;
-		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = false;
-		Level.last_finished = -1;
-		// The ads bridge makes its answer object once, in the engine that first asks for it.
-		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		Fresh();
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
@@ -91,6 +102,24 @@ public class RaceTests
 		Assert.False(CarController.is_finished);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);
 		Assert.Equal("35", Menu.I.complete_points_label.text);
+	}
+
+	[Fact]
+	public void KillsWithinASecondMakeACombo()
+	{
+		ToRace(1);
+		// Three zombies in 4 m, then the level's at 40 m after the combo's second: it pays half the combo.
+		Engine.Build(() =>
+		{
+			Scenes.AddZombie(new Vector3(0, 0, 10));
+			Scenes.AddZombie(new Vector3(0, 0, 12));
+			Scenes.AddZombie(new Vector3(0, 0, 14));
+		});
+		Scenes.Drive(60);
+		Assert.Equal("15", Menu.I.coins_label_gameplay.tm.text);
+		Assert.Equal((Translate.I.DoTranslate("COMBO") + " (x3)").ToUpper(), Menu.I.hints_instance[(int)HintType.combo].tm.text);
+		Scenes.Drive(90);
+		Assert.Equal("25", Menu.I.coins_label_gameplay.tm.text);
 	}
 
 	[Fact]
