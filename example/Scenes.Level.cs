@@ -230,8 +230,10 @@ public static partial class Scenes
 	// A finger put down on the named race button and held there (Release lifts it).
 	public static void Hold(string button)
 	{
-		Transform tr = GameObject.Find(button).transform;
-		Input.SetTouches(new Touch { position = Menu.I.cam_menu.WorldToScreenPoint(tr.position), phase = TouchPhase.Began });
+		GameObject go = GameObject.Find(button);
+		// No race on screen, no button to hold.
+		if (go != null)
+			Input.SetTouches(new Touch { position = Menu.I.cam_menu.WorldToScreenPoint(go.transform.position), phase = TouchPhase.Began });
 	}
 
 	public static void Release()
