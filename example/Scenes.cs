@@ -17,7 +17,7 @@ public static partial class Scenes
 		Engine.AddScene("boot", () => new GameObject("boot").AddComponent<LoadMainMenuWhenStart>());
 		Engine.AddScene("garage", Garage);
 		foreach (string name in level_scenes)
-			Engine.AddScene(name, () => new GameObject(name));
+			Engine.AddScene(name, () => LevelScene(name));
 		RegisterStory();
 	}
 
@@ -49,8 +49,8 @@ public static partial class Scenes
 		Add<Purchaser>(data);
 		Add<MyNotifications>(data);
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
-		data.GetComponentInChildren<Screenshoter>(true).renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera").AddComponent<Camera>().gameObject);
 		Add<ReplayController>(data);
+		RaceData(main);
 		return data;
 	}
 
@@ -69,6 +69,8 @@ public static partial class Scenes
 			for (int i = 0; i < controller.decals.Length; i++)
 				controller.decals[i] = Renderers(car, "decal", 1)[0].gameObject.AddComponent<Decal>();
 			controller.decals_textures = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+			controller.min_fuel = 600;
+			controller.max_fuel = 1500;
 			Engine.FillReferences(controller);
 			return car;
 		});
@@ -238,6 +240,7 @@ public static partial class Scenes
 		Engine.FillReferences(menu.fps_counter.AddComponent<FPSCounter>());
 		menu.test_logs.gameObject.AddComponent<LogsScroll>();
 		menu.test_logs.gameObject.SetActive(false);
+		RaceMenu(menu);
 	}
 
 	// The shop's packs d1..d11, each sold as the store product "donate_pack_" + its number.
@@ -282,18 +285,6 @@ public static partial class Scenes
 			if (window != null)
 				go.transform.SetParent(window.transform);
 		}
-		if (go.GetComponent<Collider>() == null)
-			go.AddComponent<BoxCollider>();
-		go.layer = 8;
-		Camera cam = Menu.I.cam_menu;
-		Vector3 old_position = go.transform.position;
-		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
-		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
-		Engine.Frame();
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
-		Engine.Frame();
-		// Back to its place, out of the way of the next tap.
-		go.transform.position = old_position;
+		Tap(go);
 	}
 }
