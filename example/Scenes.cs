@@ -4,7 +4,7 @@ using UnityEngine;
 // The scenes the game loads, built as the saved scenes would hold them: the game's own components, their
 // references filled with blank objects by the engine's helper, and the content a job needs (cars, levels,
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
-public static class Scenes
+public static partial class Scenes
 {
 	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3" };
 
@@ -38,7 +38,7 @@ public static class Scenes
 		for (int i = 0; i < main.cars.Length; i++)
 			main.cars[i] = new Car { name = "car_" + i, price = i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
 		Engine.FillReferences(main);
-		Add<SoundScript>(data);
+		Add<SoundScript>(data).RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
 		Add<Fuel>(data);
 		Add<BridgePHP>(data);
 		Add<Translate>(data);
@@ -57,6 +57,7 @@ public static class Scenes
 		{
 			GameObject car = new GameObject("car_" + id);
 			car.AddComponent<Rigidbody>();
+			car.AddComponent<AudioSource>();
 			CarController controller = car.AddComponent<CarController>();
 			controller.wheel_low = Blanks(car, "wheel_low", 4);
 			controller.wheel_middle = Blanks(car, "wheel_middle", 4);
@@ -150,11 +151,15 @@ public static class Scenes
 			go.AddComponent<BoxCollider>();
 		go.layer = 8;
 		Camera cam = Menu.I.cam_menu;
+		Vector3 old_position = go.transform.position;
 		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
 		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
 		Engine.Frame();
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
 		Engine.Frame();
+		// The button goes back, so it does not stand in front of the next one tapped.
+		if (go)
+			go.transform.position = old_position;
 	}
 }
