@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Job 15: the ghost replay. A race records the car's path (SplineController.path_recording, five samples a
+// second); ReplayController.GenerateJsonPath writes it as text, saved with the level; map_go_with_ghost starts
+// a race against a chosen replay, whose ghost car (the SplineController the ghost gets) follows that path and
+// vanishes at its end.
+public class GhostTests
+{
+	static readonly CarPath[] recorded =
+	{
+		new CarPath { y = 0.123f, z = 0f, a = 0 },
+		new CarPath { y = 0.5f, z = 4.567f, a = 12 },
+		new CarPath { y = 1.25f, z = 9.999f, a = -30 },
+		new CarPath { y = -0.5f, z = 15f, a = 359 },
+	};
+
+	static void Record()
+	{
+		SplineController.path_recording.Clear();
+		SplineController.path_recording.AddRange(recorded);
+	}
+
+	[Fact]
+	public void RecordedPathRoundTripsThroughItsText()
+	{
+		MenuContent.Boot();
+		Record();
+		Level level = Menu.I.levels[1];
+		level.SetReplayPathTEMP(ReplayController.I.GenerateJsonPath());
+		string text = level.GetReplayPathTEMP();
+		Assert.Equal(string.Join("i", 0.12f, 0f, 0, 0.5f, 4.57f, 12, 1.25f, 10f, -30, -0.5f, 15f, 359), text);
+
+		// Read back as the ghost reads it: the same points, to two decimals.
+		ReplayController.current_replay = new Replay { path = text };
+		Engine.Build(() => new GameObject("ghost").AddComponent<SplineController>());
+		Engine.Frame();
+		Assert.Equal(recorded.Length, SplineController.path.Count);
+		for (int i = 0; i < recorded.Length; i++)
+		{
+			Assert.Equal(Mathf.Round(recorded[i].y * 100f) / 100f, SplineController.path[i].y);
+			Assert.Equal(Mathf.Round(recorded[i].z * 100f) / 100f, SplineController.path[i].z);
+			Assert.Equal(recorded[i].a, SplineController.path[i].a);
+		}
+	}
+
+	[Fact]
+	public void GhostFollowsTheChosenReplayAndVanishesAtItsEnd()
+	{
+		MenuContent.Boot();
+		Record();
+		Main.current_level = Menu.I.levels[1];
+		ReplayController.current_replay = new Replay { name = "rival", time = 300, path = ReplayController.I.GenerateJsonPath() };
+		MenuContent.Tap("map_go_with_ghost");
+		Assert.True(CarController.is_play_with_ghost);
+		Assert.Same(Menu.I.w_garage, WindowGUI.current);
+
+		// The ghost car of the race, and the race's start.
+		GameObject ghost = null;
+		Engine.Build(() => ghost = new GameObject("ghost_car").AddComponent<SplineController>().gameObject);
+		Engine.Frame();
+		Assert.Same(ghost.GetComponent<SplineController>(), SplineController.I);
+		SplineController.I.FollowSpline();
+		Assert.Equal(new Vector3(0f, 0.12f, 0f), ghost.transform.position);
+
+		// 0.2 s a point: at 0.4 s it is on the third point, and gone after 0.6 s, leaving its smoke there.
+		Engine.Run(24);
+		Assert.Equal(10f, ghost.transform.position.z, 1);
+		Engine.Run(20);
+		Assert.False(ghost);
+		GameObject smoke = GameObject.Find(Main.I.smoke_for_ghost.name + "(Clone)");
+		Assert.NotNull(smoke);
+		Assert.Equal(15f, smoke.transform.position.z, 2);
+	}
+}
