@@ -76,6 +76,7 @@ namespace UnityEngine
 			Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0.0f;
 			Time.timeScale = 1.0f;
 			Time.frameCount = 0;
+			SceneManager.ForgetHandlers();
 		}
 
 		internal static Scene ActiveScene
@@ -530,6 +531,12 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+		// A fresh engine has no handlers of the objects it forgot.
+		internal static void ForgetHandlers()
+		{
+			sceneLoaded = null;
+		}
 
 		internal static void RaiseSceneLoaded(Scene scene)
 		{

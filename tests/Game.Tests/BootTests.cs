@@ -21,6 +21,7 @@ public class BootTests
 	public void BootReachesTheMainMenuWithMusic()
 	{
 		PlayerPrefs.DeleteAll();
+		Menu.is_first_load_garage = true;
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);

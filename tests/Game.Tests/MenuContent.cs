@@ -14,6 +14,7 @@ public static class MenuContent
 		if (delete_prefs)
 			PlayerPrefs.DeleteAll();
 		Main.current_level = null;
+		Menu.is_first_load_garage = true;
 		CarController.is_play_with_ghost = false;
 		ReplayController.current_replay = null;
 		MyNotifications.active_notifications.Clear();
