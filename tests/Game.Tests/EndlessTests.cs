@@ -70,7 +70,16 @@ public class EndlessTests
 		level.zombie_run = Prefab("zombie_run");
 		level.barrels_boxes = Enumerable.Range(0, 3).Select(i => new EndlessLevel.Obstacles { go = Prefab("barrel_" + i) }).ToArray();
 		level.bus = new EndlessLevel.Obstacles { go = Prefab("bus") };
-		level.checkpoint = Prefab("checkpoint_endless");
+		level.checkpoint = Engine.Prefab(() =>
+		{
+			GameObject sign = new GameObject("checkpoint_endless");
+			sign.tag = "checkpoint_endless";
+			sign.AddComponent<BoxCollider>().isTrigger = true;
+			Checkpoint checkpoint = sign.AddComponent<Checkpoint>();
+			checkpoint.lamp = Scenes.Blanks(sign, "lamp", 1)[0];
+			checkpoint.lamp.SetActive(false);
+			return sign;
+		});
 		level.finish_go = Prefab("finish");
 		level.lvl_settings_parts = new[] { "desert", "city", "forest", "winter" }.Select(setting => new EndlessLevel.LvlSettingParts
 		{
@@ -178,8 +187,14 @@ public class EndlessTests
 			Assert.Equal(20 + 3 * round, level.current_parts);
 			Assert.True(level.current_part.transform.position.z > CarController.I.mytrans.position.z);
 		}
-		Assert.Equal((level.current_parts - 1) / 2, Clones("checkpoint_endless").Length);
+		GameObject[] checkpoints = Clones("checkpoint_endless");
+		Assert.Equal((level.current_parts - 1) / 2, checkpoints.Length);
 		Assert.Empty(Clones("finish"));
 		Assert.True(EndlessLevel.count_all_zombies > 0);
+
+		// The car drives through a checkpoint (the physics' trigger message): the car takes it, its lamp lights.
+		Assert.False(checkpoints[0].GetComponent<Checkpoint>().lamp.activeSelf);
+		CarController.I.SendMessage("OnTriggerEnter", checkpoints[0].GetComponent<Collider>());
+		Assert.True(checkpoints[0].GetComponent<Checkpoint>().lamp.activeSelf);
 	}
 }
