@@ -128,6 +128,8 @@ public static partial class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		// Left unset in the scene: their back buttons return to the window they were opened from.
+		menu.w_help.back_window = menu.w_achiements.back_window = null;
 	}
 
 	static void Garage()

@@ -12,7 +12,6 @@ public class AchievementTests
 	{
 		MenuContent.Boot(menu =>
 		{
-			menu.w_achiements.back_window = menu.w_main_menu;
 			menu.achievements = new[]
 			{
 				Achievement(menu, AchivType.ZOMBIES_KILL, 10),

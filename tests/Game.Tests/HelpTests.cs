@@ -11,7 +11,6 @@ public class HelpTests
 	{
 		MenuContent.Boot(menu =>
 		{
-			menu.w_help.back_window = menu.w_main_menu;
 			menu.help_items = new HelpItem[pages.Length];
 			for (int i = 0; i < pages.Length; i++)
 			{
