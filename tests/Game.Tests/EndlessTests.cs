@@ -12,7 +12,7 @@ public class EndlessTests
 {
 	const int random_level_id = 9;
 
-	static GameObject Part(string name, Material material = null)
+	static GameObject Part(string name)
 	{
 		GameObject go = new GameObject(name);
 		go.layer = 15;

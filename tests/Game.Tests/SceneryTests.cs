@@ -107,14 +107,15 @@ public class SceneryTests
 		s.crystal.StartDestroy();
 		Engine.Run(30);
 
-		// The car drives on: the background follows at its speed, the horizon part has laid its second part.
+		// The car drives on: the background follows at its speed; the horizon, the first of its kind, has laid its
+		// second part (hills, horizon and that copy).
 		for (int i = 0; i < 60; i++)
 		{
 			s.car.position += Vector3.forward;
 			Engine.Frame();
 		}
 		Assert.Equal((60 + 50 + 9) * 0.5f, s.hills.transform.position.z, 3);
-		Assert.Equal(2, Object.FindObjectsOfType<MoveBackground>().Length - 1);
+		Assert.Equal(3, Object.FindObjectsOfType<MoveBackground>().Length);
 		Assert.NotEqual(floating_start, s.floating.transform.position);
 		Assert.True(s.floating.transform.position.z < floating_start.z);
 		Assert.NotEqual(Quaternion.identity, s.rotating.transform.rotation);
