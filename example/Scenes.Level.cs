@@ -97,10 +97,9 @@ public static partial class Scenes
 		return go;
 	}
 
-	// The services' race content: the race music, the zombies' roars, the blood splashes, a killed zombie's parts, the wheels' dust, the camera that takes the race's picture, the gun's targets (the default layer) and the zombie prefab the airplane finish spawns.
+	// The services' race content: the zombies' roars, the blood splashes, a killed zombie's parts, the wheels' dust, the camera that takes the race's picture, the gun's targets (the default layer) and the zombie prefab the airplane finish spawns.
 	static void RaceData(Main main)
 	{
-		main.GetComponent<SoundScript>().RaceMusicClip = new[] { new AudioClip() };
 		main.GetComponent<SoundScript>().ZombieRoarClips = new[] { new AudioClip(), new AudioClip() };
 		main.zombie_run_reverse_prefab = Engine.Prefab(() => AddZombie(Vector3.zero, ZombieType.run).gameObject);
 		main.blood_small = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_small"));

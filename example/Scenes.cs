@@ -39,9 +39,7 @@ public static partial class Scenes
 		for (int i = 0; i < main.cars.Length; i++)
 			main.cars[i] = new Car { name = "car_" + i, price = i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
 		Engine.FillReferences(main);
-		SoundScript sound = data.AddComponent<SoundScript>();
-		sound.RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
-		Engine.FillReferences(sound);
+		Add<SoundScript>(data).RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
 		Add<Fuel>(data);
 		Add<BridgePHP>(data);
 		Add<Translate>(data);
