@@ -31,28 +31,22 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
 
-		/// <summary>The first enabled camera tagged "MainCamera", else the first enabled camera, else null.</summary>
+		/// <summary>The first enabled camera tagged "MainCamera", else null.</summary>
 		public static Camera main
 		{
 			get
 			{
-				Camera first = null;
 				foreach (GameObject go in Engine.objects.ToArray())
 				{
-					if (!go || !go.activeInHierarchy)
+					if (!go || !go.activeInHierarchy || !go.CompareTag("MainCamera"))
 						continue;
 					foreach (Component c in go.components)
 					{
 						if (c is Camera cam && cam && cam.enabled)
-						{
-							if (go.CompareTag("MainCamera"))
-								return cam;
-							if (first == null)
-								first = cam;
-						}
+							return cam;
 					}
 				}
-				return first;
+				return null;
 			}
 		}
 
