@@ -22,32 +22,17 @@ public class RatingTests
 		Engine.Run(300);
 	}
 
-	// A player's tap on this object: it stands in front of the menu camera for the tap, then goes back.
+	// A player's tap on this object, and the frames its press takes.
 	internal static void Tap(GameObject go)
 	{
-		if (go.GetComponent<Collider>() == null)
-			go.AddComponent<BoxCollider>();
-		go.layer = 8;
-		Vector3 old = go.transform.position;
-		Camera cam = Menu.I.cam_menu;
-		go.transform.position = cam.transform.position + cam.transform.forward * 1.0f;
-		Vector2 point = cam.WorldToScreenPoint(go.transform.position);
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
-		Engine.Frame();
-		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
-		Engine.Frame();
-		go.transform.position = old;
+		Scenes.Tap(go);
 		Engine.Run(10);
 	}
 
-	// A tap on the named menu button and the frames its press takes; then the button steps behind the
-	// camera, so that it does not stand in front of the next tap.
+	// A tap on the named menu button and the frames its press takes.
 	internal static void Tap(string button)
 	{
 		Scenes.Tap(button);
-		GameObject go = GameObject.Find(button);
-		if (go != null)
-			go.transform.position = Menu.I.cam_menu.transform.position - Vector3.forward;
 		Engine.Run(10);
 	}
 
