@@ -81,7 +81,8 @@ public class RaceTests : System.IDisposable
 		Scenes.Drive(180);
 		Assert.True(Menu.I.fuel_bar.localScale.x > fuel_shown + 0.1f);
 
-		// A front flip in the air, paid on landing.
+		// A front flip in the air, paid on landing, with its voice line.
+		SoundScript.FlipVoice.clip = AudioClip.Create("flip_voice", 44100, 1, 44100, false);
 		Vector3 road = car.mytrans.position;
 		car.mytrans.position = road + Vector3.up * 5;
 		car.mytrans.rotation = Quaternion.Euler(0, 180, 180);
@@ -92,6 +93,7 @@ public class RaceTests : System.IDisposable
 		car.mytrans.position = road;
 		Engine.Run(5);
 		Assert.Equal("35", Menu.I.coins_label_gameplay.tm.text);
+		Assert.True(SoundScript.FlipVoice.isPlaying);
 
 		// Stopped, the car is too slow: a hint, then the race ends with its results.
 		car.rig.velocity = Vector3.zero;
@@ -353,6 +355,8 @@ public class RaceTests : System.IDisposable
 		Assert.False(CarController.is_started);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(fuel, Fuel.GetGlobalFuel());
+		// The second race's car keeps the gun's 10-degree aim.
+		Assert.Equal(Mathf.Cos(10 * Mathf.Deg2Rad), CarController.maxShootAng, 5);
 
 		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
 		Tap("restart_with_fuel");
