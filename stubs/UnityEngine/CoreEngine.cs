@@ -73,6 +73,7 @@ namespace UnityEngine
 			active_scene = -1;
 			pending_load = null;
 			native_messages.Clear();
+			AndroidJavaClass.NextChargePaid = AndroidJavaClass.NextVideoWatched = false;
 			building = false;
 			fixed_accumulator = 0.0f;
 			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.fixedTime = 0.0f;

@@ -50,14 +50,15 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// platform, isEditor and systemLanguage are set by the host (defaults Android, false, English).
+	/// platform and isEditor are read-only, as in the engine: a player on Android. systemLanguage is the
+	/// device's language, set by the host (default English).
 	/// OpenURL and Quit only record the call in LastOpenedURL and QuitRequested.
 	/// </summary>
 	public static class Application
 	{
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-		public static bool isEditor { get; set; }
+		public static bool isEditor { get { return false; } }
 
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
