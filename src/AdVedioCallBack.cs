@@ -47,9 +47,6 @@ public class AdVedioCallBack : MonoBehaviour
                 if (callback != null)
 				{
 					callback();
-					// Each callback is cleared after it runs, so a repeated result does not run it
-					// twice.
-					callback = null;
 				}
 			}
 			else
@@ -57,9 +54,11 @@ public class AdVedioCallBack : MonoBehaviour
 				if (failCallback != null)
 				{
 					failCallback();
-					failCallback = null;
 				}
 			}
+			// Both callbacks are cleared once a result is handled, so a later result (a full-screen
+			// ad's answers here too) runs neither of them.
+			callback = failCallback = null;
         }
         // This also runs after interstitial results, and then only plays music that
         // TempChangeMusic(false) saved as on.

@@ -391,4 +391,19 @@ public class RaceTests : System.IDisposable
 		Assert.Equal(1, Saved("h1"));
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void PauseAfterAWatchedReviveKeepsTheRaceGoing()
+	{
+		ToRace(1);
+		Crash();
+		Engine.Run(200);
+		AndroidJavaClass.NextVideoWatched = true;
+		Tap("rewarded_revive");
+		// The pause button asks for a full-screen ad, whose "0" comes back through the same answer object.
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
+		Engine.Run(60);
+		Assert.False(CarController.is_gameover);
+		Assert.Same(Menu.I.w_pause, WindowGUI.current);
+	}
 }
