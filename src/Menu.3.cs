@@ -186,17 +186,17 @@ public partial class Menu : MonoBehaviour {
 		if(w_complete.gameObject.activeSelf && Main.current_level.id >= 1 && isShowFive) {
 			TextMesh complete_coins_text = complete_coins_label as TextMesh;
 			
-			// int.Parse throws if the coins label does not hold a plain integer.
 			int count_coins = int.Parse(complete_coins_text.text);
 			coins_rewarded_label02.text = (count_coins*5)+"";
 
 			// The 5x reward offer stays open for 8 seconds from fiveTime. After that its block is
-			// hidden and the main block goes back to full scale.
+			// hidden, the main block goes back to full scale and the offer ends.
 			int time_diff = (int)(Time.time - fiveTime);
 			if(time_diff <= 8) {
 				coins_Time_label02.text = (8 - time_diff).ToString();
 			}else {
 				FiveRewardBlock.SetActive (false);
+				isShowFive = false;
 				complete_main_block.transform.localScale = Vector3.one;
 			}
 		}

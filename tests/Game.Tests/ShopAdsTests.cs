@@ -319,4 +319,33 @@ public class ShopAdsTests
 		Engine.Run(6 * 60);
 		Assert.False(MyNotifications.active_notifications["l_rnd"].is_active);
 	}
+
+	[Fact]
+	public void ResultsStillTakeTapsAfterTheFiveTimesOfferEndsAndTheCoinVideo()
+	{
+		Boot();
+		Main.SET_SecurePlayersPrefs("l0", 100);
+		Tap("main_play");
+		Tap("level_1/lvl_1");
+		Tap("map_go");
+		Tap("butt_go");
+		Engine.Run(180);
+		Tap("intro_2_go");
+		Scenes.Drive(600);
+		Engine.Run(400);
+		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+		// The finish draws the 5x offer one time in four; set here as that draw sets it.
+		Menu.I.isShowFive = true;
+		Menu.I.fiveTime = Time.time;
+		Menu.I.FiveRewardBlock.SetActive(true);
+		Menu.I.complete_main_block.transform.localScale = Vector3.zero;
+		Engine.Run(10 * 60);
+		Assert.False(Menu.I.FiveRewardBlock.activeSelf);
+
+		Tap("coins_rewarded_button", watched: true);
+		Assert.Contains("+", Menu.I.complete_coins_label.text);
+		Tap("complete_to_garage");
+		Engine.Run(180);
+		Assert.Equal("garage", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
 }
