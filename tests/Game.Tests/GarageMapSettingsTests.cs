@@ -45,11 +45,11 @@ public class GarageMapSettingsTests : IDisposable
 		Engine.Run(300);
 	}
 
-	// The shipped text table with more languages: language n > 0 shows each text as "n:text".
+	// The shipped text table's English with more languages: language n > 0 shows each text as "n:text".
 	static void Languages(int count)
 	{
 		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"));
-		string table = string.Join("\n", lines.Select((line, i) => line + string.Concat(Enumerable.Range(1, count - 1)
+		string table = string.Join("\n", lines.Select((line, i) => string.Join("\t", line.Split('\t').Take(2)) + string.Concat(Enumerable.Range(1, count - 1)
 			.Select(n => "\t" + (i == 0 ? "lang" + n : n + ":" + line.Split('\t')[1])))));
 		Resources.Register("Translate", new TextAsset(System.Text.Encoding.UTF8.GetBytes(table)));
 	}
@@ -343,5 +343,27 @@ public class GarageMapSettingsTests : IDisposable
 
 		Tap("about_back");
 		Assert.Same(menu.w_main_menu, WindowGUI.current);
+	}
+
+	[Fact]
+	public void LanguageSelectorStepsThroughTheShippedLanguagesAndTheNinthOpensTheLogSwitch()
+	{
+		Start();
+		TextMesh title = new GameObject("title").AddComponent<TextMesh>();
+		title.gameObject.AddComponent<TranslateTextMesh>().translate_key = "LVL_CITY";
+		Tap("main_settings", "lang_selector");
+		Assert.Equal("城市", title.text);
+		Assert.Equal(1, Main.GET_SecurePlayersPrefs("lang", 0));
+
+		// On to the ninth language with the FPS counter on: the seventh sound tap turns the logs on.
+		Tap("fps_toggle");
+		Tap(Enumerable.Repeat("lang_selector", 7).ToArray());
+		Assert.Equal(8, Translate.lang_id);
+		Tap(Enumerable.Repeat("main_sound", 6).ToArray());
+		Assert.False(Main.isLogs);
+		Tap("main_sound");
+		Assert.True(Main.isLogs);
+		Assert.True(Menu.I.test_logs.gameObject.activeSelf);
+		Assert.Contains("isLogs enabled.", Menu.I.test_logs.text);
 	}
 }
