@@ -56,8 +56,8 @@ public class AdVedioCallBack : MonoBehaviour
 					failCallback();
 				}
 			}
-			// Both callbacks are cleared once a result is handled, so a later result (a full-screen
-			// ad's answers here too) runs neither of them.
+			// Both callbacks are cleared once a result is handled, so a later result (full-screen ads
+			// answer here too) runs neither of them.
 			callback = failCallback = null;
         }
         // This also runs after interstitial results, and then only plays music that
