@@ -173,9 +173,15 @@ public static partial class Scenes
 	}
 
 	// A player's tap on that very button: it stands in front of the menu camera with a collider on the menu's
-	// raycast layer while a touch begins and ends on it, then goes back to its place.
+	// raycast layer while a touch begins and ends on it, then goes back to its place. A button off screen is
+	// not tapped.
 	public static void Tap(GameObject button)
 	{
+		if (!button.activeInHierarchy)
+		{
+			Console.WriteLine("no such button on screen: " + button.name);
+			return;
+		}
 		if (button.GetComponent<Collider>() == null)
 			button.AddComponent<BoxCollider>();
 		button.layer = 8;

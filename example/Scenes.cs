@@ -271,18 +271,15 @@ public static partial class Scenes
 		Engine.FillReferences(orbit);
 	}
 
-	// A player's tap on the named menu button: the button stands in front of the menu camera with a collider
-	// on the menu's raycast layer, and a touch begins and ends on it.
+	// A player's tap on the named menu button, one that is on screen (active in the hierarchy): the button
+	// stands in front of the menu camera with a collider on the menu's raycast layer, and a touch begins and
+	// ends on it. No such button on screen, no tap.
 	public static void Tap(string button)
 	{
 		GameObject go = GameObject.Find(button);
 		if (go == null)
-		{
-			WindowGUI window = WindowGUI.current_child ?? WindowGUI.current;
-			go = new GameObject(button);
-			if (window != null)
-				go.transform.SetParent(window.transform);
-		}
-		Tap(go);
+			Console.WriteLine("no such button on screen: " + button);
+		else
+			Tap(go);
 	}
 }
