@@ -37,7 +37,7 @@ public static partial class Scenes
 		// Cars 0..8 are the garage's, car 9 the tutorial's.
 		main.cars = new Car[10];
 		for (int i = 0; i < main.cars.Length; i++)
-			main.cars[i] = new Car { name = "car_" + i, price = i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
+			main.cars[i] = new Car { name = "car_" + i, price = i == 0 ? 1000 : i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
 		Engine.FillReferences(main);
 		Add<SoundScript>(data).RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
 		Add<Fuel>(data);
@@ -48,6 +48,7 @@ public static partial class Scenes
 		Add<MyNotifications>(data);
 		Add<Screenshoter>(new GameObject("Screenshoter")).transform.SetParent(data.transform);
 		Add<ReplayController>(data);
+		Add<ControllerTool>(data);
 		RaceData(main);
 		return data;
 	}
@@ -93,9 +94,9 @@ public static partial class Scenes
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			GameObject go = new GameObject("item_" + buttons[i]);
-			go.transform.SetParent(menu.w_garage.transform);
 			ShopItem item = go.AddComponent<ShopItem>();
 			item.is_decal = buttons[i].StartsWith("d_");
+			go.transform.SetParent(item.is_decal ? menu.decals_panel.transform : menu.upgrades_panel.transform);
 			item.decal_id = item.is_decal ? i - 5 : 0;
 			item.price = item.is_decal ? new[] { 1000 } : new[] { 100, 250, 500, 1000, 2000 };
 			item.buy_button = Button(go, buttons[i]);
@@ -115,7 +116,6 @@ public static partial class Scenes
 		Level level = go.AddComponent<Level>();
 		level.id = id;
 		level.scene_id = level_scenes[Mathf.Min(id, level_scenes.Length - 1)];
-		level.translate_key = "LVL_" + id;
 		// The map point is the level's button; every level's is named "lvl_1", as the code's case reads it.
 		level.point_ren = Button(go, "lvl_1").GetComponent<Renderer>();
 		level.stars = Renderers(go, "star", 3);
@@ -149,11 +149,11 @@ public static partial class Scenes
 		go.AddComponent<BoxCollider>();
 	}
 
-	// A unit quad that the code measures by its bounds.
-	static void Quad(GameObject go)
+	// A quad (one unit wide) that the code measures by its bounds.
+	static void Quad(GameObject go, float height = 1)
 	{
 		go.AddComponent<MeshRenderer>();
-		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(1, 1, 0)) };
+		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(1, height, 0)) };
 	}
 
 	public static Renderer[] Renderers(GameObject parent, string name, int count)
@@ -188,16 +188,20 @@ public static partial class Scenes
 		menu.map_panel_tasks = TaskLines(go, "map_panel_task");
 		menu.loader_panel_tasks = TaskLines(go, "loader_panel_task");
 		menu.map_tasks_textures = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		menu.replay_line_gui = ReplayLine();
 		Engine.FillReferences(menu);
 		menu.lvl_panel_tr.SetParent(menu.w_map.transform);
 		AsButton(menu.map_go, menu.lvl_panel_tr, "map_go");
 		AsButton(menu.map_go_with_ghost, menu.lvl_panel_tr, "map_go_with_ghost");
 		AsButton(menu.butt_go, menu.w_garage.transform, "butt_go");
-		AsButton(menu.car_buy, menu.w_garage.transform, "car_buy");
+		// The locked car's block holds its buy button.
+		menu.car_locked_block.transform.SetParent(menu.w_garage.transform);
+		AsButton(menu.car_buy, menu.car_locked_block.transform, "car_buy");
 		AsButton(menu.arrow_car_next, menu.w_garage.transform, "car_next");
 		AsButton(menu.arrow_car_prev, menu.w_garage.transform, "car_prev");
 		menu.car_hp_progress.gameObject.AddComponent<MeshRenderer>();
-		Quad(menu.lvl_panel_replay_bg.gameObject);
+		// The replay list's background: five rows fit.
+		Quad(menu.lvl_panel_replay_bg.gameObject, 3.5f);
 		Quad(menu.lvl_panel_halloween_rating_bg.gameObject);
 		menu.levels = new Level[4];
 		for (int i = 0; i < menu.levels.Length; i++)
@@ -205,10 +209,9 @@ public static partial class Scenes
 		for (int i = 1; i < menu.levels.Length; i++)
 			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
 		menu.shop_items = ShopItems(menu);
+		menu.decals_items = Array.FindAll(menu.shop_items, item => item.is_decal);
 		// The replay title shows itself (Menu.Start takes its text).
 		menu.replay_title.AddComponent<TextMesh>();
-		// The rating window's lists, tabs and filters (its script wakes when the window first shows).
-		Add<RatingController>(menu.w_rating.gameObject);
 		// The settings' nickname field; the end of typing tells InputNickname, as the scene binds it.
 		UnityEngine.UI.InputField field = new GameObject("input_nickname").AddComponent<UnityEngine.UI.InputField>();
 		field.transform.SetParent(menu.Canvas_InputField.transform);
@@ -221,19 +224,17 @@ public static partial class Scenes
 		PackButton(menu.w_special_pack_2, 7);
 		PackButton(menu.w_special_pack_3, 11);
 		PackButton(menu.w_halloween_pack, 8);
-		// Buttons whose renderer or collider the menu caches on start.
-		foreach (GameObject button in new[] { menu.coins_rewarded_button.gameObject, menu.donate_coins_rewarded })
-		{
-			button.AddComponent<MeshRenderer>();
-			button.AddComponent<BoxCollider>();
-		}
+		MenuWindows(menu);
 		AsButton(menu.buy_button_item_ok.gameObject, menu.w_item_buy.transform, "item_ok");
-		// The about window's easter egg, off until found; the FPS and log overlays.
+		// The about window's easter egg, off until found, its flyers standing apart; the FPS and log overlays.
 		AboutEasterEgg egg = menu.w_about.gameObject.AddComponent<AboutEasterEgg>();
 		egg.enabled = false;
 		egg.trans_array = new Transform[3];
 		for (int i = 0; i < egg.trans_array.Length; i++)
+		{
 			egg.trans_array[i] = Blanks(menu.w_about.gameObject, "egg_flyer", 1)[0].transform;
+			egg.trans_array[i].localPosition = new Vector3(-3 + 2.5f * i, 1 - i, 0);
+		}
 		Engine.FillReferences(egg);
 		Engine.FillReferences(menu.fps_counter.AddComponent<FPSCounter>());
 		menu.test_logs.gameObject.AddComponent<LogsScroll>();
