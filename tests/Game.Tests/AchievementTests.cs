@@ -8,30 +8,6 @@ using Xunit;
 // rewards each completion once (flag "a"+id, the completion event, the count).
 public class AchievementTests
 {
-	static void Boot()
-	{
-		MenuContent.Boot(menu =>
-		{
-			menu.achievements = new[]
-			{
-				Achievement(menu, AchivType.ZOMBIES_KILL, 10),
-				Achievement(menu, AchivType.FLIPS, 5),
-			};
-		});
-	}
-
-	static Achievement Achievement(Menu menu, AchivType id, int count)
-	{
-		GameObject go = new GameObject("ach_" + id);
-		go.transform.SetParent(menu.w_achiements.transform);
-		Achievement a = go.AddComponent<Achievement>();
-		a.id = id;
-		a.count = count;
-		a.is_check_in_PlayerPrefs = true;
-		Engine.FillReferences(a);
-		return a;
-	}
-
 	static int Completions()
 	{
 		return Analytics.Recorded.Count(r => r.eventName == "AchComplete" && (int)r.parameters["ID"] == (int)AchivType.ZOMBIES_KILL);
@@ -40,25 +16,26 @@ public class AchievementTests
 	[Fact]
 	public void WindowListsProgressAndRewardsACompletionOnce()
 	{
-		Boot();
+		MenuContent.Boot();
 		Analytics.Recorded.Clear();
-		Achievement zombies = Menu.I.achievements[0];
-		global::Achievement.SaveCount((int)AchivType.ZOMBIES_KILL, 6);
+		// The window's list: the first level, 100 zombies, points and flips.
+		Achievement zombies = Menu.I.achievements[1];
+		global::Achievement.SaveCount((int)AchivType.ZOMBIES_KILL, 60);
 		MenuContent.Tap("main_achievements");
 		Assert.Same(Menu.I.w_achiements, WindowGUI.current);
-		Assert.Equal("6", zombies.additional_label_stat.text);
+		Assert.Equal("60", zombies.additional_label_stat.text);
 		Assert.False(zombies.status);
-		Assert.Equal("0/2", Menu.I.achievements_count_label.text);
+		Assert.Equal("0/4", Menu.I.achievements_count_label.text);
 
-		// The next race kills 6 more: 12 of 10.
+		// The next race kills 60 more: 120 of 100.
 		MenuContent.Tap("achiev_back");
 		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
-		global::Achievement.SaveCount((int)AchivType.ZOMBIES_KILL, 6);
+		global::Achievement.SaveCount((int)AchivType.ZOMBIES_KILL, 60);
 		MenuContent.Tap("main_achievements");
 		Assert.True(zombies.status);
 		Assert.Equal(1, Main.GET_SecurePlayersPrefs("a1", 0));
-		Assert.Equal(12, Main.GET_SecurePlayersPrefs("a1c", 0));
-		Assert.Equal("1/2", Menu.I.achievements_count_label.text);
+		Assert.Equal(120, Main.GET_SecurePlayersPrefs("a1c", 0));
+		Assert.Equal("1/4", Menu.I.achievements_count_label.text);
 		Assert.Equal(1, Completions());
 
 		// Opened again: still obtained, not rewarded a second time.

@@ -7,16 +7,17 @@ using Xunit;
 // 600 seconds counted from the saved start time ("fuel_time", local DateTime text).
 public class FuelTests
 {
-	// Boots to the main menu; the level is the one the map would have chosen (level 1).
+	// Boots to the main menu past the tutorial level, so level 1 is open.
 	static void Boot(bool delete_prefs = true)
 	{
-		MenuContent.Boot(null, delete_prefs);
-		Main.current_level = Menu.I.levels[1];
+		MenuContent.Boot(menu => menu.levels[0].SetPoints(100), delete_prefs);
 	}
 
-	static void Tap(string button)
+	// A player's taps: main_play, level 1 on the map, its map_go to the garage.
+	static void Tap(params string[] buttons)
 	{
-		MenuContent.Tap(button);
+		foreach (string button in buttons)
+			MenuContent.Tap(button);
 	}
 
 	[Fact]
@@ -24,7 +25,7 @@ public class FuelTests
 	{
 		Boot();
 		MyNotifications.is_active = 1;
-		Tap("map_go");
+		Tap("main_play", "level_1/lvl_1", "map_go");
 		Assert.Same(Menu.I.w_garage, WindowGUI.current);
 		Tap("butt_go");
 		Engine.Run(120);
@@ -42,8 +43,7 @@ public class FuelTests
 		Boot();
 		Main.SET_SecurePlayersPrefs("gf", 0);
 		Main.SET_NormalPlayersPrefsString("fuel_time", DateTime.Now.ToString());
-		Tap("map_go");
-		Tap("butt_go");
+		Tap("main_play", "level_1/lvl_1", "map_go", "butt_go");
 		Engine.Run(120);
 		Assert.Equal("garage", SceneManager.GetActiveScene().name);
 		Assert.Same(Menu.I.w_fuel_low, WindowGUI.current);

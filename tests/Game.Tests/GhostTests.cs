@@ -48,11 +48,13 @@ public class GhostTests
 	[Fact]
 	public void GhostFollowsTheChosenReplayAndVanishesAtItsEnd()
 	{
-		MenuContent.Boot();
+		MenuContent.Boot(menu => menu.levels[0].SetPoints(100));
 		Record();
-		Main.current_level = Menu.I.levels[1];
+		MenuContent.Tap("main_play");
+		MenuContent.Tap("level_1/lvl_1");
 		ReplayController.current_replay = new Replay { name = "rival", time = 300, path = ReplayController.I.GenerateJsonPath() };
-		MenuContent.Tap("map_go_with_ghost");
+		// The game keeps map_go_with_ghost hidden on every level panel (shared/KEEP.md): its handler runs as a tap would.
+		MenuContent.Click(Menu.I.map_go_with_ghost);
 		Assert.True(CarController.is_play_with_ghost);
 		Assert.Same(Menu.I.w_garage, WindowGUI.current);
 

@@ -1,14 +1,12 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using UnityEngine;
 
-// Shared setup of the h8b tests (fuel, achievements, help, ghost, endless): boots to the main menu with the
-// menu's buttons given the renderer and collider the saved scene has on them (Menu.Start caches the renderers,
-// so they are added between the loader's build and its first frame), and extra content a test adds then.
+// Shared setup of the h8b tests (fuel, achievements, help, ghost, endless): boots to the main menu, with extra
+// content a test adds between the loader's build and its first frame.
 public static class MenuContent
 {
-	static readonly string[] buttons = { "arrow_car_prev", "arrow_car_next", "map_go_with_ghost", "car_buy", "butt_go", "map_go",
-		"car_hp_progress", "car_hp_value", "coins_rewarded_button", "donate_coins_rewarded", "lvl_panel_replay_bg", "capture_video" };
-
 	public static void Boot(Action<Menu> content = null, bool delete_prefs = true)
 	{
 		if (delete_prefs)
@@ -21,17 +19,7 @@ public static class MenuContent
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Frame();
-		Menu menu = Menu.I;
-		foreach (string name in buttons)
-		{
-			object value = typeof(Menu).GetField(name).GetValue(menu);
-			GameObject go = value as GameObject ?? ((Component)value).gameObject;
-			if (go.GetComponent<Renderer>() == null)
-				go.AddComponent<MeshRenderer>();
-			if (go.GetComponent<Collider>() == null)
-				go.AddComponent<BoxCollider>();
-		}
-		content?.Invoke(menu);
+		content?.Invoke(Menu.I);
 		Engine.Run(300);
 	}
 
@@ -39,6 +27,15 @@ public static class MenuContent
 	public static void Tap(string button)
 	{
 		Scenes.Tap(button);
+		Engine.Run(30);
+	}
+
+	// The menu's own click handler run for a button the game itself keeps hidden (shared/KEEP.md), as a tap on
+	// it would run it.
+	public static void Click(GameObject button)
+	{
+		MethodInfo click = typeof(Menu).GetMethod("ClickButton", BindingFlags.NonPublic | BindingFlags.Instance);
+		Menu.I.StartCoroutine((IEnumerator)click.Invoke(Menu.I, new object[] { button, button.name }));
 		Engine.Run(30);
 	}
 }

@@ -116,6 +116,7 @@ public class ProfileTests
 	public void NicknameTypedInSettingsBecomesThePlayersName()
 	{
 		RatingTests.Boot(player_id: 7);
+		Assert.False(Menu.I.Canvas_InputField.activeSelf);
 		RatingTests.Tap("main_settings");
 		Assert.Same(Menu.I.w_settings, WindowGUI.current);
 		InputField field = Menu.I.Canvas_InputField.GetComponentInChildren<InputField>();

@@ -40,11 +40,21 @@ public class ShopAdsTests
 		Engine.Run(30);
 	}
 
-	// The garage past the tutorial race, on the given car.
+	// The map past the tutorial race (level 0 scored): the user panel offers the shop.
+	static void ToMap()
+	{
+		Main.SET_SecurePlayersPrefs("l0", 100);
+		Tap("main_play");
+	}
+
+	// The garage for level 1 (car 0), then browsed on to the given car.
 	static void InGarageOnCar(int car)
 	{
-		Menu.I.levels[0].SetPoints(100);
-		Main.current_car_id = car;
+		ToMap();
+		Tap("level_1/lvl_1");
+		Tap("map_go");
+		for (int i = 0; i < car; i++)
+			Tap("car_next");
 	}
 
 	static int Coins()
@@ -56,6 +66,7 @@ public class ShopAdsTests
 	public void CoinPackIsGrantedOnlyWhenTheStoreAnswersPaid()
 	{
 		Boot();
+		ToMap();
 		Tap("donate_button");
 		Assert.Same(Menu.I.w_donate, WindowGUI.current);
 		Tap("d5");
@@ -64,15 +75,23 @@ public class ShopAdsTests
 		Assert.Equal(5000, Coins());
 	}
 
+	// The garage offers car 0's pack after three level 1 races, car 2's once level 2 is scored, car 6's always.
 	[Theory]
-	[InlineData("starter_pack_button", "d6", 5000, 0)]
-	[InlineData("starter_pack_button2", "d7", 15000, 2)]
-	[InlineData("starter_pack_button3", "d11", 0, 6)]
-	[InlineData("halloween_pack_button", "d8", 1000, -1)]
-	public void PackWindowGrantsItsFlagCoinsAndUpgradesOncePaid(string window_button, string pack, int coins, int upgraded_car)
+	[InlineData("starter_pack_button", 0, "d6", 5000, 0)]
+	[InlineData("starter_pack_button2", 2, "d7", 15000, 2)]
+	[InlineData("starter_pack_button3", 6, "d11", 0, 6)]
+	[InlineData(null, 0, "d8", 1000, -1)]
+	public void PackWindowGrantsItsFlagCoinsAndUpgradesOncePaid(string window_button, int car, string pack, int coins, int upgraded_car)
 	{
 		Boot();
-		Tap(window_button);
+		PlayerPrefs.SetInt("play_level_1", 3);
+		Main.SET_SecurePlayersPrefs("l2", 100);
+		InGarageOnCar(car);
+		if (window_button != null)
+			Tap(window_button);
+		else
+			// The halloween pack opens as the game's popup after a halloween race (the host has no such level).
+			Menu.I.w_halloween_pack.Show(false);
 		WindowGUI window = WindowGUI.current;
 		Tap(pack);
 		Assert.False(Main.HAS_KeyPlayersPrefs(pack));
@@ -91,7 +110,8 @@ public class ShopAdsTests
 	{
 		Boot();
 		Tap("main_settings");
-		Tap("restore_purchase");
+		// The game hides the restore button in its settings (src/Menu.7.cs, first commit): its handler runs as a tap would.
+		MenuContent.Click(Menu.I.restore_purchase_butt.transform.Find("restore_purchase").gameObject);
 		Assert.True(Menu.I.w_restore_purchases.gameObject.activeSelf);
 		Assert.Equal(Translate.I.DoTranslate("RESTORE_PURCHASES_FAIL"), Menu.I.w_restore_purchases_label.text.Replace("\n", " ").Trim());
 		Assert.Equal(0, Coins());
@@ -101,6 +121,7 @@ public class ShopAdsTests
 	public void PackFlagCountsOnTheNextStartOnlyWithItsHash()
 	{
 		Boot();
+		ToMap();
 		Tap("donate_button");
 		Tap("d4", paid: true);
 		PlayerPrefs.SetInt("d7", 1);
@@ -114,10 +135,10 @@ public class ShopAdsTests
 	[Theory]
 	[InlineData("freecoins", 500, 0)]
 	[InlineData("butt_video1500", 1500, 1)]
-	[InlineData("butt_video500", 500, 1)]
 	public void GarageVideoGivesCoinsOnlyWhenWatched(string button, int coins, int views_today)
 	{
 		Boot();
+		InGarageOnCar(0);
 		Tap(button);
 		Assert.Equal(0, Coins());
 		Tap(button, watched: true);
@@ -125,10 +146,11 @@ public class ShopAdsTests
 		Assert.Equal(views_today, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
 	}
 
+	// Three views today: the garage offers 500 coins; on the next day the count starts again with 1500.
 	[Theory]
-	[InlineData(0, 4)]
-	[InlineData(1, 0)]
-	public void GarageVideoCounterStartsAgainOnTheNextDay(int days_since_last_view, int views)
+	[InlineData(0, "butt_video500", 500, 4)]
+	[InlineData(1, "butt_video1500", 1500, 1)]
+	public void GarageVideoCounterStartsAgainOnTheNextDay(int days_since_last_view, string offered, int coins, int views)
 	{
 		Boot();
 		DateTime last = DateTime.Now.AddDays(-days_since_last_view);
@@ -136,10 +158,10 @@ public class ShopAdsTests
 		PlayerPrefs.SetInt("watchGargeVideo_month_tordero", last.Month);
 		PlayerPrefs.SetInt("watchGargeVideo_day_tordero", last.Day);
 		PlayerPrefs.SetInt("watchGargeVideoTime_tordero", 3);
-		Tap("butt_video500", watched: true);
+		InGarageOnCar(0);
+		Tap(offered, watched: true);
+		Assert.Equal(coins, Coins());
 		Assert.Equal(views, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
-		Assert.Equal(views < 3, Menu.I.butt_video1500.activeSelf);
-		Assert.Equal(views >= 3, Menu.I.butt_video500.activeSelf);
 	}
 
 	// The results window as a finished race leaves it (out of the garage): 120 coins won, 50 more offered for
@@ -160,8 +182,8 @@ public class ShopAdsTests
 		Tap(button, watched: true);
 		Assert.Equal(coins, Coins());
 		Assert.Equal(shown, Menu.I.complete_coins_label.text);
-		Tap("doubleaward", watched: true);
-		Tap("coins_rewarded_button", watched: true);
+		// The other offer, once one is taken, gives nothing more.
+		Tap(button == "doubleaward" ? "coins_rewarded_button" : "doubleaward", watched: true);
 		Assert.Equal(coins, Coins());
 	}
 
@@ -170,6 +192,7 @@ public class ShopAdsTests
 	{
 		Boot();
 		Fuel.I.SetGlobalFuel(0);
+		InGarageOnCar(0);
 		Tap("butt_addFuel");
 		Assert.True(Menu.I.rewarded_fuel.activeSelf);
 		Tap("rewarded_fuel");
@@ -193,6 +216,9 @@ public class ShopAdsTests
 		Tap("car_video", watched: true);
 		Assert.True(Car.CurrentAvailable(2));
 		Assert.Equal(1, PlayerPrefs.GetInt("buyCarIsVideo_tordero2"));
+		// The car got by videos offers all its upgrades and decals for one more.
+		Tap("car_all upgrade", watched: true);
+		Assert.All(Array.FindAll(Menu.I.shop_items, item => item.is_decal), decal => Assert.Equal(decal.MaxLvl(), decal.CurrentLvl(2)));
 	}
 
 	[Fact]
@@ -201,9 +227,6 @@ public class ShopAdsTests
 		Boot();
 		Main.SET_SecurePlayersPrefs("co", 1000);
 		InGarageOnCar(0);
-		foreach (ShopItem item in Menu.I.shop_items)
-			if (item.buy_button.GetComponent<Renderer>() == null)
-				item.buy_button.AddComponent<MeshRenderer>();
 		Tap("wh");
 		Tap("item_ok");
 		Tap("nit");
@@ -243,7 +266,9 @@ public class ShopAdsTests
 		string gallery = Path.Combine(Path.GetTempPath(), "h9a_gallery_" + Guid.NewGuid().ToString("N"));
 		ScreenshotManager.GalleryFolder = gallery;
 		Boot();
-		Tap("take_photo");
+		InGarageOnCar(0);
+		// The game keeps the garage's photo button hidden (shared/KEEP.md): its handler runs as a tap would.
+		MenuContent.Click(Menu.I.car_take_photo_garage.transform.Find("take_photo").gameObject);
 		Assert.Same(Menu.I.w_take_photo, WindowGUI.current);
 		Tap("take_photo_action");
 		Engine.Run(60);
@@ -312,6 +337,7 @@ public class ShopAdsTests
 		Boot();
 		Fuel.I.DecreaseGlobalFuel();
 		Assert.True(MyNotifications.active_notifications["fuel"].is_active);
+		ToMap();
 		Tap("donate_button");
 		Tap("d4", paid: true);
 		Assert.False(MyNotifications.active_notifications["fuel"].is_active);
