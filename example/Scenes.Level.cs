@@ -6,6 +6,11 @@ using UnityEngine;
 public static partial class Scenes
 {
 	public const int level_length = 150;
+	// The tutorial's road runs on past its tilt and fuel pages (165 and 305 m, CarController.Tutorial).
+	public const int tutorial_length = 330;
+	// Each level scene's finish, in the order of level_scenes: the plain gates on the tutorial, then a barge, a
+	// helicopter, an air balloon, a space rocket and a plane.
+	static readonly FinishType[] finishes = { FinishType.Gates, FinishType.barge, FinishType.mi6, FinishType.air_balloon, FinishType.space_rocket, FinishType.plane_an_72 };
 
 	// A level scene: the car is spawned by Menu.SceneLoaded (RespawnCar), the rest stands here.
 	public static void LevelScene(string name)
@@ -14,41 +19,64 @@ public static partial class Scenes
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
-		// The road: one long floor box under the car's path.
-		GameObject floor = new GameObject("floor");
-		floor.layer = (int)Physics_layers.floor;
-		BoxCollider road = floor.AddComponent<BoxCollider>();
-		road.center = new Vector3(0, -1, level_length / 2);
-		road.size = new Vector3(10, 1, level_length + 100);
+		// The random level and the survival run lay their road from parts.
+		if (name == "random" || name == "_survive")
+		{
+			EndlessScene(name == "_survive");
+			return;
+		}
+		// The road: one long box under the car's path.
+		int length = name == "lvl_1" ? tutorial_length : level_length;
+		GameObject road = Road("road", new Vector3(0, -1, length / 2), new Vector3(10, 1, length + 100));
 		// A zombie on the road and a fuel checkpoint.
 		AddZombie(new Vector3(0, 0, 40));
-		GameObject checkpoint = new GameObject("checkpoint");
-		checkpoint.tag = "checkpoint_endless";
-		checkpoint.transform.position = new Vector3(0, 0, 100);
-		checkpoint.AddComponent<BoxCollider>().isTrigger = true;
-		Add<Checkpoint>(checkpoint);
-		// The finish: the plain gates on lvl_1, a barge on lvl_2, a helicopter on lvl_3.
-		FinishType type = name == "lvl_2" ? FinishType.barge : name == "lvl_3" ? FinishType.mi6 : FinishType.Gates;
+		CheckpointAt(new Vector3(0, 0, 100));
+		FinishType type = finishes[Array.IndexOf(level_scenes, name)];
 		GameObject finish = new GameObject("finish");
-		finish.transform.position = new Vector3(0, 0, level_length);
+		finish.transform.position = new Vector3(0, 0, length);
 		finish.AddComponent<BoxCollider>().isTrigger = true;
 		Finish script = finish.AddComponent<Finish>();
 		script.type = type;
 		script.obj_for_activate = type == FinishType.Gates ? null : FinishObject(type);
 		Engine.FillReferences(script);
+		Background(road.GetComponent<Renderer>());
+		// The road's obstacles stand on the space rocket's winter level, raced by the flame car.
+		if (type == FinishType.space_rocket)
+			Obstacles();
+	}
+
+	// A fuel checkpoint: its lamp lights when the car passes.
+	static GameObject CheckpointAt(Vector3 position)
+	{
+		GameObject sign = new GameObject("checkpoint_endless");
+		sign.tag = "checkpoint_endless";
+		sign.transform.position = position;
+		sign.AddComponent<BoxCollider>().isTrigger = true;
+		Checkpoint checkpoint = sign.AddComponent<Checkpoint>();
+		checkpoint.lamp = Child(sign, "lamp");
+		checkpoint.lamp.SetActive(false);
+		return sign;
 	}
 
 	public static Zombie AddZombie(Vector3 position, ZombieType type = ZombieType.walk)
 	{
-		GameObject go = new GameObject("zombie_walk");
+		GameObject go = new GameObject("zombie_" + type);
 		go.tag = "zombie";
 		go.transform.position = position;
 		go.AddComponent<BoxCollider>().isTrigger = true;
+		go.AddComponent<MeshRenderer>();
 		Zombie zombie = go.AddComponent<Zombie>();
 		zombie.type = type;
 		zombie.ztr = go.transform;
 		zombie.impulse = 0.2f;
 		Engine.FillReferences(zombie);
+		zombie.anim.clip = new AnimationClip { name = "walk", length = 1, wrapMode = WrapMode.Loop };
+		// The barrel a zombie carries becomes a thrown trigger.
+		if (type == ZombieType.with_barrel)
+		{
+			zombie.barrel.tag = "barrel_throw";
+			zombie.barrel.AddComponent<BoxCollider>().enabled = false;
+		}
 		// Zombies stand idle until a camera sees them.
 		zombie.enabled = false;
 		ZombiePartsAccessor parts = go.AddComponent<ZombiePartsAccessor>();
@@ -97,11 +125,21 @@ public static partial class Scenes
 		return go;
 	}
 
-	// The services' race content: the zombies' roars, the blood splashes, a killed zombie's parts, the wheels' dust, the camera that takes the race's picture, the gun's targets (the default layer) and the zombie prefab the airplane finish spawns.
+	// The services' race content: the zombies' roars, the blood splashes, a killed zombie's parts, the wheels' dust, the camera that takes the race's picture, the gun's targets (the default layer), the zombie prefab the airplane finish spawns and two cars' gear.
 	static void RaceData(Main main)
 	{
 		main.GetComponent<SoundScript>().ZombieRoarClips = new[] { new AudioClip(), new AudioClip() };
-		main.zombie_run_reverse_prefab = Engine.Prefab(() => AddZombie(Vector3.zero, ZombieType.run).gameObject);
+		// The airplane's zombies go the car's way, towards the plane (a running zombie turns to face the car).
+		main.zombie_run_reverse_prefab = Engine.Prefab(() => AddZombie(Vector3.zero).gameObject);
+		// Car 3 (the winter level's) shoots a flame that melts ice and snow. Car 2 carries fuel canisters in transport
+		// mode; one that falls on the road blows up.
+		main.cars[3].prefab.GetComponent<CarController>().weapon_type = Weapon.Fire;
+		CarController slogger = main.cars[2].prefab.GetComponent<CarController>();
+		GameObject canister = Child(slogger.gameObject, "fuel_canister");
+		canister.AddComponent<BoxCollider>();
+		canister.AddComponent<Rigidbody>();
+		canister.AddComponent<FuelCanisterObstacle>();
+		slogger.fuel_canisters.Add(canister.transform);
 		main.blood_small = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_small"));
 		main.blood_big = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_big"));
 		main.GetComponentInChildren<Screenshoter>().renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera", typeof(Camera)));
@@ -168,6 +206,16 @@ public static partial class Scenes
 			menu.help_items[i] = new HelpItem { type = (HelpPage)i };
 			menu.help_items[i].go = new GameObject("help_page_" + i);
 			menu.help_items[i].go.transform.SetParent(menu.w_help.transform);
+		}
+		// The tutorial's arrows, hidden beside the buttons its first pages teach: throttle, fire, nitro, tilt.
+		int[] taught = { 0, 1, 2, 5 };
+		for (int i = 0; i < taught.Length; i++)
+		{
+			GameObject arrow = Child(buttons[taught[i]].trans.gameObject, "tutorial_arrow");
+			arrow.transform.localPosition = Vector3.up;
+			arrow.AddComponent<TutorialArrowAnim>();
+			arrow.SetActive(false);
+			menu.help_items[i].arrow_go = arrow;
 		}
 		menu.car_hp_value.gameObject.AddComponent<MeshRenderer>();
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
 public static partial class Scenes
 {
-	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3" };
+	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3", "lvl_4", "lvl_5", "lvl_6", "random", "_survive" };
 
 	public static void Register()
 	{
@@ -114,7 +114,11 @@ public static partial class Scenes
 		go.transform.SetParent(menu.w_map.transform);
 		Level level = go.AddComponent<Level>();
 		level.id = id;
-		level.scene_id = level_scenes[Mathf.Min(id, level_scenes.Length - 1)];
+		level.scene_id = level_scenes[id];
+		level.is_random_lvl = level.scene_id == "random";
+		// Neither the random road nor the survival run keeps a ghost (the survival run opens once every level that
+		// keeps one holds points).
+		level.is_playable_with_ghost = !level.is_random_lvl && !level.is_survive;
 		level.translate_key = "LVL_" + id;
 		// The map point is the level's button; every level's is named "lvl_1", as the code's case reads it.
 		level.point_ren = Button(go, "lvl_1").GetComponent<Renderer>();
@@ -199,7 +203,7 @@ public static partial class Scenes
 		menu.car_hp_progress.gameObject.AddComponent<MeshRenderer>();
 		Quad(menu.lvl_panel_replay_bg.gameObject);
 		Quad(menu.lvl_panel_halloween_rating_bg.gameObject);
-		menu.levels = new Level[4];
+		menu.levels = new Level[level_scenes.Length];
 		for (int i = 0; i < menu.levels.Length; i++)
 			menu.levels[i] = AddLevel(menu, i);
 		for (int i = 1; i < menu.levels.Length; i++)
