@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A bat carrying a pumpkin. It waits disabled (it disables itself when it wakes); when the car hits
-/// it or its pumpkin, CarController enables it and it flies off along fly_direction at speed, and is
-/// gone after life_time seconds.
+/// A bat carrying a pumpkin. It waits disabled, as the scene leaves it; when the car hits it or its
+/// pumpkin, CarController enables it and it flies off along fly_direction at speed, and is gone after
+/// life_time seconds.
 /// </summary>
 public class TheBat : MonoBehaviour
 {
@@ -12,11 +12,6 @@ public class TheBat : MonoBehaviour
 	public float life_time = 3f;
 
 	float fly_time;
-
-	void Awake()
-	{
-		enabled = false;
-	}
 
 	void Update()
 	{
