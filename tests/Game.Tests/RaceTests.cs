@@ -10,7 +10,7 @@ public class RaceTests : System.IDisposable
 {
 	// The game's statics that a race changes, as a fresh start has them (before each race and after it, for the
 	// tests that follow).
-	static void Fresh()
+	internal static void Fresh()
 	{
 		Menu.is_first_load_garage = true;
 		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = Menu.is_show_intro_1 = false;
@@ -24,17 +24,23 @@ public class RaceTests : System.IDisposable
 		Fresh();
 	}
 
-	// Boots to the main menu (then, with the game's save key known, level 0 is scored unless it is the one raced,
-	// so level 1 is open and its car is car 0, and the test's prefs are set), then main_play, the level's lvl_1 button, map_go and, past level 0, the garage's butt_go.
-	static void ToRace(int level, System.Action prefs = null)
+	// Boots to the main menu (then, with the game's save key known, the levels before the one raced are scored,
+	// so it is open, and the cars up to its number bought, so the garage's pick for it is there; level 1's car
+	// is car 0; and the test's prefs are set), then main_play, the level's lvl_1 button, map_go and, past level
+	// 0, the garage's butt_go.
+	internal static void ToRace(int level, System.Action prefs = null)
 	{
 		PlayerPrefs.DeleteAll();
 		Fresh();
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
-		if (level > 0)
-			Main.SET_SecurePlayersPrefs("l0", 100);
+		for (int i = 0; i <= level; i++)
+		{
+			Main.SET_SecurePlayersPrefs("c" + i, 1);
+			if (i < level)
+				Main.SET_SecurePlayersPrefs("l" + i, 100);
+		}
 		prefs?.Invoke();
 		Tap("main_play");
 		Scenes.Tap(Menu.I.levels[level].transform.Find("lvl_1").gameObject);
@@ -253,25 +259,21 @@ public class RaceTests : System.IDisposable
 	}
 
 	[Theory]
-	[InlineData(FinishType.Gates)]
-	[InlineData(FinishType.barge)]
-	[InlineData(FinishType.mi6)]
-	[InlineData(FinishType.air_balloon)]
-	[InlineData(FinishType.space_rocket)]
-	[InlineData(FinishType.plane_an_72)]
-	public void EachFinishSceneObjectRuns(FinishType type)
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	[InlineData(4)]
+	[InlineData(5)]
+	public void EachLevelsFinishSceneObjectRuns(int level)
 	{
-		ToRace(1);
+		ToRace(level);
 		Finish finish = GameObject.Find("finish").GetComponent<Finish>();
-		GameObject obj = null;
-		Engine.Build(() => obj = Scenes.FinishObject(type));
-		finish.type = type;
-		finish.obj_for_activate = type == FinishType.plane_an_72 ? null : obj;
+		GameObject obj = finish.obj_for_activate;
 		Vector3 start = obj.transform.position;
 		Scenes.Drive(600);
 		Engine.Run(1200);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);
-		switch (type)
+		switch (finish.type)
 		{
 			case FinishType.barge:
 				Assert.True(obj.transform.position.z > start.z);
@@ -284,8 +286,11 @@ public class RaceTests : System.IDisposable
 				Assert.True(obj.GetComponent<AirBalloon>().is_move_up);
 				break;
 			case FinishType.plane_an_72:
-				// Five zombies ran at the plane, which flew off after 15 s.
-				Assert.Equal(5, Object.FindObjectsOfType<Zombie>().Count(z => z.type == ZombieType.run));
+				// Five zombies came running up to the plane, which rolled off and was gone after 15 s.
+				Zombie[] zombies = Object.FindObjectsOfType<Zombie>();
+				Assert.Equal(5, zombies.Length);
+				Assert.Contains(zombies, z => z.transform.position.z > start.z - 5);
+				Assert.True(obj.GetComponent<AirplaneFinish>().plane_trans.position.z > start.z);
 				Assert.False(obj.activeSelf);
 				break;
 		}
@@ -386,9 +391,31 @@ public class RaceTests : System.IDisposable
 		Assert.Equal((int)HelpPage.fire, Menu.auto_tutorial_index);
 		Assert.Same(Menu.I.w_help, WindowGUI.current_child);
 		Assert.Equal(0, Saved("h1"));
+		// The page's arrow points at the fire button.
+		Assert.True(Menu.I.help_items[(int)HelpPage.fire].arrow_go.activeInHierarchy);
 		Engine.Run(100);
 		Scenes.Tap(Menu.I.butt_fire.trans.gameObject);
 		Assert.Equal(1, Saved("h1"));
 		Assert.Equal(1f, Time.timeScale);
+
+		// Past 125 m nitro, past 165 m tilt, past 305 m fuel, each page done as it asks, then the finish.
+		Scenes.Drive(400);
+		Assert.Equal((int)HelpPage.nitro, Menu.auto_tutorial_index);
+		Engine.Run(100);
+		Scenes.Hold("butt_nitro");
+		Engine.Run(10);
+		Scenes.Release();
+		Scenes.Drive(200);
+		Assert.Equal((int)HelpPage.tilt, Menu.auto_tutorial_index);
+		Engine.Run(100);
+		Input.acceleration = new Vector3(0.5f, 0, 0);
+		Engine.Run(10);
+		Input.acceleration = Vector3.zero;
+		Scenes.Drive(500);
+		Assert.Equal((int)HelpPage.fuel, Menu.auto_tutorial_index);
+		Engine.Run(100);
+		Scenes.Drive(120);
+		Assert.Equal(new[] { 1, 1, 1 }, new[] { Saved("h2"), Saved("h3"), Saved("h4") });
+		Assert.True(CarController.is_finished);
 	}
 }

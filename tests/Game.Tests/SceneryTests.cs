@@ -1,144 +1,99 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 28: the levels' scenery and obstacles, each built as a level holds it, run over frames without errors.
-public class SceneryTests
+// Job 28: the levels' scenery and obstacles, as the space rocket's winter level holds them, run over the frames
+// of a race through it without errors; the flame car's shots break the snowman and melt the ice crystal.
+public class SceneryTests : System.IDisposable
 {
-	class Scenery
+	public void Dispose()
 	{
-		public Transform car;
-		public MoveBackground hills, horizon;
-		public FloatingObject floating;
-		public MoonWitch witch;
-		public RotateObj rotating;
-		public ScaleAnimator scaling;
-		public water water;
-		public Zombie zombie;
-		public DynamicObstacle box;
-		public IceCrystal crystal;
-		public SnowMan snowman;
+		RaceTests.Fresh();
 	}
 
-	static T Add<T>(string name, Vector3 position) where T : Component
+	static T Find<T>(string name) where T : Component
 	{
-		GameObject go = new GameObject(name);
-		go.transform.position = position;
-		go.AddComponent<MeshRenderer>();
-		return Scenes.Add<T>(go);
-	}
-
-	static Transform[] Parts(Component owner, int count)
-	{
-		Transform[] parts = new Transform[count];
-		for (int i = 0; i < count; i++)
-		{
-			parts[i] = new GameObject(owner.name + "_part_" + i).transform;
-			parts[i].SetParent(owner.transform);
-			parts[i].gameObject.AddComponent<BoxCollider>();
-			parts[i].gameObject.AddComponent<Rigidbody>();
-		}
-		return parts;
-	}
-
-	static Scenery Build()
-	{
-		Scenery s = new Scenery();
-		Engine.Reset();
-		CarController.is_gameover = false;
-		Main.current_level = null;
-		Engine.AddScene("scenery", () =>
-		{
-			Camera cam = new GameObject("camera").AddComponent<Camera>();
-			cam.transform.position = new Vector3(0, 2, -10);
-			GameObject ground = new GameObject("ground");
-			ground.layer = 15;
-			ground.AddComponent<BoxCollider>().size = new Vector3(20, 1, 400);
-			s.car = new GameObject("car").transform;
-			MoveBackground.SetTargetTransform(s.car);
-
-			s.hills = Add<MoveBackground>("hills", new Vector3(0, 5, 50));
-			s.hills.speed = 0.5f;
-			s.horizon = Add<MoveBackground>("horizon", new Vector3(0, 5, 100));
-			s.horizon.type = MoveType.horizont;
-			s.horizon.is_constructor = true;
-			s.horizon.speed = 0.9f;
-			s.floating = Add<FloatingObject>("ship", new Vector3(0, 1, 5));
-			s.witch = Add<MoonWitch>("witch", Vector3.zero);
-			s.rotating = Add<RotateObj>("windmill", new Vector3(3, 2, 5));
-			s.rotating.vector = new Vector3(0, 0, 90);
-			s.scaling = Add<ScaleAnimator>("sign", new Vector3(-3, 2, 5));
-			s.water = Add<water>("water", new Vector3(0, -1, 5));
-
-			// A zombie sleeps until the camera sees it.
-			s.zombie = Add<Zombie>("zombie", new Vector3(0, 2, 5));
-			s.zombie.ztr = s.zombie.transform;
-			s.zombie.gameObject.AddComponent<BoxCollider>().enabled = false;
-			s.zombie.anim.clip = new AnimationClip { name = "walk", length = 1, wrapMode = WrapMode.Loop };
-			s.zombie.enabled = false;
-
-			s.box = Add<DynamicObstacle>("wood_box", new Vector3(1, 1, -20));
-			s.box.gameObject.AddComponent<BoxCollider>();
-
-			s.crystal = Add<IceCrystal>("ice_crystal", new Vector3(2, 1, 12));
-			s.crystal.gameObject.AddComponent<BoxCollider>();
-			s.crystal.parts = Parts(s.crystal, 2);
-			s.crystal.angles = new[] { 10f, -10f };
-
-			s.snowman = Add<SnowMan>("snow_man", new Vector3(-2, 1, 12));
-			s.snowman.col = s.snowman.gameObject.AddComponent<BoxCollider>();
-			s.snowman.trans = Parts(s.snowman, 3);
-			s.snowman.rigs = new[] { s.snowman.trans[0].GetComponent<Rigidbody>() };
-		});
-		Engine.LoadNow("scenery");
-		return s;
+		return GameObject.Find(name).GetComponent<T>();
 	}
 
 	[Fact]
-	public void SceneryMovesAndReactsOverFrames()
+	public void SceneryMovesAndObstaclesReactAsTheCarDrivesThrough()
 	{
-		Scenery s = Build();
-		Engine.Frame();
-		Vector3 floating_start = s.floating.transform.position;
-		Vector3 witch_start = s.witch.transform.localPosition;
-		Vector3 scale_start = s.scaling.transform.localScale;
-		// A box out of sight sleeps with its collider off.
-		Assert.False(s.box.GetComponent<Collider>().enabled);
-		s.box.transform.position = new Vector3(1, 1, 8);
-		s.crystal.StartDestroy();
-		Engine.Run(30);
-
-		// The car drives on: the background follows at its speed; the horizon, the first of its kind, has laid its
-		// second part (hills, horizon and that copy).
-		for (int i = 0; i < 60; i++)
+		StringWriter errors = new StringWriter();
+		TextWriter console = System.Console.Error;
+		System.Console.SetError(errors);
+		try
 		{
-			s.car.position += Vector3.forward;
-			Engine.Frame();
+			RaceTests.ToRace(4);
+			Transform ship = GameObject.Find("ship").transform, witch = GameObject.Find("moon_witch").transform;
+			Vector3 ship_start = ship.position;
+			Zombie zombie = Object.FindObjectOfType<Zombie>();
+			Collider box = Find<Collider>("wood_box");
+			Collider[] corpses = Find<ZombieCorpses>("zombie_corpses").colliders;
+			TramplinBarrel board = Find<TramplinBarrel>("tramplin_barrel");
+			Tramplin crush = Find<Tramplin>("tramplin_crush");
+			TheBat bat = Find<TheBat>("bat");
+			GameObject bird = Find<DynamicAccessor>("bird_spawn").obj;
+			// Seen by the camera: the zombie has woken, stands on the ground and walks; the box's and the corpses'
+			// colliders came on. The bird waits hidden.
+			Assert.True(zombie.anim.isPlaying);
+			Assert.Equal(-0.5f + zombie.height, zombie.transform.position.y, 3);
+			Assert.True(zombie.transform.position.z > 40);
+			Assert.True(box.enabled && corpses.All(col => col.enabled));
+			Assert.False(bird.activeSelf);
+
+			Scenes.Drive(330);
+			// The background follows the car; the horizon has laid its second part.
+			Assert.Equal((CarController.I.mytrans.position.z + 50 + 9) * 0.5f, GameObject.Find("hills").transform.position.z, 3);
+			Assert.Equal(3, Object.FindObjectsOfType<MoveBackground>().Length);
+			Assert.NotEqual(ship_start.y, ship.position.y);
+			Assert.NotEqual(Quaternion.identity, GameObject.Find("windmill").transform.rotation);
+			Assert.NotEqual(Vector3.one, GameObject.Find("sign").transform.localScale);
+			Assert.NotEqual(Vector2.zero, Find<Renderer>("sea").material.mainTextureOffset);
+			Assert.Equal(new Vector4(1, 1, 0, 0), Find<Renderer>("road").lightmapScaleOffset);
+			// The barrel blew up (its explosion runs on its own), the snowman smokes, the bus burns, the ramps broke,
+			// fell and looped, the bat flies off and the bird took off over the car.
+			Assert.Null(GameObject.Find("barrel_big"));
+			Assert.NotNull(GameObject.Find("explosion/light").GetComponent<WFX_LightFlicker>());
+			Assert.True(Find<SnowMan>("snow_man").smoke.activeSelf);
+			Assert.True(GameObject.Find("bus").GetComponent<BusDestroy>().expl.activeSelf);
+			Assert.All(crush.parts, part => Assert.False(part.isKinematic));
+			Assert.True(board.is_anim && board.board.localRotation != Quaternion.identity);
+			Assert.True(Find<TramplinCircle>("tramplin_circle").anim.isPlaying);
+			Assert.True(bat.enabled && bat.transform.position.y > 2);
+			Assert.True(bird.activeSelf);
+			// The witch waits 3 to 6 s at one side of the moon, then flies across it.
+			Assert.Contains(Enumerable.Range(0, 600).Select(i => { Engine.Frame(); return witch.localPosition.x; }), x => x > -0.4f && x < 0.05f);
 		}
-		Assert.Equal((60 + 50 + 9) * 0.5f, s.hills.transform.position.z, 3);
-		Assert.Equal(3, Object.FindObjectsOfType<MoveBackground>().Length);
-		Assert.NotEqual(floating_start, s.floating.transform.position);
-		Assert.True(s.floating.transform.position.z < floating_start.z);
-		Assert.NotEqual(Quaternion.identity, s.rotating.transform.rotation);
-		Assert.NotEqual(scale_start, s.scaling.transform.localScale);
-		Assert.NotEqual(Vector2.zero, s.water.GetComponent<Renderer>().material.mainTextureOffset);
+		finally
+		{
+			System.Console.SetError(console);
+		}
+		Assert.DoesNotMatch("Exception|Error", errors.ToString());
+	}
 
-		// Seen by the camera: the zombie wakes, stands on the ground and walks; the box's collider comes on.
-		Assert.True(s.zombie.enabled);
-		Assert.True(s.zombie.anim.isPlaying);
-		Assert.Equal(0.5f + s.zombie.height, s.zombie.transform.position.y, 3);
-		Assert.NotEqual(5f, s.zombie.transform.position.z);
-		Assert.True(s.box.GetComponent<Collider>().enabled);
+	[Fact]
+	public void TheFlameBreaksTheSnowmanAndMeltsTheIceCrystal()
+	{
+		// The level's car, car 3, with a flame of 20 rounds.
+		RaceTests.ToRace(4, () => Main.SET_SecurePlayersPrefs("c3gun", 1));
+		SnowMan snowman = Find<SnowMan>("snow_man");
+		IceCrystal crystal = Find<IceCrystal>("ice_crystal");
+		Scenes.Drive(15);
+		Scenes.Tap(Menu.I.butt_fire.trans.gameObject);
+		Engine.Run(30);
+		// The beam reached the snowman 15 m ahead, which broke apart: pieces at half size, its script done.
+		Assert.Equal(14.5f, CarController.I.fire_laser.rayImpact.position.z, 3);
+		Assert.False(snowman);
+		Assert.Equal(0.5f, snowman.trans[0].localScale.x, 3);
 
-		// The snowman broke apart at once: collider gone, pieces at half size, its script removed.
-		Assert.Null(s.snowman.GetComponent<Collider>());
-		Assert.Equal(0.5f, s.snowman.trans[0].localScale.x, 3);
-		Assert.Null(s.snowman.GetComponent<SnowMan>());
-
-		// The hit crystal shrinks its pieces and is gone 3 s later; the witch has flown by then.
-		Assert.Null(s.crystal.GetComponent<Collider>());
-		Assert.True(s.crystal.parts[0].localScale.x < 1f);
-		Engine.Run(300);
-		Assert.False(s.crystal);
-		Assert.NotEqual(witch_start, s.witch.transform.localPosition);
+		// Past the zombie at 40 m, the crystal 10 m ahead is shot: its pieces shrink and it is gone 3 s later.
+		Scenes.Drive(120);
+		Scenes.Tap(Menu.I.butt_fire.trans.gameObject);
+		Engine.Run(30);
+		Assert.True(crystal.parts[0].localScale.x < 1);
+		Engine.Run(180);
+		Assert.False(crystal);
 	}
 }
