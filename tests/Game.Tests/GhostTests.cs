@@ -23,7 +23,7 @@ public class GhostTests
 	}
 
 	[Fact]
-	public void RecordedPathRoundTripsThroughItsText()
+	public void RecordedPathIsSavedWithTheLevelAsText()
 	{
 		MenuContent.Boot();
 		Record();
@@ -31,18 +31,6 @@ public class GhostTests
 		level.SetReplayPathTEMP(ReplayController.I.GenerateJsonPath());
 		string text = level.GetReplayPathTEMP();
 		Assert.Equal(string.Join("i", 0.12f, 0f, 0, 0.5f, 4.57f, 12, 1.25f, 10f, -30, -0.5f, 15f, 359), text);
-
-		// Read back as the ghost reads it: the same points, to two decimals.
-		ReplayController.current_replay = new Replay { path = text };
-		Engine.Build(() => new GameObject("ghost").AddComponent<SplineController>());
-		Engine.Frame();
-		Assert.Equal(recorded.Length, SplineController.path.Count);
-		for (int i = 0; i < recorded.Length; i++)
-		{
-			Assert.Equal(Mathf.Round(recorded[i].y * 100f) / 100f, SplineController.path[i].y);
-			Assert.Equal(Mathf.Round(recorded[i].z * 100f) / 100f, SplineController.path[i].z);
-			Assert.Equal(recorded[i].a, SplineController.path[i].a);
-		}
 	}
 
 	[Fact]
@@ -58,16 +46,23 @@ public class GhostTests
 		Assert.True(CarController.is_play_with_ghost);
 		Assert.Same(Menu.I.w_garage, WindowGUI.current);
 
-		// The ghost car of the race, and the race's start.
-		GameObject ghost = null;
-		Engine.Build(() => ghost = new GameObject("ghost_car").AddComponent<SplineController>().gameObject);
-		Engine.Frame();
-		Assert.Same(ghost.GetComponent<SplineController>(), SplineController.I);
-		SplineController.I.FollowSpline();
-		Assert.Equal(new Vector3(0f, 0.12f, 0f), ghost.transform.position);
+		// The race: the copy of the car behind the player's becomes the ghost, which sets off on the first throttle.
+		MenuContent.Tap("butt_go");
+		Engine.Run(180);
+		MenuContent.Tap("intro_2_go");
+		GameObject ghost = SplineController.I.gameObject;
+		Assert.NotSame(CarController.I.gameObject, ghost);
+		// It read the replay's text: the same points, to two decimals.
+		Assert.Equal(recorded.Length, SplineController.path.Count);
+		for (int i = 0; i < recorded.Length; i++)
+		{
+			Assert.Equal(Mathf.Round(recorded[i].y * 100f) / 100f, SplineController.path[i].y);
+			Assert.Equal(Mathf.Round(recorded[i].z * 100f) / 100f, SplineController.path[i].z);
+			Assert.Equal(recorded[i].a, SplineController.path[i].a);
+		}
 
 		// 0.2 s a point: at 0.4 s it is on the third point, and gone after 0.6 s, leaving its smoke there.
-		Engine.Run(24);
+		Scenes.Drive(23);
 		Assert.Equal(10f, ghost.transform.position.z, 1);
 		Engine.Run(20);
 		Assert.False(ghost);
