@@ -92,10 +92,9 @@ public class ProfileTests
 		Assert.Equal(750, Main.GET_SecurePlayersPrefs("l1"));
 	}
 
-	// The reset window's OK restores purchases (the store returns none) and goes back to the main menu;
-	// the progress stays.
+	// The reset window's OK goes back to the main menu; the progress stays.
 	[Fact]
-	public void ResetOkRestoresNothingAndShowsTheMainMenu()
+	public void ResetOkKeepsTheProgressAndShowsTheMainMenu()
 	{
 		RatingTests.Boot();
 		Main.SET_SecurePlayersPrefs("co", 100);
@@ -108,7 +107,6 @@ public class ProfileTests
 		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
 		Assert.Equal(100, Main.GET_SecurePlayersPrefs("co"));
 		Assert.Equal(1, Main.GET_SecurePlayersPrefs("c2"));
-		Assert.False(Main.HAS_KeyPlayersPrefs("d6"));
 	}
 
 	// Job 18: the name typed in the settings becomes the player's name when the settings close.

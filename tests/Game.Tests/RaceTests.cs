@@ -95,9 +95,11 @@ public class RaceTests : System.IDisposable
 		Assert.Equal("35", Menu.I.coins_label_gameplay.tm.text);
 		Assert.True(SoundScript.FlipVoice.isPlaying);
 
-		// Stopped, the car is too slow: a hint, then the race ends with its results.
+		// Stopped off its lane, the car is pulled back onto it; too slow: a hint, then the race ends with its results.
 		car.rig.velocity = Vector3.zero;
+		car.mytrans.position += Vector3.right * 2;
 		Engine.Run(300);
+		Assert.Equal(0f, car.mytrans.position.x, 3);
 		Assert.Equal(Translate.I.DoTranslate("TOO_SLOW").ToUpper(), Menu.I.hints_instance[(int)HintType.big_top].tm.text);
 		Engine.Run(200);
 		Assert.True(CarController.is_gameover);

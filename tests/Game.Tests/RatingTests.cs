@@ -8,8 +8,6 @@ public class RatingTests
 	// The main menu reached from the boot scene, with a player known to the server.
 	internal static void Boot(int player_id = 7, int country_id = 0)
 	{
-		var w = new System.IO.StreamWriter("/tmp/h9b_log.txt", true) { AutoFlush = true };
-		System.Console.SetOut(w); System.Console.SetError(w);
 		PlayerPrefs.DeleteAll();
 		BridgePHP.player = new Player { id = player_id, name = "me", country_id = country_id };
 		BridgePHP.is_loading = false;
