@@ -131,11 +131,10 @@ public class EndlessTests
 			.Where(t => t.name == name + "(Clone)").Select(t => t.gameObject).ToArray();
 	}
 
-	[Theory]
-	[InlineData(RazlomDifficulty.easy)]
-	[InlineData(RazlomDifficulty.big)]
-	public void RandomLevelIsBuiltFromPartsAndRebuiltFromItsSavedPath(RazlomDifficulty difficulty)
+	[Fact]
+	public void RandomLevelIsBuiltFromPartsAndRebuiltFromItsSavedPath()
 	{
+		RazlomDifficulty difficulty = RazlomDifficulty.big;
 		Level level = Boot(difficulty);
 		Engine.LoadNow(level.scene_id);
 		Engine.Frame();

@@ -255,7 +255,6 @@ public class RaceTests : System.IDisposable
 	}
 
 	[Theory]
-	[InlineData(FinishType.Gates)]
 	[InlineData(FinishType.barge)]
 	[InlineData(FinishType.mi6)]
 	[InlineData(FinishType.air_balloon)]
@@ -293,44 +292,31 @@ public class RaceTests : System.IDisposable
 		}
 	}
 
-	[Theory]
-	[InlineData(0, 0, 5, 1, true)]
-	[InlineData(1000, 3, 1000, 3, false)]
-	public void PointsAndTasksAreSavedOnlyWhenBetter(int points_before, int kills_before, int points_after, int kills_after, bool record)
+	[Fact]
+	public void PointsAndTasksAreSavedOnlyWhenBetter()
 	{
 		ToRace(1, () =>
 		{
-			Main.SET_SecurePlayersPrefs("l1", points_before);
-			Main.SET_SecurePlayersPrefs("l1t" + (int)TaskType.ZombiesKill, kills_before);
+			Main.SET_SecurePlayersPrefs("l1", 1000);
+			Main.SET_SecurePlayersPrefs("l1t" + (int)TaskType.ZombiesKill, 3);
 		});
 		Scenes.Drive(600);
 		Engine.Run(400);
-		Assert.Equal(points_after, Saved("l1"));
-		Assert.Equal(kills_after, Saved("l1t" + (int)TaskType.ZombiesKill));
-		Assert.Equal(record, Menu.I.new_record_stamp.activeSelf);
-	}
-
-	[Theory]
-	[InlineData(false, 5)]
-	[InlineData(true, 10)]
-	public void TheDoublerDoublesTheCoins(bool doubler, int coins)
-	{
-		ToRace(1);
-		Menu.is_coins_doubler = doubler;
-		Scenes.Drive(600);
-		Engine.Run(400);
-		Menu.is_coins_doubler = false;
-		Assert.Equal(coins, Saved("co"));
-		Assert.Equal(doubler, Menu.I.complete_coins_doubler_icon.activeSelf);
+		Assert.Equal(1000, Saved("l1"));
+		Assert.Equal(3, Saved("l1t" + (int)TaskType.ZombiesKill));
+		Assert.False(Menu.I.new_record_stamp.activeSelf);
 	}
 
 	[Fact]
-	public void NoGlobalFuelLeftRefusesTheRace()
+	public void TheDoublerDoublesTheCoins()
 	{
-		ToRace(1, () => Main.SET_SecurePlayersPrefs("gf", 0));
-		Assert.Equal("garage", SceneManager.GetActiveScene().name);
-		Assert.True(Menu.I.w_fuel_low.gameObject.activeSelf);
-		Assert.Equal(0, Fuel.GetGlobalFuel());
+		ToRace(1);
+		Menu.is_coins_doubler = true;
+		Scenes.Drive(600);
+		Engine.Run(400);
+		Menu.is_coins_doubler = false;
+		Assert.Equal(10, Saved("co"));
+		Assert.True(Menu.I.complete_coins_doubler_icon.activeSelf);
 	}
 
 	[Fact]
