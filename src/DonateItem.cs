@@ -7,11 +7,9 @@ using UnityEngine;
 public class DonateItem : MonoBehaviour
 {
 	public string id;
-	public bool is_disabled;
 
 	public void DisableItem()
 	{
-		is_disabled = true;
 		foreach (Collider col in GetComponentsInChildren<Collider>(true))
 		{
 			col.enabled = false;

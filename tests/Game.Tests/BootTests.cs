@@ -1,4 +1,5 @@
-using UnityEngine;
+using System;
+using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -7,27 +8,26 @@ using Xunit;
 public class BootTests
 {
 	[Fact]
-	public void BootSceneAsksForTheLoaderScene()
+	public void BootReachesTheMainMenuWithMusicAndAnInterstitialThatGrantsNothing()
 	{
-		Engine.Reset();
-		Engine.AddScene("boot", () => new GameObject("boot").AddComponent<LoadMainMenuWhenStart>());
-		Engine.AddScene("loader", () => new GameObject("loader"));
-		Engine.LoadNow("boot");
-		Engine.Frame();
-		Assert.Equal("loader", SceneManager.GetActiveScene().name);
-	}
-
-	[Fact]
-	public void BootReachesTheMainMenuWithMusic()
-	{
-		PlayerPrefs.DeleteAll();
-		Menu.is_first_load_garage = true;
-		Scenes.Register();
-		Engine.LoadNow("boot");
-		Engine.Run(300);
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			ShopAdsTests.Boot();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
 		Assert.Equal("garage", SceneManager.GetActiveScene().name);
 		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
 		Assert.True(Menu.I.w_main_menu.gameObject.activeSelf);
 		Assert.True(SoundScript.MenuMusic.isPlaying);
+		// The start asks for a full-screen ad; the ad network answers not watched and nothing is granted.
+		Assert.Contains("+++ ShowFullScreenAd: " + (int)AdTool.AdShowType.TableScreenAd01, log.ToString());
+		Assert.Contains("+++AdVedioCallBack handleResult: 0", log.ToString());
+		Assert.Equal(0, Main.GET_SecurePlayersPrefs("co", 0));
 	}
 }

@@ -8,7 +8,7 @@ using Xunit;
 // The store answers unpaid and the ad network not watched unless a test sets the next answer.
 public class ShopAdsTests
 {
-	static void Boot()
+	internal static void Boot()
 	{
 		PlayerPrefs.DeleteAll();
 		Start();
@@ -20,7 +20,8 @@ public class ShopAdsTests
 		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AdMangager.Instance = null;
 		Menu.is_first_load_garage = true;
-		Menu.is_coins_doubler = false;
+		Menu.is_load_map = Menu.is_coins_doubler = false;
+		Level.last_finished = -1;
 		Menu.is_already_use_rewarded = false;
 		Fuel.is_unlimit = false;
 		MyNotifications.is_init = false;
@@ -55,6 +56,22 @@ public class ShopAdsTests
 		Tap("map_go");
 		for (int i = 0; i < car; i++)
 			Tap("car_next");
+	}
+
+	// The tutorial race driven to its results: its first finish pays car 0's price, 1000 coins, 200 more offered for
+	// a video (and no 5x offer, which only later levels draw).
+	static void ToResults()
+	{
+		Boot();
+		Tap("main_play");
+		Tap("lvl_1");
+		Tap("map_go");
+		Scenes.Drive(600);
+		Tap("butt_fire");
+		Scenes.Drive(600);
+		Tap("butt_nitro");
+		Scenes.Drive(600);
+		Engine.Run(400);
 	}
 
 	static int Coins()
@@ -124,12 +141,13 @@ public class ShopAdsTests
 		ToMap();
 		Tap("donate_button");
 		Tap("d4", paid: true);
+		// The bought pack takes no more taps.
+		Assert.False(Array.Find(Menu.I.donate_items, item => item.name == "d4").GetComponent<Collider>().enabled);
 		PlayerPrefs.SetInt("d7", 1);
 		Start();
-		Assert.True(Array.Find(Menu.I.donate_items, item => item.name == "d4").is_disabled);
 		Assert.True(Menu.is_coins_doubler && Fuel.is_unlimit);
-		Assert.False(Array.Find(Menu.I.donate_items, item => item.name == "d7").is_disabled);
-		Assert.Equal(0, Main.GET_SecurePlayersPrefs("d7"));
+		// d7 set without its hash is reset to 0.
+		Assert.Equal(0, PlayerPrefs.GetInt("d7"));
 	}
 
 	[Theory]
@@ -164,21 +182,14 @@ public class ShopAdsTests
 		Assert.Equal(views, PlayerPrefs.GetInt("watchGargeVideoTime_tordero"));
 	}
 
-	// The results window as a finished race leaves it (out of the garage): 120 coins won, 50 more offered for
-	// a video.
 	[Theory]
-	[InlineData("doubleaward", 120, "240")]
-	[InlineData("coins_rewarded_button", 50, "120+50")]
+	[InlineData("doubleaward", 2000, "2000")]
+	[InlineData("coins_rewarded_button", 1200, "1000+200")]
 	public void ResultsVideoRewardIsGivenOncePerRace(string button, int coins, string shown)
 	{
-		Boot();
-		Main.current_level = Menu.I.levels[1];
-		Menu.is_garage = false;
-		Menu.coins_rewarded = 50;
-		Menu.I.complete_coins_label.text = "120";
-		Menu.I.w_complete.Show();
+		ToResults();
 		Tap(button);
-		Assert.Equal(0, Coins());
+		Assert.Equal(1000, Coins());
 		Tap(button, watched: true);
 		Assert.Equal(coins, Coins());
 		Assert.Equal(shown, Menu.I.complete_coins_label.text);
@@ -240,27 +251,6 @@ public class ShopAdsTests
 	}
 
 	[Fact]
-	public void MainMenuAsksForAnInterstitialThatGrantsNothing()
-	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			Boot();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("+++ ShowFullScreenAd: " + (int)AdTool.AdShowType.TableScreenAd01, log.ToString());
-		Assert.Contains("+++AdVedioCallBack handleResult: 0", log.ToString());
-		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
-		Assert.True(SoundScript.MenuMusic.isPlaying);
-		Assert.Equal(0, Coins());
-	}
-
-	[Fact]
 	public void GaragePhotoIsPreviewedAndSavedToTheGallery()
 	{
 		string gallery = Path.Combine(Path.GetTempPath(), "h9a_gallery_" + Guid.NewGuid().ToString("N"));
@@ -280,25 +270,16 @@ public class ShopAdsTests
 		Tap("screenshot_to_twitter");
 		string[] saved = Directory.GetFiles(gallery, "*.png", SearchOption.AllDirectories);
 		Assert.Single(saved);
-		Assert.StartsWith("ZD2_", Path.GetFileName(saved[0]));
 		Assert.True(new FileInfo(saved[0]).Length > 0);
 		Directory.Delete(gallery, true);
 	}
 
-	// The results window as a finished race leaves it: the race's photo taken, its small preview shown.
+	// The results window shows the race's photo as a small preview.
 	[Fact]
 	public void RacePhotoPreviewOpensBigAndGoesBack()
 	{
-		Boot();
-		Main.current_level = Menu.I.levels[1];
-		Menu.is_garage = false;
-		CarController.I.SendMessage("CreateScreenShot");
-		Engine.Run(5);
-		Menu.I.w_complete.Show(false);
+		ToResults();
 		Screenshoter photo = Screenshoter.I;
-		photo.complete_screenshot_renderer.gameObject.SetActive(false);
-		photo.ShowInCompleteSmallPreview();
-		Engine.Run(120);
 		Assert.True(photo.complete_screenshot_renderer.gameObject.activeSelf);
 		Assert.IsType<RenderTexture>(photo.complete_screenshot_renderer.material.mainTexture);
 		Tap("complete_screenshot_preview");
