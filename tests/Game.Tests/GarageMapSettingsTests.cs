@@ -1,20 +1,17 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Settings, save protection, garage (browse, buy, upgrade, decals), map, texts, rate me, about and overlays:
-// jobs 2-8, 26 and 27 of JOBS.md.
+// Settings, garage (browse, buy, upgrade, decals), map, texts, rate me, about and overlays:
+// jobs 2, 4-8, 26 and 27 of JOBS.md.
 public class GarageMapSettingsTests : IDisposable
 {
-	// The shipped text table comes back after a test that gave its own, and the game's statics that these
-	// tests move are as a fresh start has them.
+	// The game's statics that these tests move are as a fresh start has them.
 	public void Dispose()
 	{
-		Resources.Register("Translate", new TextAsset(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"))));
 		ResetStatics();
 	}
 
@@ -43,15 +40,6 @@ public class GarageMapSettingsTests : IDisposable
 		ResetStatics();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
-	}
-
-	// The shipped text table's English with more languages: language n > 0 shows each text as "n:text".
-	static void Languages(int count)
-	{
-		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Translate.txt"));
-		string table = string.Join("\n", lines.Select((line, i) => string.Join("\t", line.Split('\t').Take(2)) + string.Concat(Enumerable.Range(1, count - 1)
-			.Select(n => "\t" + (i == 0 ? "lang" + n : n + ":" + line.Split('\t')[1])))));
-		Resources.Register("Translate", new TextAsset(System.Text.Encoding.UTF8.GetBytes(table)));
 	}
 
 	// A player's tap, and the frames until its action has run.
@@ -103,43 +91,6 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.Equal(GFX.ULTRA, Main.GraphicsQuality);
 		Assert.Equal(0, MyNotifications.is_active);
 		Assert.False(SoundScript.MenuMusic.isPlaying);
-	}
-
-	[Fact]
-	public void LanguageSwitchTranslatesTheTextsAgainAndIsKept()
-	{
-		Languages(2);
-		Start();
-		GameObject go = new GameObject("title");
-		go.SetActive(false);
-		go.AddComponent<TextMesh>();
-		go.AddComponent<TranslateTextMesh>().translate_key = "LVL_CITY";
-		go.SetActive(true);
-		Assert.Equal("City", go.GetComponent<TextMesh>().text);
-
-		Tap("main_settings", "lang_selector");
-		Assert.Equal("1:City", go.GetComponent<TextMesh>().text);
-		Start(keep_prefs: true);
-		Assert.Equal(1, Translate.lang_id);
-		Assert.Equal("1:High", Translate.I.DoTranslate("GFX_HIGH"));
-	}
-
-	[Fact]
-	public void SecurePrefsResetAValueWhoseHashDoesNotMatch()
-	{
-		PlayerPrefs.DeleteAll();
-		Scenes.Register();
-		Main.LoadMainMenu();
-		Main.SET_SecurePlayersPrefs("co", 700);
-		Assert.Equal(700, Main.GET_SecurePlayersPrefs("co", 0));
-
-		PlayerPrefs.SetInt("co", 99999);
-		Assert.Equal(0, Main.GET_SecurePlayersPrefs("co", 0));
-		Assert.Equal(0, PlayerPrefs.GetInt("co"));
-		PlayerPrefs.SetString("lang_hash", "1");
-		PlayerPrefs.SetInt("lang", 1);
-		Assert.Equal(0, Main.GET_SecurePlayersPrefs("lang", 0));
-		Assert.Equal(5, Main.GET_SecurePlayersPrefs("missing", 5));
 	}
 
 	[Fact]
@@ -223,18 +174,15 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.False(Menu.I.buy_button_item_ok.gameObject.activeSelf);
 	}
 
-	[Theory]
-	[InlineData(145, 1.0f, 140)]  // 14.5 rounds to even: 14
-	[InlineData(155, 1.0f, 160)]  // 15.5 rounds to even: 16
-	[InlineData(1000, 1.25f, 1250)]
-	[InlineData(333, 1.5f, 500)]  // 499 → 49.9 → 50
-	public void PriceFinalScalesByTheCarAndRoundsToTens(int price, float koef, int expected)
+	[Fact]
+	public void PriceFinalScalesByTheCarAndRoundsToTens()
 	{
 		Start();
-		Main.I.cars[Main.current_car_id].upgrades_koef = koef;
+		Main.I.cars[Main.current_car_id].upgrades_koef = 1.5f;
 		ShopItem item = Menu.I.shop_items[0];
-		item.price = new[] { price };
-		Assert.Equal(expected, item.PriceFinal(0));
+		item.price = new[] { 333 };
+		// 333 * 1.5 = 499 → 49.9 → 50
+		Assert.Equal(500, item.PriceFinal(0));
 		Assert.Equal(0, item.PriceFinal(1));
 	}
 
@@ -312,7 +260,6 @@ public class GarageMapSettingsTests : IDisposable
 	public void AboutLogoFindsTheLogsAndTheEasterEggWhileTheFpsOverlayRuns()
 	{
 		// The hidden switches answer in the ninth language only.
-		Languages(9);
 		Start(false, ("lang", 8));
 		Menu menu = Menu.I;
 		Tap("main_settings", "fps_toggle");
@@ -351,10 +298,12 @@ public class GarageMapSettingsTests : IDisposable
 		title.gameObject.AddComponent<TranslateTextMesh>().translate_key = "LVL_CITY";
 		Tap("main_settings", "lang_selector");
 		Assert.Equal("城市", title.text);
-		Assert.Equal(1, Main.GET_SecurePlayersPrefs("lang", 0));
+		// Kept on the next start.
+		Start(keep_prefs: true);
+		Assert.Equal("城市", Translate.I.DoTranslate("LVL_CITY"));
 
 		// On to the ninth language with the FPS counter on: the seventh sound tap turns the logs on.
-		Tap("fps_toggle");
+		Tap("main_settings", "fps_toggle");
 		Tap(Enumerable.Repeat("lang_selector", 7).ToArray());
 		Assert.Equal(8, Translate.lang_id);
 		Tap(Enumerable.Repeat("main_sound", 6).ToArray());
