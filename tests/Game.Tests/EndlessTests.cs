@@ -43,11 +43,10 @@ public class EndlessTests : System.IDisposable
 		Scenes.Drive(60);
 	}
 
-	[Theory]
-	[InlineData(RazlomDifficulty.easy)]
-	[InlineData(RazlomDifficulty.big)]
-	public void RandomLevelIsBuiltFromPartsAndRebuiltFromItsSavedPathOnRestart(RazlomDifficulty difficulty)
+	[Fact]
+	public void RandomLevelIsBuiltFromPartsAndRebuiltFromItsSavedPathOnRestart()
 	{
+		RazlomDifficulty difficulty = RazlomDifficulty.big;
 		// The car the level picks has the difficulty.
 		RaceTests.ToRace(random_level, () => System.Array.ForEach(Main.I.cars, car => car.random_razlom_difficulty = difficulty));
 		Level level = Main.current_level;

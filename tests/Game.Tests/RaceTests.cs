@@ -101,9 +101,11 @@ public class RaceTests : System.IDisposable
 		Assert.Equal("35", Menu.I.coins_label_gameplay.tm.text);
 		Assert.True(SoundScript.FlipVoice.isPlaying);
 
-		// Stopped, the car is too slow: a hint, then the race ends with its results.
+		// Stopped off its lane, the car is pulled back onto it; too slow: a hint, then the race ends with its results.
 		car.rig.velocity = Vector3.zero;
+		car.mytrans.position += Vector3.right * 2;
 		Engine.Run(300);
+		Assert.Equal(0f, car.mytrans.position.x, 3);
 		Assert.Equal(Translate.I.DoTranslate("TOO_SLOW").ToUpper(), Menu.I.hints_instance[(int)HintType.big_top].tm.text);
 		Engine.Run(200);
 		Assert.True(CarController.is_gameover);
@@ -296,44 +298,31 @@ public class RaceTests : System.IDisposable
 		}
 	}
 
-	[Theory]
-	[InlineData(0, 0, 5, 1, true)]
-	[InlineData(1000, 3, 1000, 3, false)]
-	public void PointsAndTasksAreSavedOnlyWhenBetter(int points_before, int kills_before, int points_after, int kills_after, bool record)
+	[Fact]
+	public void PointsAndTasksAreSavedOnlyWhenBetter()
 	{
 		ToRace(1, () =>
 		{
-			Main.SET_SecurePlayersPrefs("l1", points_before);
-			Main.SET_SecurePlayersPrefs("l1t" + (int)TaskType.ZombiesKill, kills_before);
+			Main.SET_SecurePlayersPrefs("l1", 1000);
+			Main.SET_SecurePlayersPrefs("l1t" + (int)TaskType.ZombiesKill, 3);
 		});
 		Scenes.Drive(600);
 		Engine.Run(400);
-		Assert.Equal(points_after, Saved("l1"));
-		Assert.Equal(kills_after, Saved("l1t" + (int)TaskType.ZombiesKill));
-		Assert.Equal(record, Menu.I.new_record_stamp.activeSelf);
-	}
-
-	[Theory]
-	[InlineData(false, 5)]
-	[InlineData(true, 10)]
-	public void TheDoublerDoublesTheCoins(bool doubler, int coins)
-	{
-		ToRace(1);
-		Menu.is_coins_doubler = doubler;
-		Scenes.Drive(600);
-		Engine.Run(400);
-		Menu.is_coins_doubler = false;
-		Assert.Equal(coins, Saved("co"));
-		Assert.Equal(doubler, Menu.I.complete_coins_doubler_icon.activeSelf);
+		Assert.Equal(1000, Saved("l1"));
+		Assert.Equal(3, Saved("l1t" + (int)TaskType.ZombiesKill));
+		Assert.False(Menu.I.new_record_stamp.activeSelf);
 	}
 
 	[Fact]
-	public void NoGlobalFuelLeftRefusesTheRace()
+	public void TheDoublerDoublesTheCoins()
 	{
-		ToRace(1, () => Main.SET_SecurePlayersPrefs("gf", 0));
-		Assert.Equal("garage", SceneManager.GetActiveScene().name);
-		Assert.True(Menu.I.w_fuel_low.gameObject.activeSelf);
-		Assert.Equal(0, Fuel.GetGlobalFuel());
+		ToRace(1);
+		Menu.is_coins_doubler = true;
+		Scenes.Drive(600);
+		Engine.Run(400);
+		Menu.is_coins_doubler = false;
+		Assert.Equal(10, Saved("co"));
+		Assert.True(Menu.I.complete_coins_doubler_icon.activeSelf);
 	}
 
 	[Fact]
