@@ -54,43 +54,12 @@ namespace DG.Tweening
 	public enum Ease
 	{
 		Unset,
-		Linear,
-		InSine,
-		OutSine,
-		InOutSine,
-		InQuad,
-		OutQuad,
-		InOutQuad,
-		InCubic,
-		OutCubic,
-		InOutCubic,
-		InQuart,
-		OutQuart,
-		InOutQuart,
-		InQuint,
-		OutQuint,
-		InOutQuint,
-		InExpo,
-		OutExpo,
-		InOutExpo,
-		InCirc,
-		OutCirc,
-		InOutCirc,
-		InElastic,
-		OutElastic,
-		InOutElastic,
-		InBack,
-		OutBack,
-		InOutBack,
-		InBounce,
-		OutBounce,
-		InOutBounce
+		Linear
 	}
 
 	public enum LoopType
 	{
 		Restart,
-		Yoyo,
 		Incremental
 	}
 
@@ -113,8 +82,7 @@ namespace DG.Tweening
 		// Reads the start value; runs on the tween's first step.
 		internal Action startup;
 
-		// Sets the value for an eased position (0 = start, 1 = end, beyond for overshooting eases) plus the
-		// whole loops to add (Incremental loops).
+		// Sets the value for an eased position (0 = start, 1 = end) plus the whole loops to add (Incremental loops).
 		internal Action<float, int> apply;
 
 		internal float elapsed;
@@ -178,7 +146,7 @@ namespace DG.Tweening
 			{
 				completed = loops < 0 ? 0 : loops - 1;
 				finished = loops >= 0;
-				eased = loopType == LoopType.Yoyo && completed % 2 == 1 ? 0.0f : 1.0f;
+				eased = 1.0f;
 			}
 			else
 			{
@@ -190,21 +158,13 @@ namespace DG.Tweening
 					time = duration;
 					finished = true;
 				}
-				if (loopType == LoopType.Yoyo && completed % 2 == 1)
-				{
-					time = duration - time;
-				}
 				eased = Evaluate(ease, time, duration);
 			}
 			apply(eased, loopType == LoopType.Incremental ? completed : 0);
 			return finished;
 		}
 
-		const float Overshoot = 1.70158f;
-		const float HalfPi = (float)(Math.PI / 2);
-		const float TwoPi = (float)(Math.PI * 2);
-
-		// The standard easing equations, as a fraction of the change at time t of d.
+		// Linear or the default ease (OutQuad), as a fraction of the change at time t of d.
 		internal static float Evaluate(Ease ease, float t, float d)
 		{
 			float x = t / d;
@@ -212,173 +172,10 @@ namespace DG.Tweening
 			{
 				case Ease.Linear:
 					return x;
-				case Ease.InSine:
-					return 1.0f - (float)Math.Cos(x * HalfPi);
-				case Ease.OutSine:
-					return (float)Math.Sin(x * HalfPi);
-				case Ease.InOutSine:
-					return -0.5f * ((float)Math.Cos(Math.PI * x) - 1.0f);
-				case Ease.InQuad:
-					return x * x;
 				case Ease.Unset:
-				case Ease.OutQuad:
 					return -x * (x - 2.0f);
-				case Ease.InOutQuad:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * x * x;
-					}
-					x -= 1.0f;
-					return -0.5f * (x * (x - 2.0f) - 1.0f);
-				case Ease.InCubic:
-					return x * x * x;
-				case Ease.OutCubic:
-					x -= 1.0f;
-					return x * x * x + 1.0f;
-				case Ease.InOutCubic:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * x * x * x;
-					}
-					x -= 2.0f;
-					return 0.5f * (x * x * x + 2.0f);
-				case Ease.InQuart:
-					return x * x * x * x;
-				case Ease.OutQuart:
-					x -= 1.0f;
-					return -(x * x * x * x - 1.0f);
-				case Ease.InOutQuart:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * x * x * x * x;
-					}
-					x -= 2.0f;
-					return -0.5f * (x * x * x * x - 2.0f);
-				case Ease.InQuint:
-					return x * x * x * x * x;
-				case Ease.OutQuint:
-					x -= 1.0f;
-					return x * x * x * x * x + 1.0f;
-				case Ease.InOutQuint:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * x * x * x * x * x;
-					}
-					x -= 2.0f;
-					return 0.5f * (x * x * x * x * x + 2.0f);
-				case Ease.InExpo:
-					return x == 0.0f ? 0.0f : (float)Math.Pow(2.0, 10.0 * (x - 1.0f));
-				case Ease.OutExpo:
-					return x == 1.0f ? 1.0f : 1.0f - (float)Math.Pow(2.0, -10.0 * x);
-				case Ease.InOutExpo:
-					if (x == 0.0f || x == 1.0f)
-					{
-						return x;
-					}
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * (float)Math.Pow(2.0, 10.0 * (x - 1.0f));
-					}
-					return 0.5f * (2.0f - (float)Math.Pow(2.0, -10.0 * (x - 1.0f)));
-				case Ease.InCirc:
-					return -((float)Math.Sqrt(1.0f - x * x) - 1.0f);
-				case Ease.OutCirc:
-					x -= 1.0f;
-					return (float)Math.Sqrt(1.0f - x * x);
-				case Ease.InOutCirc:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return -0.5f * ((float)Math.Sqrt(1.0f - x * x) - 1.0f);
-					}
-					x -= 2.0f;
-					return 0.5f * ((float)Math.Sqrt(1.0f - x * x) + 1.0f);
-				case Ease.InElastic:
-					return InElastic(x, 0.3f);
-				case Ease.OutElastic:
-					return OutElastic(x, 0.3f);
-				case Ease.InOutElastic:
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * InElastic(x, 0.45f);
-					}
-					return 0.5f * OutElastic(x - 1.0f, 0.45f) + 0.5f;
-				case Ease.InBack:
-					return x * x * ((Overshoot + 1.0f) * x - Overshoot);
-				case Ease.OutBack:
-					x -= 1.0f;
-					return x * x * ((Overshoot + 1.0f) * x + Overshoot) + 1.0f;
-				case Ease.InOutBack:
-				{
-					float s = Overshoot * 1.525f;
-					x *= 2.0f;
-					if (x < 1.0f)
-					{
-						return 0.5f * (x * x * ((s + 1.0f) * x - s));
-					}
-					x -= 2.0f;
-					return 0.5f * (x * x * ((s + 1.0f) * x + s) + 2.0f);
-				}
-				case Ease.InBounce:
-					return 1.0f - OutBounce(1.0f - x);
-				case Ease.OutBounce:
-					return OutBounce(x);
-				case Ease.InOutBounce:
-					if (x < 0.5f)
-					{
-						return 0.5f * (1.0f - OutBounce(1.0f - 2.0f * x));
-					}
-					return 0.5f * OutBounce(2.0f * x - 1.0f) + 0.5f;
 			}
 			return x;
-		}
-
-		// Elastic with DOTween's default amplitude (the overshoot value) and period p of the duration.
-		static float InElastic(float x, float p)
-		{
-			if (x == 0.0f || x == 1.0f)
-			{
-				return x;
-			}
-			float s = p / TwoPi * (float)Math.Asin(1.0f / Overshoot);
-			x -= 1.0f;
-			return -(Overshoot * (float)Math.Pow(2.0, 10.0 * x) * (float)Math.Sin((x - s) * TwoPi / p));
-		}
-
-		static float OutElastic(float x, float p)
-		{
-			if (x == 0.0f || x == 1.0f)
-			{
-				return x;
-			}
-			float s = p / TwoPi * (float)Math.Asin(1.0f / Overshoot);
-			return Overshoot * (float)Math.Pow(2.0, -10.0 * x) * (float)Math.Sin((x - s) * TwoPi / p) + 1.0f;
-		}
-
-		static float OutBounce(float x)
-		{
-			if (x < 1.0f / 2.75f)
-			{
-				return 7.5625f * x * x;
-			}
-			if (x < 2.0f / 2.75f)
-			{
-				x -= 1.5f / 2.75f;
-				return 7.5625f * x * x + 0.75f;
-			}
-			if (x < 2.5f / 2.75f)
-			{
-				x -= 2.25f / 2.75f;
-				return 7.5625f * x * x + 0.9375f;
-			}
-			x -= 2.625f / 2.75f;
-			return 7.5625f * x * x + 0.984375f;
 		}
 	}
 

@@ -5,11 +5,6 @@ using UnityEngine;
 // callback objects "AdVedioCallBack" ("1" watched, "0" not) and "PayCallback" ("1_id" paid, "0_id" not).
 public static class SwiftSDK
 {
-	// Set only by a test: the next video answers watched, the next charge answers paid. Each resets after
-	// one answer.
-	public static bool NextVideoWatched;
-	public static bool NextChargePaid;
-
 	public static void initSdk()
 	{
 	}
@@ -28,22 +23,14 @@ public static class SwiftSDK
 	{
 	}
 
-	// Codes above 20 are videos; the rest are interstitials, which answer "0" (no ad).
+	// Codes above 20 are videos, which answer "0" (not watched); the rest are interstitials, "0" (no ad).
 	public static void ShowAd(int type)
 	{
-		bool watched = false;
-		if (type > 20)
-		{
-			watched = NextVideoWatched;
-			NextVideoWatched = false;
-		}
-		Engine.UnitySendMessage("AdVedioCallBack", "handleResult", watched ? "1" : "0");
+		Engine.UnitySendMessage("AdVedioCallBack", "handleResult", "0");
 	}
 
 	public static void doCharge(string productId)
 	{
-		bool paid = NextChargePaid;
-		NextChargePaid = false;
-		Engine.UnitySendMessage("PayCallback", "handleResult", (paid ? "1_" : "0_") + productId);
+		Engine.UnitySendMessage("PayCallback", "handleResult", "0_" + productId);
 	}
 }

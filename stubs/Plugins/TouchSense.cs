@@ -1,5 +1,4 @@
-// Stand-in for the TouchSense haptics plug-in: records the built-in effects it would play on the device.
-using System.Collections.Generic;
+// Stand-in for the TouchSense haptics plug-in: there is no haptics device here, so the built-in effects play nothing.
 
 public class TouchSense
 {
@@ -20,18 +19,11 @@ public class TouchSense
 		}
 	}
 
-	// Every effect asked for, in order, and the one playing now (-1 for none).
-	public List<int> played = new List<int>();
-	public int playing = -1;
-
 	public void playBuiltinEffect(int effect)
 	{
-		played.Add(effect);
-		playing = effect;
 	}
 
 	public void stopPlayingBuiltinEffect()
 	{
-		playing = -1;
 	}
 }
