@@ -4,26 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
-	}
-
-	/// <summary>A clip is a name, a length in seconds and a wrap mode.</summary>
+	/// <summary>A clip is a name and a length in seconds.</summary>
 	public sealed class AnimationClip : Object
 	{
 		public float length;
-		public WrapMode wrapMode;
 	}
 
 	/// <summary>
 	/// A clip's play state in one Animation. While enabled its time runs on with game time at speed;
-	/// a Once/Default clip stops and rewinds when time reaches its length.
+	/// it stops and rewinds when time reaches its length (the default wrap mode).
 	/// </summary>
 	public sealed class AnimationState
 	{
@@ -34,7 +23,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public string name;
 		public float speed = 1f;
-		public WrapMode wrapMode;
 
 		internal AnimationState Copy(Animation new_owner)
 		{
@@ -51,8 +39,7 @@ namespace UnityEngine
 			if (!playing)
 				return;
 			state_time += elapsed * speed;
-			WrapMode mode = wrapMode == WrapMode.Default ? (owner != null ? owner.wrapMode : WrapMode.Default) : wrapMode;
-			if ((mode == WrapMode.Default || mode == WrapMode.Once) && state_time >= length)
+			if (state_time >= length)
 			{
 				playing = false;
 				state_time = 0f;
@@ -91,23 +78,16 @@ namespace UnityEngine
 		{
 			get { return clip != null ? clip.length : 0f; }
 		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 	}
 
 	/// <summary>
 	/// Holds a state for each added clip (the default clip included). Play and CrossFade start a state
-	/// where its time stands and stop the others (a cross-fade is instant here); Stop rewinds.
+	/// where its time stands and stop the others (a cross-fade is instant here).
 	/// </summary>
 	public class Animation : Behaviour
 	{
 		AnimationClip default_clip;
 		List<AnimationState> states = new List<AnimationState>();
-		public WrapMode wrapMode;
 
 		public AnimationClip clip
 		{
@@ -152,24 +132,6 @@ namespace UnityEngine
 				States().Add(s);
 			}
 			s.clip = clip;
-			s.wrapMode = clip.wrapMode;
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in States())
-					if (s.enabled)
-						return true;
-				return false;
-			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = GetState(name);
-			return s != null && s.enabled;
 		}
 
 		public bool Play()
@@ -196,26 +158,13 @@ namespace UnityEngine
 		{
 			Play(animation);
 		}
-
-		public void Stop()
-		{
-			foreach (AnimationState s in States())
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
 	}
 
-	/// <summary>Keeps the parameters it is given; it has no state machine.</summary>
+	/// <summary>It has no state machine: a trigger changes nothing.</summary>
 	public class Animator : Behaviour
 	{
-		List<string> triggers = new List<string>();
-
 		public void SetTrigger(string name)
 		{
-			if (!triggers.Contains(name))
-				triggers.Add(name);
 		}
 	}
 }

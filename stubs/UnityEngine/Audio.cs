@@ -7,7 +7,6 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		int clip_samples;
-		int clip_channels = 1;
 		int clip_frequency = 44100;
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
@@ -15,7 +14,6 @@ namespace UnityEngine
 			AudioClip clip = new AudioClip();
 			clip.name = name;
 			clip.clip_samples = lengthSamples;
-			clip.clip_channels = channels;
 			clip.clip_frequency = frequency;
 			return clip;
 		}
@@ -23,21 +21,6 @@ namespace UnityEngine
 		public float length
 		{
 			get { return clip_frequency > 0 ? clip_samples / (float)clip_frequency : 0f; }
-		}
-
-		public int samples
-		{
-			get { return clip_samples; }
-		}
-
-		public int channels
-		{
-			get { return clip_channels; }
-		}
-
-		public int frequency
-		{
-			get { return clip_frequency; }
 		}
 
 		public bool UnloadAudioData()
@@ -48,7 +31,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Play starts the clip from the start; it plays on in real (unscaled) time at pitch speed while
-	/// neither paused nor AudioListener.pause, and stops at the clip's end unless it loops. A source
+	/// not paused, and stops at the clip's end unless it loops. A source
 	/// without a clip, or whose component is disabled or object inactive, does not play.
 	/// </summary>
 	public class AudioSource : Behaviour
@@ -57,7 +40,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		bool playing;
 		bool paused;
@@ -77,7 +59,7 @@ namespace UnityEngine
 				paused = false;
 				position = 0f;
 			}
-			if (!playing || paused || AudioListener.pause || clip == null)
+			if (!playing || paused || clip == null)
 				return;
 			position += elapsed * pitch;
 			float length = clip.length;
@@ -99,20 +81,6 @@ namespace UnityEngine
 			{
 				Advance();
 				return playing && !paused;
-			}
-		}
-
-		public float time
-		{
-			get
-			{
-				Advance();
-				return position;
-			}
-			set
-			{
-				Advance();
-				position = value;
 			}
 		}
 
@@ -142,17 +110,10 @@ namespace UnityEngine
 			Advance();
 			paused = playing;
 		}
-
-		public void UnPause()
-		{
-			Advance();
-			paused = false;
-		}
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 }

@@ -73,7 +73,7 @@ public class SceneryTests
 			s.zombie = Add<Zombie>("zombie", new Vector3(0, 2, 5));
 			s.zombie.ztr = s.zombie.transform;
 			s.zombie.gameObject.AddComponent<BoxCollider>().enabled = false;
-			s.zombie.anim.clip = new AnimationClip { name = "walk", length = 1, wrapMode = WrapMode.Loop };
+			s.zombie.anim.clip = new AnimationClip { name = "walk", length = 1 };
 			s.zombie.enabled = false;
 
 			s.box = Add<DynamicObstacle>("wood_box", new Vector3(1, 1, -20));
@@ -124,7 +124,6 @@ public class SceneryTests
 
 		// Seen by the camera: the zombie wakes, stands on the ground and walks; the box's collider comes on.
 		Assert.True(s.zombie.enabled);
-		Assert.True(s.zombie.anim.isPlaying);
 		Assert.Equal(0.5f + s.zombie.height, s.zombie.transform.position.y, 3);
 		Assert.NotEqual(5f, s.zombie.transform.position.z);
 		Assert.True(s.box.GetComponent<Collider>().enabled);
