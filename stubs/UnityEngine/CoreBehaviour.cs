@@ -24,51 +24,9 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float until;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			until = Time.realtimeSinceStartup + time;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return Time.realtimeSinceStartup < until; }
-		}
-	}
-
-	public class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method_name;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waiting;
 		internal float wait_until;
@@ -182,15 +140,7 @@ namespace UnityEngine
 				return null;
 			}
 			object[] args = methods[0].GetParameters().Length == 0 ? null : new object[] { value };
-			Coroutine c = StartCoroutine((IEnumerator)methods[0].Invoke(this, args));
-			c.method_name = methodName;
-			return c;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
+			return StartCoroutine((IEnumerator)methods[0].Invoke(this, args));
 		}
 
 		public void StopCoroutine(IEnumerator routine)
@@ -200,52 +150,9 @@ namespace UnityEngine
 					c.done = true;
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in coroutines)
-				if (c.method_name == methodName)
-					c.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in coroutines)
-				c.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
-			invocations.Add(new Engine.Invocation { method_name = methodName, time = Time.time + time, repeat = -1.0f });
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			invocations.Add(new Engine.Invocation { method_name = methodName, time = Time.time + time, repeat = repeatRate });
-		}
-
-		public void CancelInvoke()
-		{
-			invocations.Clear();
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			invocations.RemoveAll(i => i.method_name == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return invocations.Exists(i => i.method_name == methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return invocations.Count > 0;
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
+			invocations.Add(new Engine.Invocation { method_name = methodName, time = Time.time + time });
 		}
 	}
 }

@@ -21,11 +21,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup;
 		public static float timeSinceLevelLoad;
 		public static int frameCount;
-
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
-		}
 	}
 
 	// The host's side of the engine: scenes, the frame loop and the scene-content helper.
@@ -35,7 +30,6 @@ namespace UnityEngine
 		{
 			public string method_name;
 			public float time;
-			public float repeat;
 		}
 
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -50,11 +44,6 @@ namespace UnityEngine
 		public static void AddScene(string name, Action build)
 		{
 			scenes.Add((name, build));
-		}
-
-		public static IList<string> SceneNames
-		{
-			get { return scenes.Select(s => s.name).ToList(); }
 		}
 
 		// Forgets every object and scene, and restarts time: a fresh engine for the next host or test.
@@ -259,14 +248,6 @@ namespace UnityEngine
 			return list;
 		}
 
-		// Sends a message to every live behaviour, as the engine does for OnApplicationPause / OnApplicationFocus.
-		public static void SendToAll(string message, object arg)
-		{
-			foreach (MonoBehaviour mb in LiveBehaviours())
-				if (mb && mb.enabled)
-					mb.ReceiveMessage(message, arg);
-		}
-
 		// One frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, end of frame, destroys, scene loads.
 		public static void Frame(float dt = 1.0f / 60.0f)
 		{
@@ -371,10 +352,7 @@ namespace UnityEngine
 			{
 				if (!mb || inv.time > Time.time || !mb.invocations.Contains(inv))
 					continue;
-				if (inv.repeat > 0.0f)
-					inv.time += inv.repeat;
-				else
-					mb.invocations.Remove(inv);
+				mb.invocations.Remove(inv);
 				mb.ReceiveMessage(inv.method_name, null);
 			}
 		}
@@ -413,7 +391,7 @@ namespace UnityEngine
 					c.wait_until = Time.time + w.seconds;
 				else if (y is WaitForEndOfFrame)
 					c.end_of_frame = true;
-				else if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+				else if (y is IEnumerator nested)
 				{
 					c.stack.Push(nested);
 					c.waiting = null;
@@ -434,8 +412,6 @@ namespace UnityEngine
 				return other.done;
 			if (y is AsyncOperation op)
 				return op.isDone;
-			if (y is CustomYieldInstruction custom)
-				return !custom.keepWaiting;
 			return true;
 		}
 
@@ -523,21 +499,18 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress = 0.9f;
 		public bool allowSceneActivation = true;
-		public int priority;
 
 		internal void Finish()
 		{
 			isDone = true;
-			progress = 1.0f;
 		}
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene
 	{
@@ -552,8 +525,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return scene_name; } }
 		public int buildIndex { get { return build_index; } }
-		public bool isLoaded { get { return build_index >= 0; } }
-		public bool IsValid() { return build_index >= 0; }
 	}
 
 	public static class SceneManager
@@ -583,11 +554,6 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public static int sceneCountInBuildSettings
-		{
-			get { return Engine.SceneNames.Count; }
-		}
-
 		public static Scene GetActiveScene()
 		{
 			return Engine.ActiveScene;
@@ -596,11 +562,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			Engine.RequestLoad(Engine.SceneIndex(sceneName), null);
-		}
-
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			Engine.RequestLoad(sceneBuildIndex, null);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

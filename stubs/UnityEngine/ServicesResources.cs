@@ -92,7 +92,6 @@ namespace UnityEngine
 		{
 			AsyncOperation operation = new AsyncOperation();
 			operation.isDone = true;
-			operation.progress = 1.0f;
 			return operation;
 		}
 	}
@@ -110,11 +109,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return System.Text.Encoding.UTF8.GetString(data); }
-		}
-
-		public byte[] bytes
-		{
-			get { return data; }
 		}
 	}
 }
