@@ -7,9 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	public enum Space { World = 0, Self = 1 }
@@ -20,7 +17,6 @@ namespace UnityEngine
 		int instance_id = ++next_id;
 		string object_name = "";
 		internal bool destroyed;
-		public HideFlags hideFlags;
 
 		public virtual string name
 		{
@@ -87,11 +83,6 @@ namespace UnityEngine
 			return Cloner.Clone(original, parent, null, null, false);
 		}
 
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return Cloner.Clone(original, parent, null, null, instantiateInWorldSpace);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, null, position, rotation, true);
@@ -129,27 +120,11 @@ namespace UnityEngine
 				Engine.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-		{
-			if (obj)
-				Engine.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go)
 				go.transform.root.gameObject.dont_destroy = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			return FindObjectsOfType(type).FirstOrDefault();
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -207,17 +182,11 @@ namespace UnityEngine
 			set { game_object.tag = value; }
 		}
 
-		public bool CompareTag(string t) { return game_object.CompareTag(t); }
 		public T GetComponent<T>() { return game_object.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return game_object.GetComponent(type); }
-		public Component GetComponent(string type) { return game_object.GetComponent(type); }
-		public T[] GetComponents<T>() { return game_object.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return game_object.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return game_object.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return game_object.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { game_object.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { game_object.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { game_object.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component
@@ -308,12 +277,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (active_self == value)
@@ -365,14 +328,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && c)
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return components.Where(c => c).OfType<T>().ToArray();
@@ -399,17 +354,6 @@ namespace UnityEngine
 				CollectInChildren(child.gameObject, includeInactive, found);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = own_transform; t != null; t = t.parent)
-			{
-				T found = t.gameObject.GetComponent<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
-		}
-
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
@@ -418,19 +362,6 @@ namespace UnityEngine
 					received |= mb.ReceiveMessage(methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in own_transform.children.ToArray())
-				if (child.gameObject.activeInHierarchy)
-					child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string name)
@@ -456,16 +387,6 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.objects.Where(go => go && go.activeInHierarchy && go.own_tag == tag).ToArray();
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindGameObjectsWithTag(tag).FirstOrDefault();
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 	}
 
@@ -512,7 +433,6 @@ namespace UnityEngine
 			copy.layer = source.layer;
 			copy.tag = source.tag;
 			copy.active_self = source.active_self;
-			copy.hideFlags = source.hideFlags;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;
 			map[st] = ct;

@@ -21,16 +21,6 @@ namespace UnityEngine
 			get { return m_collider; }
 		}
 
-		public Transform transform
-		{
-			get { return m_collider != null ? m_collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return m_collider != null ? m_collider.attachedRigidbody : null; }
-		}
-
 		public Vector3 point
 		{
 			get { return m_point; }

@@ -12,8 +12,7 @@ namespace UnityEngine
 	public enum RigidbodyInterpolation
 	{
 		None = 0,
-		Interpolate = 1,
-		Extrapolate = 2
+		Interpolate = 1
 	}
 
 	// Bodies are not simulated: forces change the held velocities once and nothing moves them.
@@ -160,11 +159,6 @@ namespace UnityEngine
 	{
 		Vector3 m_point;
 
-		public ContactPoint(Vector3 point)
-		{
-			m_point = point;
-		}
-
 		public Vector3 point
 		{
 			get { return m_point; }
@@ -176,12 +170,6 @@ namespace UnityEngine
 	{
 		GameObject m_gameObject;
 		ContactPoint[] m_contacts;
-
-		public Collision(GameObject gameObject, ContactPoint[] contacts)
-		{
-			m_gameObject = gameObject;
-			m_contacts = contacts;
-		}
 
 		public GameObject gameObject
 		{

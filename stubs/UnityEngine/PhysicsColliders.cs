@@ -24,11 +24,6 @@ namespace UnityEngine
 			get { return WorldBox(LocalCenter, LocalSize); }
 		}
 
-		public Rigidbody attachedRigidbody
-		{
-			get { return GetComponentInParent<Rigidbody>(); }
-		}
-
 		// A plain collider (mesh and the like) counts as a unit box at its transform.
 		internal virtual Vector3 LocalCenter
 		{

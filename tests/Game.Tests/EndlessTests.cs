@@ -118,13 +118,13 @@ public class EndlessTests
 
 	static string[] Road()
 	{
-		return Object.FindObjectOfType<RoadManager>().road_parts.Skip(1).Select(t => t.name).ToArray();
+		return Object.FindObjectsOfType<RoadManager>()[0].road_parts.Skip(1).Select(t => t.name).ToArray();
 	}
 
 	// The copies made of a prefab, those on the road parts the level has switched off included.
 	static GameObject[] Clones(string name)
 	{
-		RoadManager manager = Object.FindObjectOfType<RoadManager>();
+		RoadManager manager = Object.FindObjectsOfType<RoadManager>()[0];
 		return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
 			.Concat(manager.road_parts.Where(t => t != null))
 			.SelectMany(t => t.GetComponentsInChildren<Transform>(true)).Distinct()
@@ -174,7 +174,7 @@ public class EndlessTests
 		Boot(RazlomDifficulty.normal);
 		Engine.LoadNow("endless");
 		Engine.Frame();
-		EndlessLevel level = Object.FindObjectOfType<EndlessLevel>();
+		EndlessLevel level = Object.FindObjectsOfType<EndlessLevel>()[0];
 		Assert.NotNull(CarController.I);
 
 		// Each time the car passes the start of the newest part, three more parts are laid ahead of it (the

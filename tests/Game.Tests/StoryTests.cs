@@ -13,7 +13,7 @@ public class StoryTests
 		Scenes.Register();
 		Engine.LoadNow(scene);
 		Engine.Frame();
-		return Object.FindObjectOfType<T>();
+		return Object.FindObjectsOfType<T>()[0];
 	}
 
 	// A player's press on a UI button: it acts only while shown and enabled.
