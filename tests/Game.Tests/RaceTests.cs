@@ -37,7 +37,7 @@ public class RaceTests : System.IDisposable
 			Main.SET_SecurePlayersPrefs("l0", 100);
 		prefs?.Invoke();
 		Tap("main_play");
-		Scenes.Tap(Menu.I.levels[level].transform.Find("lvl_1").gameObject);
+		Scenes.Tap(Menu.I.levels[level].name + "/lvl_1");
 		Engine.Run(30);
 		Tap("map_go");
 		if (level > 0)

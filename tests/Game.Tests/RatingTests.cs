@@ -148,12 +148,12 @@ public class RatingTests
 		rc.LoadRatingFromWWW(1, 0, Ratings("Cid"));
 		Engine.Frame();
 		Assert.Equal("Ann\n<color=" + RatingController.orange_color + ">me</color>\nBea\n", rc.r_name.text);
-		Assert.Equal(3, rc.flag_container.childCount);
-		Assert.Equal("DE", rc.flag_container.GetChild(0).GetComponent<Renderer>().material.mainTexture.name);
+		Assert.Equal(3, rc.flag_container.Cast<Transform>().Count());
+		Assert.Equal("DE", rc.flag_container.Cast<Transform>().First().GetComponent<Renderer>().material.mainTexture.name);
 
 		Tap(tabs[1]);
 		Assert.Equal("Cid\n", rc.r_name.text);
-		Assert.Equal(Color.red, tabs[1].transform.parent.Find("bg").GetComponent<Renderer>().material.color);
+		Assert.Equal(Color.red, GameObject.Find("tab_1/bg").GetComponent<Renderer>().material.color);
 
 		// The country's list is not loaded: the panel is empty and the local filter lit.
 		Tap(local);

@@ -53,7 +53,7 @@ public class StoryTests
 		Assert.Equal(0f, story.popup.position.y, 2);
 
 		story.SureToggle.isOn = true;
-		Press(story.loginObj.transform.Find("login_btn").gameObject);
+		Press(GameObject.Find("login_btn"));
 		Seconds(1.1f);
 		Assert.True(story.storyObj.activeSelf);
 		Assert.Equal("slide_0", story.StorySprite.sprite.name);
@@ -82,7 +82,7 @@ public class StoryTests
 		Seconds(5.2f);
 		Press(story.startBtn);
 		Seconds(1.1f);
-		GameObject login = story.loginObj.transform.Find("login_btn").gameObject;
+		GameObject login = GameObject.Find("login_btn");
 
 		Press(login);
 		Assert.True(story.PopupTips.activeSelf);
