@@ -7,8 +7,6 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
 		Depth = 3,
 		Nothing = 4
 	}
@@ -26,8 +24,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public float depth;
-		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
 
@@ -104,11 +100,6 @@ namespace UnityEngine
 			if (local.z == 0f)
 				return new Vector3(0.5f, 0.5f, 0f);
 			return new Vector3((local.x / (local.z * hw) + 1f) * 0.5f, (local.y / (local.z * hh) + 1f) * 0.5f, local.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)

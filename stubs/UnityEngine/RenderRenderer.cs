@@ -163,11 +163,10 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Holds its points; with useWorldSpace (the default) its bounds are around them.</summary>
+	/// <summary>Holds its points, in world space; its bounds are around them.</summary>
 	public class LineRenderer : Renderer
 	{
 		Vector3[] positions = new Vector3[] { Vector3.zero, new Vector3(0f, 0f, 1f) };
-		public bool useWorldSpace = true;
 
 		public void SetPosition(int index, Vector3 position)
 		{
@@ -179,17 +178,11 @@ namespace UnityEngine
 			positions[index] = position;
 		}
 
-		public Vector3 GetPosition(int index)
-		{
-			return positions[index];
-		}
-
 		internal override Bounds WorldBounds()
 		{
-			Matrix4x4 m = useWorldSpace ? Matrix4x4.identity : transform.localToWorldMatrix;
-			Bounds b = new Bounds(m.MultiplyPoint3x4(positions[0]), Vector3.zero);
+			Bounds b = new Bounds(positions[0], Vector3.zero);
 			foreach (Vector3 p in positions)
-				b.Encapsulate(m.MultiplyPoint3x4(p));
+				b.Encapsulate(p);
 			return b;
 		}
 	}
@@ -211,22 +204,18 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Holds named colours, floats, textures and texture offsets/scales. A new material has _Color
-	/// (white) and _MainTex (none); HasProperty is true for the names it holds.
+	/// Holds named colours, textures and texture offsets; texture scales are not kept. A new material has
+	/// _Color (white) and _MainTex (none); HasProperty is true for the colour and texture names it holds.
 	/// </summary>
 	public class Material : Object
 	{
 		internal Renderer owner;
-		Shader own_shader;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
 		public Material(Shader shader)
 		{
-			own_shader = shader;
 			name = shader != null ? shader.name : "";
 			colors["_Color"] = Color.white;
 			textures["_MainTex"] = null;
@@ -234,13 +223,10 @@ namespace UnityEngine
 
 		public Material(Material source)
 		{
-			own_shader = source.own_shader;
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
-			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
 		static Material default_material;
@@ -259,15 +245,9 @@ namespace UnityEngine
 			}
 		}
 
-		public Shader shader
-		{
-			get { return own_shader; }
-			set { own_shader = value; }
-		}
-
 		public bool HasProperty(string propertyName)
 		{
-			return colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
+			return colors.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
 		}
 
 		public Color color
@@ -288,12 +268,6 @@ namespace UnityEngine
 			set { SetTextureOffset("_MainTex", value); }
 		}
 
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale("_MainTex"); }
-			set { SetTextureScale("_MainTex", value); }
-		}
-
 		public Color GetColor(string propertyName)
 		{
 			return colors.TryGetValue(propertyName, out Color c) ? c : new Color(0f, 0f, 0f, 0f);
@@ -302,16 +276,6 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color value)
 		{
 			colors[propertyName] = value;
-		}
-
-		public float GetFloat(string propertyName)
-		{
-			return floats.TryGetValue(propertyName, out float f) ? f : 0f;
-		}
-
-		public void SetFloat(string propertyName, float value)
-		{
-			floats[propertyName] = value;
 		}
 
 		public Texture GetTexture(string propertyName)
@@ -334,14 +298,8 @@ namespace UnityEngine
 			offsets[propertyName] = value;
 		}
 
-		public Vector2 GetTextureScale(string propertyName)
-		{
-			return scales.TryGetValue(propertyName, out Vector2 v) ? v : new Vector2(1f, 1f);
-		}
-
 		public void SetTextureScale(string propertyName, Vector2 value)
 		{
-			scales[propertyName] = value;
 		}
 	}
 
@@ -422,56 +380,32 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextAnchor
-	{
-		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
-	}
-
 	/// <summary>
-	/// Holds its text; the renderer on its object takes its size from it. One em is
-	/// characterSize * fontSize / 10 world units before the object's scale (fontSize 0 stands for the
-	/// font's own size, 16). A line is one em high and each character half an em wide; rich-text
-	/// tags take no room. The box sits on the anchor point in the object's x/y plane.
+	/// Holds its text; the renderer on its object takes its size from it. One em is 1.6 world units
+	/// before the object's scale (the font's own size, 16, at character size 1). A line is one em high
+	/// and each character half an em wide; rich-text tags take no room. The box hangs from its upper-left
+	/// corner at the object's position, in the object's x/y plane.
 	/// </summary>
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
-		public const int DefaultFontSize = 16;
-
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
-		public float characterSize = 1f;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public bool richText = true;
 
 		internal Bounds LocalBounds()
 		{
-			float em = characterSize * (fontSize > 0 ? fontSize : DefaultFontSize) / 10f;
+			float em = 1.6f;
 			string[] lines = (text ?? "").Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
 			int longest = 0;
 			foreach (string line in lines)
 				longest = Math.Max(longest, VisibleLength(line));
 			float width = longest * em * 0.5f;
 			float height = lines.Length * em;
-			int column = (int)anchor % 3, row = (int)anchor / 3;
-			float left = -width * column * 0.5f;
-			float top = height * row * 0.5f;
-			return new Bounds(new Vector3(left + width * 0.5f, top - height * 0.5f, 0f), new Vector3(width, height, 0f));
+			return new Bounds(new Vector3(width * 0.5f, -height * 0.5f, 0f), new Vector3(width, height, 0f));
 		}
 
 		int VisibleLength(string line)
 		{
-			if (!richText)
-				return line.Length;
 			int count = 0;
 			for (int i = 0; i < line.Length; i++)
 			{

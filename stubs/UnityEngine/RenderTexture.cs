@@ -7,10 +7,8 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
 		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGBA32 = 4
 	}
 
 	public class Texture : Object
@@ -30,8 +28,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Pixels kept as 8-bit channels, row 0 at the bottom. RGB24 keeps no alpha (reads 1), Alpha8 only
-	/// alpha (colour reads 1). GetPixel wraps coordinates around (repeat), SetPixel ignores those outside.
+	/// Pixels kept as 8-bit channels, row 0 at the bottom. RGB24 keeps no alpha (reads 1). SetPixel
+	/// ignores coordinates outside.
 	/// Changes need no Apply to be seen here; Apply does nothing else.
 	/// </summary>
 	public class Texture2D : Texture
@@ -68,11 +66,6 @@ namespace UnityEngine
 			}
 		}
 
-		public TextureFormat format
-		{
-			get { return tex_format; }
-		}
-
 		void Allocate(int w, int h)
 		{
 			tex_width = w;
@@ -86,23 +79,12 @@ namespace UnityEngine
 		{
 			if (tex_format == TextureFormat.RGB24)
 				c.a = 1f;
-			else if (tex_format == TextureFormat.Alpha8)
-				c = new Color(1f, 1f, 1f, c.a);
 			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
 		}
 
 		static byte ToByte(float f)
 		{
 			return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f);
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			if (tex_width == 0 || tex_height == 0)
-				return new Color(0f, 0f, 0f, 0f);
-			x = ((x % tex_width) + tex_width) % tex_width;
-			y = ((y % tex_height) + tex_height) % tex_height;
-			return pixels[y * tex_width + x];
 		}
 
 		public void SetPixel(int x, int y, Color color)
@@ -135,18 +117,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-		{
-			tex_format = format;
-			Allocate(width, height);
-			return true;
-		}
-
 		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false)
 		{
 		}
 
@@ -245,44 +216,27 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
-		public int depth;
 
 		public RenderTexture(int width, int height, int depth)
 		{
 			tex_width = width;
 			tex_height = height;
-			this.depth = depth;
 		}
 	}
 
 	public sealed class Sprite : Object
 	{
 		Texture2D sprite_texture;
-		Rect sprite_rect;
-		Vector2 sprite_pivot;
 
 		public Texture2D texture
 		{
 			get { return sprite_texture; }
 		}
 
-		public Rect rect
-		{
-			get { return sprite_rect; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return sprite_pivot; }
-		}
-
-		/// <summary>pivot is relative to the rectangle (0..1); the sprite keeps it in pixels.</summary>
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			Sprite s = new Sprite();
 			s.sprite_texture = texture;
-			s.sprite_rect = rect;
-			s.sprite_pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
 			return s;
 		}
 	}

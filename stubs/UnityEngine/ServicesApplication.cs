@@ -52,7 +52,7 @@ namespace UnityEngine
 	/// <summary>
 	/// platform and isEditor are read-only, as in the engine: a player on Android. systemLanguage is the
 	/// device's language, set by the host (default English).
-	/// OpenURL and Quit only record the call in LastOpenedURL and QuitRequested.
+	/// OpenURL and Quit do nothing here.
 	/// </summary>
 	public static class Application
 	{
@@ -64,12 +64,6 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		/// <summary>The last URL given to OpenURL, or null.</summary>
-		public static string LastOpenedURL { get; set; }
-
-		/// <summary>True once Quit has been called.</summary>
-		public static bool QuitRequested { get; set; }
-
 		public static void LoadLevel(string name)
 		{
 			SceneManagement.SceneManager.LoadScene(name);
@@ -77,12 +71,10 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			LastOpenedURL = url;
 		}
 
 		public static void Quit()
 		{
-			QuitRequested = true;
 		}
 
 		/// <summary>Writes a black PNG of Screen.width x Screen.height to the file (relative to the current folder).</summary>
@@ -203,16 +195,9 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level;
-
 		public static int GetQualityLevel()
 		{
-			return level;
-		}
-
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
-		{
-			level = index;
+			return 0;
 		}
 	}
 
