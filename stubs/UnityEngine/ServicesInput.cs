@@ -8,13 +8,11 @@ namespace UnityEngine
 		Began = 0,
 		Moved = 1,
 		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		Ended = 3
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -35,20 +33,13 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Reads the state that the host sets through SetKey, SetMouseButton, SetAxis, SetTouches,
-	/// mousePosition and acceleration. The frame loop calls EndFrame at the end of each frame: it
-	/// clears the "this frame" key and button presses and releases and the axis values, turns
-	/// Began and Moved touches into Stationary ones with no delta, and drops Ended and Canceled
+	/// Reads the state that the host sets through SetTouches, mousePosition and acceleration; no key,
+	/// mouse button or axis is ever pressed or moved. The frame loop calls EndFrame at the end of each
+	/// frame: it turns Began and Moved touches into Stationary ones with no delta, and drops Ended
 	/// touches.
 	/// </summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-		static readonly HashSet<int> buttonsHeld = new HashSet<int>();
-		static readonly HashSet<int> buttonsDown = new HashSet<int>();
-		static readonly HashSet<int> buttonsUp = new HashSet<int>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition { get; set; }
@@ -67,7 +58,7 @@ namespace UnityEngine
 
 		public static bool anyKey
 		{
-			get { return keysHeld.Count > 0 || buttonsHeld.Count > 0; }
+			get { return false; }
 		}
 
 		public static Touch GetTouch(int index)
@@ -77,78 +68,35 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key)
 		{
-			return keysHeld.Contains(key);
+			return false;
 		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return keysDown.Contains(key);
+			return false;
 		}
 
 		public static bool GetMouseButton(int button)
 		{
-			return buttonsHeld.Contains(button);
+			return false;
 		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return buttonsDown.Contains(button);
+			return false;
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return buttonsUp.Contains(button);
+			return false;
 		}
 
-		/// <summary>This frame's value of the axis ("Mouse X", "Mouse Y", "Mouse ScrollWheel"), 0 when unset.</summary>
 		public static float GetAxis(string axisName)
 		{
-			float value;
-			return axes.TryGetValue(axisName, out value) ? value : 0f;
+			return 0f;
 		}
 
 		// Host side.
-
-		/// <summary>Presses or releases a key; a press of a key not yet held counts as a key-down this frame.</summary>
-		public static void SetKey(KeyCode key, bool pressed)
-		{
-			if (pressed)
-			{
-				if (keysHeld.Add(key))
-				{
-					keysDown.Add(key);
-				}
-			}
-			else
-			{
-				keysHeld.Remove(key);
-			}
-		}
-
-		/// <summary>Presses or releases a mouse button (0 left, 1 right, 2 middle); changes count as down/up this frame.</summary>
-		public static void SetMouseButton(int button, bool pressed)
-		{
-			if (pressed)
-			{
-				if (buttonsHeld.Add(button))
-				{
-					buttonsDown.Add(button);
-				}
-			}
-			else
-			{
-				if (buttonsHeld.Remove(button))
-				{
-					buttonsUp.Add(button);
-				}
-			}
-		}
-
-		/// <summary>Sets an axis value for this frame.</summary>
-		public static void SetAxis(string axisName, float value)
-		{
-			axes[axisName] = value;
-		}
 
 		/// <summary>Replaces the current touches.</summary>
 		public static void SetTouches(params Touch[] newTouches)
@@ -163,14 +111,10 @@ namespace UnityEngine
 		/// <summary>Called by the frame loop at the end of each frame.</summary>
 		public static void EndFrame()
 		{
-			keysDown.Clear();
-			buttonsDown.Clear();
-			buttonsUp.Clear();
-			axes.Clear();
 			for (int i = touchList.Count - 1; i >= 0; i--)
 			{
 				Touch touch = touchList[i];
-				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+				if (touch.phase == TouchPhase.Ended)
 				{
 					touchList.RemoveAt(i);
 				}

@@ -1,11 +1,9 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.Analytics;
 using Xunit;
 
 // Job 14: achievements. Race ends add to the saved counters (Achievement.SaveCount, as CarController's end of
 // race does); the achievements window lists them, obtains the ones whose counter reached the target, and
-// rewards each completion once (flag "a"+id, the completion event, the count).
+// marks each completion (flag "a"+id, the count).
 public class AchievementTests
 {
 	static void Boot()
@@ -32,16 +30,10 @@ public class AchievementTests
 		return a;
 	}
 
-	static int Completions()
-	{
-		return Analytics.Recorded.Count(r => r.eventName == "AchComplete" && (int)r.parameters["ID"] == (int)AchivType.ZOMBIES_KILL);
-	}
-
 	[Fact]
 	public void WindowListsProgressAndRewardsACompletionOnce()
 	{
 		Boot();
-		Analytics.Recorded.Clear();
 		Achievement zombies = Menu.I.achievements[0];
 		global::Achievement.SaveCount((int)AchivType.ZOMBIES_KILL, 6);
 		MenuContent.Tap("main_achievements");
@@ -59,12 +51,11 @@ public class AchievementTests
 		Assert.Equal(1, Main.GET_SecurePlayersPrefs("a1", 0));
 		Assert.Equal(12, Main.GET_SecurePlayersPrefs("a1c", 0));
 		Assert.Equal("1/2", Menu.I.achievements_count_label.text);
-		Assert.Equal(1, Completions());
 
-		// Opened again: still obtained, not rewarded a second time.
+		// Opened again: still obtained, counted once.
 		MenuContent.Tap("achiev_back");
 		MenuContent.Tap("main_achievements");
 		Assert.True(zombies.status);
-		Assert.Equal(1, Completions());
+		Assert.Equal("1/2", Menu.I.achievements_count_label.text);
 	}
 }

@@ -345,9 +345,7 @@ public class RaceTests : System.IDisposable
 
 		int fuel = Fuel.GetGlobalFuel();
 		CarController first = CarController.I;
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Frame();
-		Input.SetKey(KeyCode.Escape, false);
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
 		Assert.Equal(0f, Time.timeScale);
 		Tap("restart_without_fuel");
 		Engine.Run(60);
