@@ -15,11 +15,9 @@ namespace UnityEngine
 		public static float unscaledTime;
 		public static float unscaledDeltaTime;
 		public static float fixedDeltaTime = 0.02f;
-		public static float fixedTime;
 		public static float timeScale = 1.0f;
 		public static float maximumDeltaTime = 0.3333333f;
 		public static float realtimeSinceStartup;
-		public static float timeSinceLevelLoad;
 		public static int frameCount;
 	}
 
@@ -65,8 +63,8 @@ namespace UnityEngine
 			AndroidJavaClass.NextChargePaid = AndroidJavaClass.NextVideoWatched = false;
 			building = false;
 			fixed_accumulator = 0.0f;
-			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.fixedTime = 0.0f;
-			Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0.0f;
+			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0.0f;
+			Time.realtimeSinceStartup = 0.0f;
 			Time.timeScale = 1.0f;
 			Time.frameCount = 0;
 		}
@@ -102,7 +100,6 @@ namespace UnityEngine
 				if (go && go.transform.parent == null && !go.transform.root.gameObject.dont_destroy)
 					DestroyNow(go);
 			active_scene = index;
-			Time.timeSinceLevelLoad = 0.0f;
 			Build(scenes[index].build);
 			SceneManager.RaiseSceneLoaded(ActiveScene);
 		}
@@ -260,7 +257,6 @@ namespace UnityEngine
 			while (fixed_accumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0.0f)
 			{
 				fixed_accumulator -= Time.fixedDeltaTime;
-				Time.fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				foreach (MonoBehaviour mb in LiveBehaviours())
 					if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
@@ -268,7 +264,6 @@ namespace UnityEngine
 			}
 			Time.deltaTime = scaled;
 			Time.time += scaled;
-			Time.timeSinceLevelLoad += scaled;
 			foreach (MonoBehaviour mb in LiveBehaviours())
 				if (mb && !mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
 				{
