@@ -70,7 +70,7 @@ public static partial class Scenes
 		zombie.ztr = go.transform;
 		zombie.impulse = 0.2f;
 		Engine.FillReferences(zombie);
-		zombie.anim.clip = new AnimationClip { name = "walk", length = 1, wrapMode = WrapMode.Loop };
+		zombie.anim.clip = new AnimationClip { name = "walk", length = 1 };
 		// The barrel a zombie carries becomes a thrown trigger.
 		if (type == ZombieType.with_barrel)
 		{

@@ -18,13 +18,13 @@ public class EndlessTests : System.IDisposable
 
 	static string[] Road()
 	{
-		return Object.FindObjectOfType<RoadManager>().road_parts.Skip(1).Select(t => t.name).ToArray();
+		return Object.FindObjectsOfType<RoadManager>()[0].road_parts.Skip(1).Select(t => t.name).ToArray();
 	}
 
 	// The copies made of a prefab, those on the road parts the level has switched off included.
 	static GameObject[] Clones(string name)
 	{
-		RoadManager manager = Object.FindObjectOfType<RoadManager>();
+		RoadManager manager = Object.FindObjectsOfType<RoadManager>()[0];
 		return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
 			.Concat(manager.road_parts.Where(t => t != null))
 			.SelectMany(t => t.GetComponentsInChildren<Transform>(true)).Distinct()
@@ -96,7 +96,7 @@ public class EndlessTests : System.IDisposable
 	public void SurvivalRunLaysPartsAndCheckpointsAheadOfTheCarThatPassesThem()
 	{
 		RaceTests.ToRace(System.Array.IndexOf(Scenes.level_scenes, "_survive"));
-		EndlessLevel level = Object.FindObjectOfType<EndlessLevel>();
+		EndlessLevel level = Object.FindObjectsOfType<EndlessLevel>()[0];
 		// The car passed the start of the first part at once: max_parts and three parts are laid, with a
 		// checkpoint in every second gap and never a finish.
 		Assert.Equal(23, level.current_parts);

@@ -43,7 +43,7 @@ public class RaceTests : System.IDisposable
 		}
 		prefs?.Invoke();
 		Tap("main_play");
-		Scenes.Tap(Menu.I.levels[level].transform.Find("lvl_1").gameObject);
+		Scenes.Tap(Menu.I.levels[level].name + "/lvl_1");
 		Engine.Run(30);
 		Tap("map_go");
 		if (level > 0)
@@ -339,9 +339,7 @@ public class RaceTests : System.IDisposable
 
 		int fuel = Fuel.GetGlobalFuel();
 		CarController first = CarController.I;
-		Input.SetKey(KeyCode.Escape, true);
-		Engine.Frame();
-		Input.SetKey(KeyCode.Escape, false);
+		Scenes.Tap(Menu.I.butt_pause.trans.gameObject);
 		Assert.Equal(0f, Time.timeScale);
 		Tap("restart_without_fuel");
 		Engine.Run(60);

@@ -93,8 +93,8 @@ public class RatingTests
 		rc.LoadRatingFromWWW(1, 0, Ratings("Cid"));
 		Engine.Frame();
 		Assert.Equal("Ann\n<color=" + RatingController.orange_color + ">me</color>\nBea\n", rc.r_name.text);
-		Assert.Equal(3, rc.flag_container.childCount);
-		Assert.Equal("DE", rc.flag_container.GetChild(0).GetComponent<Renderer>().material.mainTexture.name);
+		Assert.Equal(3, rc.flag_container.Cast<Transform>().Count());
+		Assert.Equal("DE", rc.flag_container.Cast<Transform>().First().GetComponent<Renderer>().material.mainTexture.name);
 
 		Tap("tab_1/rating_tab");
 		Assert.Equal("Cid\n", rc.r_name.text);

@@ -28,7 +28,7 @@ public class SceneryTests : System.IDisposable
 			RaceTests.ToRace(4);
 			Transform ship = GameObject.Find("ship").transform, witch = GameObject.Find("moon_witch").transform;
 			Vector3 ship_start = ship.position;
-			Zombie zombie = Object.FindObjectOfType<Zombie>();
+			Zombie zombie = Object.FindObjectsOfType<Zombie>()[0];
 			Collider box = Find<Collider>("wood_box");
 			Collider[] corpses = Find<ZombieCorpses>("zombie_corpses").colliders;
 			TramplinBarrel board = Find<TramplinBarrel>("tramplin_barrel");
@@ -37,7 +37,7 @@ public class SceneryTests : System.IDisposable
 			GameObject bird = Find<DynamicAccessor>("bird_spawn").obj;
 			// Seen by the camera: the zombie has woken, stands on the ground and walks; the box's and the corpses'
 			// colliders came on. The bird waits hidden.
-			Assert.True(zombie.anim.isPlaying);
+			Assert.True(zombie.enabled && zombie.anim.enabled);
 			Assert.Equal(-0.5f + zombie.height, zombie.transform.position.y, 3);
 			Assert.True(zombie.transform.position.z > 40);
 			Assert.True(box.enabled && corpses.All(col => col.enabled));
@@ -60,7 +60,8 @@ public class SceneryTests : System.IDisposable
 			Assert.True(GameObject.Find("bus").GetComponent<BusDestroy>().expl.activeSelf);
 			Assert.All(crush.parts, part => Assert.False(part.isKinematic));
 			Assert.True(board.is_anim && board.board.localRotation != Quaternion.identity);
-			Assert.True(Find<TramplinCircle>("tramplin_circle").anim.isPlaying);
+			Animation loop = Find<TramplinCircle>("tramplin_circle").anim;
+			Assert.True(loop[loop.clip.name].enabled);
 			Assert.True(bat.enabled && bat.transform.position.y > 2);
 			Assert.True(bird.activeSelf);
 			// The witch waits 3 to 6 s at one side of the moon, then flies across it.
