@@ -13,7 +13,7 @@ public class EndlessTests : System.IDisposable
 {
 	public void Dispose()
 	{
-		RaceTests.Fresh();
+		MenuContent.Fresh();
 	}
 
 	static string[] Road()

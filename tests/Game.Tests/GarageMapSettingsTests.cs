@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,20 +11,7 @@ public class GarageMapSettingsTests : IDisposable
 	// The game's statics that these tests move are as a fresh start has them.
 	public void Dispose()
 	{
-		ResetStatics();
-	}
-
-	static void ResetStatics()
-	{
-		WindowGUI.current = WindowGUI.current_child = WindowGUI.last_window = null;
-		Main.current_level = null;
-		Level.last_finished = -1;
-		Menu.is_first_load_garage = Menu.is_garage = true;
-		Menu.is_load_map = Menu.is_paused = false;
-		CarController.is_multiplayer = CarController.is_play_with_ghost = false;
-		AndroidJavaClass.NextVideoWatched = false;
-		// The ads bridge is made once a run, with its answer object; a new start makes it again.
-		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		MenuContent.Fresh();
 	}
 
 	// Starts the game to the main menu; saved values (secure prefs, as the game keeps them) are given first.
@@ -37,7 +23,7 @@ public class GarageMapSettingsTests : IDisposable
 		Main.LoadMainMenu();
 		foreach (var (key, value) in saved)
 			Main.SET_SecurePlayersPrefs(key, value);
-		ResetStatics();
+		MenuContent.Fresh();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
 	}

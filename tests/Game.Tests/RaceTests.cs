@@ -8,20 +8,9 @@ using Xunit;
 // OnTriggerEnter) and by moving the car.
 public class RaceTests : System.IDisposable
 {
-	// The game's statics that a race changes, as a fresh start has them (before each race and after it, for the
-	// tests that follow).
-	internal static void Fresh()
-	{
-		Menu.is_first_load_garage = true;
-		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = Menu.is_show_intro_1 = false;
-		Level.last_finished = -1;
-		// The ads bridge makes its answer object once, in the engine that first asks for it.
-		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-	}
-
 	public void Dispose()
 	{
-		Fresh();
+		MenuContent.Fresh();
 	}
 
 	// Boots to the main menu (then, with the game's save key known, the levels before the one raced are scored,
@@ -31,7 +20,7 @@ public class RaceTests : System.IDisposable
 	internal static void ToRace(int level, System.Action prefs = null)
 	{
 		PlayerPrefs.DeleteAll();
-		Fresh();
+		MenuContent.Fresh();
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);

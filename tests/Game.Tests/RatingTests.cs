@@ -10,12 +10,7 @@ public class RatingTests
 	{
 		PlayerPrefs.DeleteAll();
 		BridgePHP.player = new Player { id = player_id, name = "me", country_id = country_id };
-		BridgePHP.is_loading = false;
-		RatingController.is_loading = false;
-		ReplayController.current_replay = null;
-		ReplayController.is_friends_coroutine_working = false;
-		Main.current_level = null;
-		Menu.is_first_load_garage = true;
+		MenuContent.Fresh();
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);

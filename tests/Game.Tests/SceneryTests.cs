@@ -9,7 +9,7 @@ public class SceneryTests : System.IDisposable
 {
 	public void Dispose()
 	{
-		RaceTests.Fresh();
+		MenuContent.Fresh();
 	}
 
 	static T Find<T>(string name) where T : Component

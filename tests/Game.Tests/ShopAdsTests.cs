@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,16 +16,7 @@ public class ShopAdsTests
 	// A start of the game on the saved prefs, with the game's statics from earlier tests cleared.
 	static void Start()
 	{
-		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		AdMangager.Instance = null;
-		Menu.is_first_load_garage = true;
-		Menu.is_load_map = Menu.is_coins_doubler = false;
-		Level.last_finished = -1;
-		Menu.is_already_use_rewarded = false;
-		Fuel.is_unlimit = false;
-		MyNotifications.is_init = false;
-		AndroidJavaClass.NextChargePaid = false;
-		AndroidJavaClass.NextVideoWatched = false;
+		MenuContent.Fresh();
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
