@@ -257,9 +257,7 @@ public static partial class Scenes
 
 	static DonateItem PackButton(WindowGUI window, int pack)
 	{
-		GameObject go = new GameObject("d" + pack);
-		go.transform.SetParent(window.transform);
-		DonateItem item = go.AddComponent<DonateItem>();
+		DonateItem item = Button(window.gameObject, "d" + pack).AddComponent<DonateItem>();
 		item.id = "donate_pack_" + pack;
 		return item;
 	}

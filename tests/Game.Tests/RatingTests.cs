@@ -8,12 +8,8 @@ public class RatingTests
 	// The main menu reached from the boot scene, with a player known to the server.
 	internal static void Boot(int player_id = 7, int country_id = 0)
 	{
-		PlayerPrefs.DeleteAll();
 		BridgePHP.player = new Player { id = player_id, name = "me", country_id = country_id };
-		MenuContent.Fresh();
-		Scenes.Register();
-		Engine.LoadNow("boot");
-		Engine.Run(300);
+		MenuContent.Boot();
 	}
 
 	// A tap on the named menu button and the frames its press takes.

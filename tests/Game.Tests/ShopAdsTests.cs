@@ -9,17 +9,13 @@ public class ShopAdsTests
 {
 	internal static void Boot()
 	{
-		PlayerPrefs.DeleteAll();
-		Start();
+		MenuContent.Boot();
 	}
 
 	// A start of the game on the saved prefs, with the game's statics from earlier tests cleared.
 	static void Start()
 	{
-		MenuContent.Fresh();
-		Scenes.Register();
-		Engine.LoadNow("boot");
-		Engine.Run(300);
+		MenuContent.Boot(delete_prefs: false);
 	}
 
 	// A tap, then the frames the store or the ad network takes to answer.
