@@ -220,18 +220,18 @@ public static partial class Scenes
 		menu.car_hp_value.gameObject.AddComponent<MeshRenderer>();
 	}
 
-	// A player's tap on that very button: it stands in front of the menu camera with a collider on the menu's
-	// raycast layer while a touch begins and ends on it, then goes back to its place. A button off screen is
-	// not tapped.
+	// A player's tap on that very button: it stands in front of the menu camera on the menu's raycast layer
+	// while a touch begins and ends on it, then goes back to its place and layer. A button off screen, or
+	// whose collider is missing or switched off, is not tapped.
 	public static void Tap(GameObject button)
 	{
-		if (!button.activeInHierarchy)
+		Collider col = button.GetComponent<Collider>();
+		if (!button.activeInHierarchy || col == null || !col.enabled)
 		{
 			Console.WriteLine("no such button on screen: " + button.name);
 			return;
 		}
-		if (button.GetComponent<Collider>() == null)
-			button.AddComponent<BoxCollider>();
+		int layer = button.layer;
 		button.layer = 8;
 		Camera cam = Menu.I.cam_menu;
 		Vector3 place = button.transform.position;
@@ -242,7 +242,10 @@ public static partial class Scenes
 		Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
 		Engine.Frame();
 		if (button)
+		{
 			button.transform.position = place;
+			button.layer = layer;
+		}
 	}
 
 	// A finger put down on the named race button and held there (Release lifts it).

@@ -102,6 +102,11 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.False(menu.car_buy.activeSelf);
 		Assert.True(menu.car_locked_label.gameObject.activeSelf);
 		Assert.Equal(1, Car.GetLastCarID());
+		// The locked car's go button has its collider switched off by the game: a tap on it changes nothing.
+		Assert.False(menu.butt_go.GetComponent<Collider>().enabled);
+		Tap("butt_go");
+		Assert.Equal(2, Main.current_car_id);
+		Assert.Same(menu.w_garage, WindowGUI.current);
 
 		Tap("car_prev");
 		Assert.Equal(1, Main.current_car_id);
