@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // The start: loads the boot scene and runs the frame loop; taps given by button name reach the menu.
-// Usage: dotnet run --project example [frames] [button | drive ...]
+// Usage: dotnet run --project example [frames] [button | drive | escape ...]
 public static class Program
 {
 	public static int Main(string[] args)
@@ -26,6 +26,14 @@ public static class Program
 			if (args[i] == "drive")
 			{
 				Scenes.Drive(frames);
+				continue;
+			}
+			// escape: the Escape key (Android's back key) held down for one frame, then the frames as after a tap.
+			if (args[i] == "escape")
+			{
+				Input.PressKey(KeyCode.Escape);
+				Engine.Frame();
+				Engine.Run(frames);
 				continue;
 			}
 			Scenes.Tap(args[i]);

@@ -33,13 +33,14 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Reads the state that the host sets through SetTouches, mousePosition and acceleration; no key,
+	/// Reads the state that the host sets through PressKey, SetTouches, mousePosition and acceleration; no
 	/// mouse button or axis is ever pressed or moved. The frame loop calls EndFrame at the end of each
-	/// frame: it turns Began and Moved touches into Stationary ones with no delta, and drops Ended
-	/// touches.
+	/// frame: it lets go of the pressed keys, turns Began and Moved touches into Stationary ones with no
+	/// delta, and drops Ended touches.
 	/// </summary>
 	public static class Input
 	{
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition { get; set; }
@@ -58,7 +59,7 @@ namespace UnityEngine
 
 		public static bool anyKey
 		{
-			get { return false; }
+			get { return keysDown.Count > 0; }
 		}
 
 		public static Touch GetTouch(int index)
@@ -68,12 +69,12 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key)
 		{
-			return false;
+			return keysDown.Contains(key);
 		}
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return false;
+			return keysDown.Contains(key);
 		}
 
 		public static bool GetMouseButton(int button)
@@ -98,6 +99,12 @@ namespace UnityEngine
 
 		// Host side.
 
+		/// <summary>Holds the key down for this frame: held and newly pressed until the frame ends.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			keysDown.Add(key);
+		}
+
 		/// <summary>Replaces the current touches.</summary>
 		public static void SetTouches(params Touch[] newTouches)
 		{
@@ -111,6 +118,7 @@ namespace UnityEngine
 		/// <summary>Called by the frame loop at the end of each frame.</summary>
 		public static void EndFrame()
 		{
+			keysDown.Clear();
 			for (int i = touchList.Count - 1; i >= 0; i--)
 			{
 				Touch touch = touchList[i];

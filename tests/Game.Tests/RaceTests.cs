@@ -325,6 +325,15 @@ public class RaceTests : System.IDisposable
 		Tap("pause_cancel");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Same(Menu.I.w_gameplay, WindowGUI.current);
+		// The back key (Escape) opens the pause window and again closes it.
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(30);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Same(Menu.I.w_pause, WindowGUI.current);
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(30);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Same(Menu.I.w_gameplay, WindowGUI.current);
 
 		int fuel = Fuel.GetGlobalFuel();
 		CarController first = CarController.I;
