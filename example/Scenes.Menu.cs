@@ -39,7 +39,9 @@ public static partial class Scenes
 		Buttons(menu, In(menu.restore_purchase_butt, menu.w_settings), "restore_purchase");
 		// The nickname field shows with the settings.
 		menu.Canvas_InputField.SetActive(false);
+		// The map goes back to the main menu.
 		Buttons(menu, menu.w_map, "map_back");
+		menu.w_map.back_window = menu.w_main_menu;
 		Buttons(menu, menu.lvl_panel_tr, "panel_hide");
 		Buttons(menu, In(menu.lvl_panel_halloween_pack.gameObject, menu.lvl_panel_tr), "halloween_pack_button");
 		Buttons(menu, In(menu.replay_panel, menu.lvl_panel_tr), "replay_tab_all", "replay_tab_friends");
@@ -62,17 +64,21 @@ public static partial class Scenes
 		Buttons(menu, menu.w_bad_car, "bad_car_go", "bad_car_cancel");
 		Buttons(menu, menu.w_take_photo, "take_photo_action", "photo_back", "screenshot_to_disk", "screenshot_to_facebook", "screenshot_to_twitter");
 		Buttons(menu, menu.w_donate, "donate_cancel", "donate_coins_rewarded");
+		// The shop's coin videos, 1500 coins and, past three views a day, 500.
+		AsButton(menu.storeVideo1500, menu.w_donate.transform, "1500");
+		AsButton(menu.storeVideo500, menu.w_donate.transform, "500");
 		Buttons(menu, menu.w_starter_pack, "starter_pack_close");
 		Buttons(menu, menu.w_special_pack_2, "special_pack_2_close");
 		Buttons(menu, menu.w_special_pack_3, "special_pack_3_close");
 		Buttons(menu, menu.w_halloween_pack, "halloween_pack_close");
-		// The results: its main block (the restart the code hides in it), the photo preview and its block.
+		// The results: its main block (the restart the code hides in it), the 5x offer beside it (the code shrinks
+		// the main block while the offer shows), the photo preview and its block with the share buttons.
 		Transform results = In(menu.complete_main_block, menu.w_complete);
 		Buttons(menu, results, "complete_to_garage", "doubleaward", "coins_rewarded_button");
 		Buttons(menu, In(menu.restart_button, results), "restart_with_fuel");
-		Buttons(menu, In(menu.FiveRewardBlock, results), "videobtn");
+		Buttons(menu, In(menu.FiveRewardBlock, menu.w_complete), "videobtn");
 		Buttons(menu, menu.w_complete, "complete_screenshot_preview");
-		Buttons(menu, In(menu.complete_screenshot_block, menu.w_complete), "complete_photo_back");
+		Buttons(menu, In(menu.complete_screenshot_block, menu.w_complete), "complete_photo_back", "screenshot_to_disk", "screenshot_to_facebook", "screenshot_to_twitter");
 		menu.complete_screenshot_block.SetActive(false);
 		Buttons(menu, menu.w_pause, "pause_cancel", "restart_with_fuel", "restart_without_fuel", "pause_to_garage");
 		menu.w_pause.gameObject.AddComponent<PauseAdCtrl>();
@@ -98,9 +104,25 @@ public static partial class Scenes
 		Buttons(menu, menu.w_achiements, "achiev_back");
 		Achievements(menu);
 		RatingWindow(menu);
+		// The fixed labels: the settings' title, centred on its place, and the map's region names.
+		TranslateTextMesh title = Label(menu.w_settings, "SETTINGS");
+		title.script_centering = title.gameObject.AddComponent<TextCentering>();
+		string[] regions = { "LVL_CITY", "LVL_DESERT", "LVL_FOREST", "LVL_WINTER" };
+		for (int i = 0; i < regions.Length; i++)
+			Label(menu.w_map, regions[i]).transform.localPosition = new Vector3(-3 + 2 * i, 3, 0);
 		// The logo that shows at the start, the loading window's hint.
 		Blanks(menu.w_logos.gameObject, "logo", 1)[0].AddComponent<MeshRenderer>().gameObject.AddComponent<LogoAnimator>();
 		Add<HintsInLoading>(menu.w_loader.gameObject);
+	}
+
+	// A fixed label: a text of the table's key, translated when it shows and at each language switch.
+	static TranslateTextMesh Label(Component window, string key)
+	{
+		GameObject go = new GameObject("label_" + key.ToLower(), typeof(MeshRenderer), typeof(TextMesh));
+		go.transform.SetParent(window.transform);
+		TranslateTextMesh label = go.AddComponent<TranslateTextMesh>();
+		label.translate_key = key;
+		return label;
 	}
 
 	// A replay row: its texts, a collider to tap and the selection mark, hidden until chosen.
@@ -155,6 +177,9 @@ public static partial class Scenes
 		}
 		rc.segment_renderers = new[] { menu.w_rating.transform.Find("rating_filter_world").GetComponent<Renderer>(), menu.w_rating.transform.Find("rating_filter_local").GetComponent<Renderer>() };
 		rc.flag_prefab = Engine.Prefab(() => new GameObject("flag", typeof(MeshRenderer)));
+		// The chosen tab lit, the others dimmed.
+		rc.tab_active = Color.white;
+		rc.tab_inactive = new Color(1, 1, 1, 0.4f);
 		Engine.FillReferences(rc);
 	}
 }

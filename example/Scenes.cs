@@ -64,9 +64,13 @@ public static partial class Scenes
 			controller.wheel_low = Blanks(car, "wheel_low", 4);
 			controller.wheel_middle = Blanks(car, "wheel_middle", 4);
 			controller.wheel_top = Blanks(car, "wheel_top", 4);
+			// The decals, off until a saved one is set.
 			controller.decals = new Decal[2];
 			for (int i = 0; i < controller.decals.Length; i++)
+			{
 				controller.decals[i] = Renderers(car, "decal", 1)[0].gameObject.AddComponent<Decal>();
+				controller.decals[i].gameObject.SetActive(false);
+			}
 			controller.decals_textures = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
 			controller.min_fuel = 600;
 			controller.max_fuel = 1500;
@@ -86,10 +90,12 @@ public static partial class Scenes
 		return list;
 	}
 
-	// The garage's upgrades (named by their buy buttons, as the code reads them) and decals.
+	// The garage's upgrades (named by their buy buttons, as the code reads them) and decals, with the text table's
+	// keys of their names (and of their descriptions, the name's key with "_DESC").
 	static ShopItem[] ShopItems(Menu menu)
 	{
 		string[] buttons = { "wh", "fuel", "gun", "nit", "arm", "d_0", "d_1", "d_2", "d_3" };
+		string[] keys = { "UPGRADE_WHEELS", "UPGRADE_FUEL", "UPGRADE_GUN", "UPGRADE_NITRO", "UPGRADE_ARMOR", "DECAL", "DECAL", "DECAL", "DECAL" };
 		ShopItem[] items = new ShopItem[buttons.Length];
 		for (int i = 0; i < buttons.Length; i++)
 		{
@@ -103,6 +109,8 @@ public static partial class Scenes
 			item.trans = go.transform;
 			item.is_need_respawn_car = !item.is_decal;
 			item.view_cam = buttons[i] == "wh" ? ViewCamera.wheels : ViewCamera.forward;
+			item.translate_name_key = keys[i];
+			item.translate_desc_key = keys[i] + "_DESC";
 			Engine.FillReferences(item);
 			items[i] = item;
 		}
@@ -230,14 +238,15 @@ public static partial class Scenes
 		PackButton(menu.w_halloween_pack, 8);
 		MenuWindows(menu);
 		AsButton(menu.buy_button_item_ok.gameObject, menu.w_item_buy.transform, "item_ok");
-		// The about window's easter egg, off until found, its flyers standing apart; the FPS and log overlays.
+		// The about window's easter egg, off until found, its flyers standing apart left of centre (each swings out
+		// to its mirror place); the FPS and log overlays.
 		AboutEasterEgg egg = menu.w_about.gameObject.AddComponent<AboutEasterEgg>();
 		egg.enabled = false;
 		egg.trans_array = new Transform[3];
 		for (int i = 0; i < egg.trans_array.Length; i++)
 		{
 			egg.trans_array[i] = Blanks(menu.w_about.gameObject, "egg_flyer", 1)[0].transform;
-			egg.trans_array[i].localPosition = new Vector3(-3 + 2.5f * i, 1 - i, 0);
+			egg.trans_array[i].localPosition = new Vector3(-3 + 0.5f * i, 1 - i, 0);
 		}
 		Engine.FillReferences(egg);
 		Engine.FillReferences(menu.fps_counter.AddComponent<FPSCounter>());

@@ -145,6 +145,7 @@ public class GarageMapSettingsTests : IDisposable
 		ShopItem wheels = Menu.I.shop_items.First(item => item.buy_button.name == "wh");
 		Tap("wh");
 		Assert.Same(Menu.I.w_item_buy, WindowGUI.current_child);
+		Assert.Equal("Wheels 1 lvl", Menu.I.item_title.text);
 		Assert.Equal("100", Menu.I.item_price.text);
 
 		Tap("item_ok");
@@ -177,6 +178,8 @@ public class GarageMapSettingsTests : IDisposable
 	{
 		OpenGarage();
 		CarController car = CarController.I;
+		// A new car shows no decal.
+		Assert.False(car.decals[0].gameObject.activeSelf);
 		Tap("butt_paint");
 		Assert.True(Menu.I.decals_panel.activeSelf);
 
@@ -271,6 +274,8 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.Contains("<3", egg.text_label.text);
 		Assert.NotEqual(0f, egg.trans_array[0].localPosition.y);
 		Assert.False(float.IsNaN(egg.trans_array[0].localPosition.x));
+		// Each flyer swings from its start left of centre over to the right.
+		Assert.All(egg.trans_array, flyer => Assert.True(flyer.localPosition.x > 0));
 
 		Tap("about_back");
 		Assert.Same(menu.w_main_menu, WindowGUI.current);
@@ -280,13 +285,18 @@ public class GarageMapSettingsTests : IDisposable
 	public void LanguageSelectorStepsThroughTheShippedLanguagesAndTheNinthOpensTheLogSwitch()
 	{
 		Start();
-		TextMesh title = new GameObject("title").AddComponent<TextMesh>();
-		title.gameObject.AddComponent<TranslateTextMesh>().translate_key = "LVL_CITY";
-		Tap("main_settings", "lang_selector");
-		Assert.Equal("城市", title.text);
-		// Kept on the next start.
+		Tap("main_settings");
+		TextMesh title = Menu.I.w_settings.transform.Find("label_settings").GetComponent<TextMesh>();
+		Assert.Equal("Settings", title.text);
+		Tap("lang_selector");
+		Assert.Equal("设置", title.text);
+		// Centred on its place.
+		Assert.Equal(-title.GetComponent<Renderer>().bounds.size.x / 2, title.transform.localPosition.x, 3);
+		// Kept on the next start: the map's region names read in it.
 		Start(keep_prefs: true);
-		Assert.Equal("城市", Translate.I.DoTranslate("LVL_CITY"));
+		Tap("main_play");
+		Assert.Equal("城市", Menu.I.w_map.transform.Find("label_lvl_city").GetComponent<TextMesh>().text);
+		Tap("map_back");
 
 		// On to the ninth language with the FPS counter on: the seventh sound tap turns the logs on.
 		Tap("main_settings", "fps_toggle");

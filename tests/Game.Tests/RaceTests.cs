@@ -247,6 +247,8 @@ public class RaceTests : System.IDisposable
 		Engine.Run(180);
 		Assert.Equal("garage", SceneManager.GetActiveScene().name);
 		Assert.Same(Menu.I.w_map, WindowGUI.current);
+		Tap("map_back");
+		Assert.Same(Menu.I.w_main_menu, WindowGUI.current);
 	}
 
 	[Theory]

@@ -74,7 +74,6 @@ public class RatingTests
 	{
 		Boot(player_id: 101, country_id: 804);
 		RatingController rc = Menu.I.w_rating.GetComponent<RatingController>();
-		rc.tab_active = Color.red;
 
 		Tap("main_rating");
 		Assert.Same(Menu.I.w_rating, WindowGUI.current);
@@ -89,7 +88,8 @@ public class RatingTests
 
 		Tap("tab_1/rating_tab");
 		Assert.Equal("Cid\n", rc.r_name.text);
-		Assert.Equal(Color.red, rc.tab_items[1].transform.Find("bg").GetComponent<Renderer>().material.color);
+		Assert.Equal(rc.tab_active, rc.tab_items[1].transform.Find("bg").GetComponent<Renderer>().material.color);
+		Assert.NotEqual(rc.tab_active, rc.tab_items[0].transform.Find("bg").GetComponent<Renderer>().material.color);
 
 		// The country's list is not loaded: the panel is empty and the local filter lit.
 		Tap("rating_filter_local");

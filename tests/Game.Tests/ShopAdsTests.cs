@@ -177,9 +177,16 @@ public class ShopAdsTests
 	[Theory]
 	[InlineData("doubleaward", 2000, "2000")]
 	[InlineData("coins_rewarded_button", 1200, "1000+200")]
+	[InlineData("videobtn", 5000, "5000")]
 	public void ResultsVideoRewardIsGivenOncePerRace(string button, int coins, string shown)
 	{
 		ToResults();
+		// The 5x offer, which later levels' finishes draw, shown as that draw shows it.
+		if (button == "videobtn")
+		{
+			Menu.I.FiveRewardBlock.SetActive(true);
+			Menu.I.complete_main_block.transform.localScale = Vector3.zero;
+		}
 		Tap(button);
 		Assert.Equal(1000, Coins());
 		Tap(button, watched: true);
