@@ -1,16 +1,26 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
-// The race's content: what a level scene holds (camera, road, finish, zombies, a checkpoint, the finish scene
-// objects) and what the menu's race windows hold (the touch buttons, the stars and task lines, the help pages).
+// The race's content: what a level scene holds (camera, road, finish, zombies, checkpoints, the finish scene
+// objects, a ramp, a boss or pumpkins) and what the menu's race windows hold (the touch buttons, the stars and
+// task lines, the help pages).
 public static partial class Scenes
 {
 	public const int level_length = 150;
 	// The tutorial's road runs on past its tilt and fuel pages (165 and 305 m, CarController.Tutorial).
 	public const int tutorial_length = 330;
-	// Each level scene's finish, in the order of level_scenes: the plain gates on the tutorial, then a barge, a
-	// helicopter, an air balloon, a space rocket and a plane.
-	static readonly FinishType[] finishes = { FinishType.Gates, FinishType.barge, FinishType.mi6, FinishType.air_balloon, FinishType.space_rocket, FinishType.plane_an_72 };
+	// Each level scene's road length and finish, in the order of level_scenes (the random road and the survival run
+	// lay their own): the tutorial's plain gates, a barge, a helicopter, an air balloon, a space rocket, a plane, a
+	// tunnel, a forest camp, a forest river, the extreme level's bunker doors, the halloween level's tank, the
+	// low-gravity level's gates and the transport level's stop. With a gun, level 2's road shows its ramp page at
+	// 393 m and level 3's its zombie boss page at 546 m (CarController.Tutorial): their roads run on to the ramp and
+	// the boss.
+	static readonly int[] lengths = { tutorial_length, level_length, 440, 600, level_length, level_length, level_length, level_length,
+		level_length, 0, 0, level_length, level_length, level_length, level_length };
+	static readonly FinishType[] finishes = { FinishType.Gates, FinishType.barge, FinishType.mi6, FinishType.air_balloon, FinishType.space_rocket,
+		FinishType.plane_an_72, FinishType.tunnel, FinishType.forest_camp, FinishType.forest_water, FinishType.Gates, FinishType.Gates,
+		FinishType.bunker_standart, FinishType.tank, FinishType.Gates, FinishType.transport_mode };
 
 	// A level scene: the car is spawned by Menu.SceneLoaded (RespawnCar), the rest stands here.
 	public static void LevelScene(string name)
@@ -26,23 +36,50 @@ public static partial class Scenes
 			return;
 		}
 		// The road: one long box under the car's path.
-		int length = name == "lvl_1" ? tutorial_length : level_length;
+		int index = Array.IndexOf(level_scenes, name);
+		int length = lengths[index];
 		GameObject road = Road("road", new Vector3(0, -1, length / 2), new Vector3(10, 1, length + 100));
-		// A zombie on the road and a fuel checkpoint.
+		// Three zombies on the road (one walking at 40 m, one crawling and one running further on) and a fuel
+		// checkpoint every 100 m.
 		AddZombie(new Vector3(0, 0, 40));
-		CheckpointAt(new Vector3(0, 0, 100));
-		FinishType type = finishes[Array.IndexOf(level_scenes, name)];
+		AddZombie(new Vector3(0, 0, 120), ZombieType.crawl);
+		AddZombie(new Vector3(0, 0, 130), ZombieType.run);
+		for (int z = 100; z < length; z += 100)
+			CheckpointAt(new Vector3(0, 0, z));
+		FinishType type = finishes[index];
 		GameObject finish = new GameObject("finish");
 		finish.transform.position = new Vector3(0, 0, length);
 		finish.AddComponent<BoxCollider>().isTrigger = true;
 		Finish script = finish.AddComponent<Finish>();
 		script.type = type;
-		script.obj_for_activate = type == FinishType.Gates ? null : FinishObject(type);
+		// The bunker's two doors and the tank's turret wait under animators that the finish switches on.
+		if (type == FinishType.bunker_standart || type == FinishType.tank)
+			script.anim_1 = Animated(finish, type == FinishType.tank ? "tank" : "door_left");
+		if (type == FinishType.bunker_standart)
+			script.anim_2 = Animated(finish, "door_right");
+		script.obj_for_activate = FinishObject(type, length);
 		Engine.FillReferences(script);
 		Background(road.GetComponent<Renderer>());
 		// The road's obstacles stand on the space rocket's winter level, raced by the flame car.
 		if (type == FinishType.space_rocket)
 			Obstacles();
+		// Level 2's ramp propped on a barrel, which its ramp page has the player shoot; level 3's boss, a tank that
+		// takes two shots (its page gives two rounds).
+		if (index == 2)
+			Add<TramplinBarrel>(Thing("tramplin_barrel", "tramplin_barrel", new Vector3(0, 0, 398)));
+		if (index == 3)
+			AddZombie(new Vector3(0, 0, 555), ZombieType.tank).health = 2;
+		// The pumpkins a halloween level's car crushes.
+		if (name.Contains("halloween"))
+			foreach (int z in new[] { 60, 70, 80 })
+				Thing("pumpkin", "pumpkin", new Vector3(0, 0, z));
+	}
+
+	static Animator Animated(GameObject parent, string name)
+	{
+		Animator anim = Child(parent, name).AddComponent<Animator>();
+		anim.enabled = false;
+		return anim;
 	}
 
 	// A fuel checkpoint: its lamp lights when the car passes.
@@ -88,16 +125,16 @@ public static partial class Scenes
 
 	// The object a finish of that type sets off, its script switched off until the finish runs it
 	// (the airplane's runs by its own trigger).
-	public static GameObject FinishObject(FinishType type)
+	public static GameObject FinishObject(FinishType type, int length)
 	{
 		GameObject go = new GameObject("finish_" + type);
-		go.transform.position = new Vector3(0, 0, level_length + 10);
+		go.transform.position = new Vector3(0, 0, length + 10);
 		MonoBehaviour script;
 		switch (type)
 		{
 			case FinishType.barge:
 				script = Add<Barge>(go);
-				((Barge)script).finish_stop.position = new Vector3(0, 0, level_length - 5);
+				((Barge)script).finish_stop.position = new Vector3(0, 0, length - 5);
 				break;
 			case FinishType.mi6:
 				go.AddComponent<AudioSource>();
@@ -105,7 +142,7 @@ public static partial class Scenes
 				break;
 			case FinishType.air_balloon:
 				script = Add<AirBalloon>(go);
-				go.transform.position = new Vector3(0, 10, level_length + 10);
+				go.transform.position = new Vector3(0, 10, length + 10);
 				// The door stands open at 90 degrees and turns shut.
 				((AirBalloon)script).door_trans.localRotation = Quaternion.Euler(0, 0, 90);
 				break;
@@ -115,9 +152,13 @@ public static partial class Scenes
 				break;
 			case FinishType.plane_an_72:
 				// The plane stands open on the road just before the finish line; the car drives into it.
-				go.transform.position = new Vector3(0, 0, level_length - 1);
+				go.transform.position = new Vector3(0, 0, length - 1);
 				go.AddComponent<BoxCollider>().isTrigger = true;
 				return Add<AirplaneFinish>(go).gameObject;
+			case FinishType.tank:
+				// The tank's shot waits hidden until it fires.
+				go.SetActive(false);
+				return go;
 			default:
 				return go;
 		}
@@ -131,15 +172,26 @@ public static partial class Scenes
 		main.GetComponent<SoundScript>().ZombieRoarClips = new[] { new AudioClip(), new AudioClip() };
 		// The airplane's zombies go the car's way, towards the plane (a running zombie turns to face the car).
 		main.zombie_run_reverse_prefab = Engine.Prefab(() => AddZombie(Vector3.zero).gameObject);
-		// Car 3 (the winter level's) shoots a flame that melts ice and snow. Car 2 carries fuel canisters in transport
-		// mode; one that falls on the road blows up.
+		// Car 3 (the winter level's) shoots a flame that melts ice and snow. Car 2 carries three fuel canisters in its
+		// bed in transport mode; one that falls on the road blows up.
 		main.cars[3].prefab.GetComponent<CarController>().weapon_type = Weapon.Fire;
 		CarController slogger = main.cars[2].prefab.GetComponent<CarController>();
-		GameObject canister = Child(slogger.gameObject, "fuel_canister");
-		canister.AddComponent<BoxCollider>();
-		canister.AddComponent<Rigidbody>();
-		canister.AddComponent<FuelCanisterObstacle>();
-		slogger.fuel_canisters.Add(canister.transform);
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject canister = Child(slogger.gameObject, "fuel_canister");
+			canister.transform.localPosition = new Vector3(-0.5f + 0.5f * i, 1, -1.2f);
+			canister.AddComponent<BoxCollider>();
+			canister.AddComponent<Rigidbody>();
+			canister.AddComponent<FuelCanisterObstacle>();
+			slogger.fuel_canisters.Add(canister.transform);
+		}
+		// The bed they lie in: a transport mode collider, switched on for it.
+		GameObject bed = Child(slogger.gameObject, "bed");
+		BoxCollider box = bed.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, 1, -1.2f);
+		box.size = new Vector3(2, 1.5f, 2);
+		bed.SetActive(false);
+		slogger.colliders_transport = new[] { bed };
 		main.blood_small = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_small"));
 		main.blood_big = Engine.Prefab(() => Pooled<SpriteSheetAnimation>("blood_big"));
 		main.GetComponentInChildren<Screenshoter>().renderCamera_prefab = Engine.Prefab(() => new GameObject("render_camera", typeof(Camera)));
@@ -263,8 +315,9 @@ public static partial class Scenes
 	}
 
 	// The physics' part, played by the host: while a finger holds the throttle, the started car rolls on along the
-	// road at speed (metres a second) for the frames, and each trigger it reaches gets OnTriggerEnter both ways
-	// (the car's and the trigger's), as the engine sends them.
+	// road at speed (metres a second) for the frames, with the loose bodies lying in it (inside its box colliders),
+	// and each trigger it reaches gets OnTriggerEnter both ways (the car's and the trigger's), as the engine sends
+	// them.
 	public static void Drive(int frames, float speed = 20f)
 	{
 		Hold("butt_accel");
@@ -274,8 +327,13 @@ public static partial class Scenes
 			if (car != null && CarController.is_started && !CarController.is_gameover)
 			{
 				float from = car.mytrans.position.z;
+				Vector3 step = car.mytrans.forward * speed * Time.deltaTime;
+				BoxCollider[] holds = car.GetComponentsInChildren<BoxCollider>();
+				foreach (Rigidbody body in UnityEngine.Object.FindObjectsOfType<Rigidbody>())
+					if (!body.isKinematic && body != car.rig && holds.Any(box => box.enabled && Inside(box.bounds, body.transform.position)))
+						body.transform.position += step;
 				car.rig.velocity = car.mytrans.forward * speed;
-				car.mytrans.position += car.mytrans.forward * speed * Time.deltaTime;
+				car.mytrans.position += step;
 				float to = car.mytrans.position.z;
 				foreach (Collider col in UnityEngine.Object.FindObjectsOfType<Collider>())
 					if (col.isTrigger && col.enabled && col.gameObject.activeInHierarchy && from < col.bounds.min.z && to >= col.bounds.min.z)
@@ -288,5 +346,10 @@ public static partial class Scenes
 		}
 		Release();
 		Engine.Frame();
+	}
+
+	static bool Inside(Bounds box, Vector3 point)
+	{
+		return point.x >= box.min.x && point.x <= box.max.x && point.y >= box.min.y && point.y <= box.max.y && point.z >= box.min.z && point.z <= box.max.z;
 	}
 }

@@ -208,17 +208,21 @@ public static partial class Scenes
 		WoodBoxAt(new Vector3(0, 0.5f, 120));
 	}
 
-	// A road part of the random level: 140 m of road, its first part starting 20 m behind the car.
+	// A road part of the random level: 140 m of road whose ground reaches 5 m on past its end (where the next part or
+	// a gap's zombies stand), with a fuel checkpoint at 100 m; its first part starts 20 m behind the car.
 	static GameObject Part(string name)
 	{
-		return Road(name, new Vector3(0, -0.5f, 70), new Vector3(10, 1, 140));
+		GameObject part = Road(name, new Vector3(0, -0.5f, 72.5f), new Vector3(10, 1, 145));
+		CheckpointAt(new Vector3(0, 0, 100)).transform.SetParent(part.transform);
+		return part;
 	}
 
 	// The random level (a road of random parts to a finish, saved to be played again) or the survival run
 	// (parts laid on ahead of the car without end, a checkpoint in every second gap): the parts to pick from
-	// (a hole after part 1), the special part with ramps and a zombie area, the holes of each difficulty and
-	// the bomb road, the zombie kinds (the fat one last), the boss, obstacles (the last two for winter), the
-	// checkpoint, the finish line and each setting's sky, backgrounds and road material.
+	// (a hole after part 2, which the code lays on city and forest roads only), the special part with ramps and a
+	// zombie area, the holes of each difficulty and the bomb road, the zombie kinds (the fat one last), the boss,
+	// obstacles (the last two for winter), the checkpoint, the finish line and each setting's sky, backgrounds and
+	// road material.
 	static void EndlessScene(bool endless)
 	{
 		Add<RoadManager>(new GameObject("_RoadManager"));
@@ -231,7 +235,7 @@ public static partial class Scenes
 		for (int i = 0; i < level.parts.Length; i++)
 		{
 			int n = i;
-			level.parts[i] = new EndlessLevel.Parts { go = Engine.Prefab(() => Part("part_" + n)), is_yama = i == 1 };
+			level.parts[i] = new EndlessLevel.Parts { go = Engine.Prefab(() => Part("part_" + n)), is_yama = i == 2 };
 		}
 		level.additional_parts = new[] { new EndlessLevel.Parts { go = Engine.Prefab(() =>
 		{

@@ -6,7 +6,14 @@ using UnityEngine;
 // shop items) as plain input. Build order: loader 0, boot 1, garage 2, then the levels.
 public static partial class Scenes
 {
-	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3", "lvl_4", "lvl_5", "lvl_6", "random", "_survive" };
+	public static readonly string[] level_scenes = { "lvl_1", "lvl_2", "lvl_3", "lvl_4", "lvl_5", "lvl_6", "lvl_7", "lvl_8", "lvl_9", "random", "_survive",
+		"extreme_1", "halloween_1", "halloween_9", "transport_1" };
+	// The map's levels in the order of level_scenes: the id the game keys each by (its saves, kind and car) and the
+	// place in that list of the plain level it opens after. Ids 0-8 are plain (0 the tutorial; level n opens car n
+	// and is raced with car n - 1), 9 the random road, 10 the survival run (car 7's), 13 extreme (car 0's), 21
+	// halloween (car 0's), 29 the low-gravity halloween level (car 8's), 30 transport (car 2's).
+	public static readonly int[] level_ids = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 13, 21, 29, 30 };
+	static readonly int[] opened_after = { -1, 0, 1, 2, 3, 4, 5, 6, 7, 1, 8, 1, 1, 8, 2 };
 
 	public static void Register()
 	{
@@ -34,10 +41,12 @@ public static partial class Scenes
 	{
 		GameObject data = new GameObject("_MainData");
 		Main main = data.AddComponent<Main>();
-		// Cars 0..8 are the garage's, car 9 the tutorial's.
+		// Cars 0..8 are the garage's (each sold once the level of its id holds points), car 9 the tutorial's. The
+		// random road is three parts long (the fewest the code lays), with a fuel checkpoint on each.
 		main.cars = new Car[10];
 		for (int i = 0; i < main.cars.Length; i++)
-			main.cars[i] = new Car { name = "car_" + i, price = i == 0 ? 1000 : i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i) };
+			main.cars[i] = new Car { name = "car_" + i, price = i == 0 ? 1000 : i * 5000, upgrades_koef = 1.0f, is_tutorial_car = i == 0 || i == 9, prefab = CarPrefab(i),
+				random_lvl_max_parts = 3 };
 		Engine.FillReferences(main);
 		Add<SoundScript>(data).RaceMusicClip = new[] { AudioClip.Create("race_music", 44100, 1, 44100, false) };
 		Add<Fuel>(data);
@@ -109,24 +118,29 @@ public static partial class Scenes
 		return items;
 	}
 
-	static Level AddLevel(Menu menu, int id)
+	// The level at that place in level_scenes.
+	static Level AddLevel(Menu menu, int index)
 	{
+		int id = level_ids[index];
 		GameObject go = new GameObject("level_" + id);
 		go.transform.SetParent(menu.w_map.transform);
 		Level level = go.AddComponent<Level>();
 		level.id = id;
-		level.scene_id = level_scenes[id];
+		level.scene_id = level_scenes[index];
 		level.is_random_lvl = level.scene_id == "random";
-		// Neither the random road nor the survival run keeps a ghost (the survival run opens once every level that
-		// keeps one holds points).
-		level.is_playable_with_ghost = !level.is_random_lvl && !level.is_survive;
+		// Only the plain levels keep a ghost (the survival run opens once every level that keeps one holds points).
+		level.is_playable_with_ghost = id <= 8;
 		// The map point is the level's button; every level's is named "lvl_1", as the code's case reads it.
 		level.point_ren = Button(go, "lvl_1").GetComponent<Renderer>();
 		level.stars = Renderers(go, "star", 3);
+		// Tasks one race on the road meets by driving (the host's physics makes no flips, and a bird flies over
+		// the car): one, two and all three of its zombies; on a halloween level the second counts its three
+		// pumpkins, on a transport level the three fuel canisters car 2 brings.
 		level.tasks = new[] {
-			new LevelTasks { type = TaskType.ZombiesKill, count = 10 },
-			new LevelTasks { type = TaskType.Flips, count = 3 },
-			new LevelTasks { type = TaskType.BirdsKill, count = 2 } };
+			new LevelTasks { type = TaskType.ZombiesKill, count = 1 },
+			new LevelTasks { type = level.is_halloween ? TaskType.PumpkinsKill : level.is_transport ? TaskType.FuelCanister : TaskType.ZombiesKill,
+				count = level.is_halloween || level.is_transport ? 3 : 2 },
+			new LevelTasks { type = TaskType.ZombiesKill, count = 3 } };
 		Engine.FillReferences(level);
 		// No road leads to the first level.
 		if (id == 0)
@@ -211,7 +225,7 @@ public static partial class Scenes
 		for (int i = 0; i < menu.levels.Length; i++)
 			menu.levels[i] = AddLevel(menu, i);
 		for (int i = 1; i < menu.levels.Length; i++)
-			menu.levels[i].unlocked_after_lvl = menu.levels[i - 1];
+			menu.levels[i].unlocked_after_lvl = menu.levels[opened_after[i]];
 		menu.shop_items = ShopItems(menu);
 		menu.decals_items = Array.FindAll(menu.shop_items, item => item.is_decal);
 		// The replay title shows itself (Menu.Start takes its text).

@@ -4,11 +4,11 @@ using UnityEngine;
 using Xunit;
 
 // Job 12: the random level and the survival run, raced from the map. The random level's EndlessLevel builds
-// the road from parts: after a part with a hole (is_yama) a gap by the car's difficulty (a hole of
-// razloms_yama[difficulty] or a bomb road showing that difficulty's bombs), zombies on the ground, the finish
-// after the last part; its picks are saved as a JSON path with the level, and a restart builds the same road
-// from that path. The survival run (endless mode) keeps adding parts ahead of the car with a checkpoint every
-// spawn_checkpoint parts.
+// the road from parts: after a part with a hole (is_yama, laid on city and forest roads) a gap by the car's
+// difficulty (a hole of razloms_yama[difficulty] or a bomb road showing that difficulty's bombs), zombies on the
+// ground, the finish after the last part; its picks are saved as a JSON path with the level, and a restart builds
+// the same road from that path. The survival run (endless mode) keeps adding parts ahead of the car with a
+// checkpoint every spawn_checkpoint parts.
 public class EndlessTests : System.IDisposable
 {
 	public void Dispose()
@@ -47,8 +47,13 @@ public class EndlessTests : System.IDisposable
 	public void RandomLevelIsBuiltFromPartsAndRebuiltFromItsSavedPathOnRestart()
 	{
 		RazlomDifficulty difficulty = RazlomDifficulty.big;
-		// The car the level picks has the difficulty.
-		RaceTests.ToRace(random_level, () => System.Array.ForEach(Main.I.cars, car => car.random_razlom_difficulty = difficulty));
+		// Today's random level is a city road of 20 parts; the car it picks has the difficulty.
+		RaceTests.ToRace(random_level, () =>
+		{
+			Main.SET_NormalPlayersPrefsString("l9_respawn_time", System.DateTime.Now.ToString());
+			Main.SET_SecurePlayersPrefs("l9_setting", (int)LvlSetting.LVL_CITY);
+			System.Array.ForEach(Main.I.cars, car => { car.random_razlom_difficulty = difficulty; car.random_lvl_max_parts = 20; });
+		});
 		Level level = Main.current_level;
 
 		string[] road = Road();
@@ -58,7 +63,7 @@ public class EndlessTests : System.IDisposable
 		Assert.True(EndlessLevel.count_all_zombies > 0);
 
 		// Every hole part but the last (the finish follows it) is followed by a gap of the car's difficulty, or by a bus.
-		int holes = road.Take(18).Count(name => name.Contains("part_1"));
+		int holes = road.Take(18).Count(name => name.Contains("part_2"));
 		Assert.True(holes > 0);
 		GameObject[] bomb_roads = Clones("bomb_road");
 		Assert.Equal(holes, Clones("hole_" + difficulty).Length + Clones("bus").Length + bomb_roads.Length);
@@ -81,10 +86,12 @@ public class EndlessTests : System.IDisposable
 	}
 
 	[Fact]
-	public void RandomRaceEndsAtItsFinish()
+	public void RandomRaceIsDrivenToItsFinish()
 	{
-		RaceTests.ToRace(random_level);
-		DriveThrough(GameObject.Find("finish").transform);
+		// Won levels 0 and 1 only: today's road is a desert one (no hole part) of three parts, with no boss (level 3
+		// holds no points); the checkpoint on each part keeps the tank going to the finish.
+		RaceTests.ToRace(random_level, () => Enumerable.Range(2, 7).ToList().ForEach(id => Main.SET_SecurePlayersPrefs("l" + id, 0)));
+		Scenes.Drive(1230);
 		Assert.True(CarController.is_finished);
 		Engine.Run(400);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);

@@ -202,7 +202,7 @@ public class GarageMapSettingsTests : IDisposable
 	[Fact]
 	public void MapShowsTheLevelPanelRefusesLockedLevelsAndStartsTheLevel()
 	{
-		Start(false, ("l0", 100), ("l1", 250), ("l1t0", 10), ("l1t1", 1));
+		Start(false, ("l0", 100), ("l1", 250), ("l1t0", 1));
 		Tap("main_play");
 		Menu menu = Menu.I;
 		Assert.Same(menu.w_map, WindowGUI.current);
@@ -214,8 +214,8 @@ public class GarageMapSettingsTests : IDisposable
 		Assert.True(menu.lvl_panel_tr.gameObject.activeSelf);
 		Assert.Equal("250", menu.lvl_points.text);
 		Assert.Equal(Translate.I.DoTranslate("LEVEL") + " 1", menu.lvl_name.text);
-		Assert.Equal("10/10", menu.map_panel_tasks[0].text.text);
-		Assert.Equal("1/3", menu.map_panel_tasks[1].text.text);
+		Assert.Equal("1/1", menu.map_panel_tasks[0].text.text);
+		Assert.Equal("1/2", menu.map_panel_tasks[1].text.text);
 		Assert.Equal(Color.white, menu.lvl_stars[0].material.color);
 		Assert.Equal(menu.inactive_color, menu.lvl_stars[1].material.color);
 

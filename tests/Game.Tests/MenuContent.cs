@@ -32,6 +32,7 @@ public static class MenuContent
 		ReplayController.current_replay = null;
 		ReplayController.is_friends_coroutine_working = BridgePHP.is_loading = RatingController.is_loading = false;
 		Fuel.is_unlimit = MyNotifications.is_init = false;
+		SoundScript.last_voice_played = 0;
 		MyNotifications.active_notifications.Clear();
 		AdMangager.Instance = null;
 		// The ads bridge makes its answer object once, in the engine that first asks for it.

@@ -13,10 +13,10 @@ public class RaceTests : System.IDisposable
 		MenuContent.Fresh();
 	}
 
-	// Boots to the main menu (then, with the game's save key known, the levels before the one raced are scored,
-	// so it is open, and the cars up to its number bought, so the garage's pick for it is there; level 1's car
-	// is car 0; and the test's prefs are set), then main_play, the level's lvl_1 button, map_go and, past level
-	// 0, the garage's butt_go.
+	// Boots to the main menu (then, with the game's save key known, the levels before the one raced in the map's
+	// list are scored by their ids, so it is open, and the garage's cars bought, so the garage's pick for it is
+	// there; level 1's car is car 0; and the test's prefs are set), then main_play, the level's lvl_1 button,
+	// map_go and, past level 0, the garage's butt_go.
 	internal static void ToRace(int level, System.Action prefs = null)
 	{
 		PlayerPrefs.DeleteAll();
@@ -24,12 +24,10 @@ public class RaceTests : System.IDisposable
 		Scenes.Register();
 		Engine.LoadNow("boot");
 		Engine.Run(300);
-		for (int i = 0; i <= level; i++)
-		{
-			Main.SET_SecurePlayersPrefs("c" + i, 1);
-			if (i < level)
-				Main.SET_SecurePlayersPrefs("l" + i, 100);
-		}
+		for (int i = 0; i < level; i++)
+			Main.SET_SecurePlayersPrefs("l" + Scenes.level_ids[i], 100);
+		for (int car = 0; car < 9; car++)
+			Main.SET_SecurePlayersPrefs("c" + car, 1);
 		prefs?.Invoke();
 		Tap("main_play");
 		Scenes.Tap(Menu.I.levels[level].name + "/lvl_1");
@@ -223,25 +221,23 @@ public class RaceTests : System.IDisposable
 	[Fact]
 	public void FinishSavesPointsDistanceTasksAndCoinsFillsTheResultsAndExitsToTheMap()
 	{
-		// The level's first task: one zombie.
-		ToRace(1, () => Menu.I.levels[1].tasks[0].count = 1);
+		ToRace(1);
 		Scenes.Drive(600);
 		Assert.True(CarController.is_finished);
 		Engine.Run(400);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);
-		Assert.Equal(5, Saved("l1"));
+		Assert.Equal(20, Saved("l1"));
 		Assert.Equal(Scenes.level_length, Saved("l1d"));
-		Assert.Equal(1, Saved("l1t" + (int)TaskType.ZombiesKill));
-		Assert.Equal(5, Saved("co"));
-		Assert.Equal("5", Menu.I.complete_points_label.text);
-		Assert.Equal("1/1", Menu.I.complete_kill_zombies_label.text);
-		Assert.Equal("5", Menu.I.complete_coins_label.text);
+		Assert.Equal(3, Saved("l1t" + (int)TaskType.ZombiesKill));
+		Assert.Equal(20, Saved("co"));
+		Assert.Equal("20", Menu.I.complete_points_label.text);
+		Assert.Equal("3/3", Menu.I.complete_kill_zombies_label.text);
+		Assert.Equal("20", Menu.I.complete_coins_label.text);
 		Assert.True(Menu.I.mission_complete_stamp.gameObject.activeSelf);
 		Assert.True(Menu.I.new_record_stamp.activeSelf);
-		// One task of three done: one star lit.
-		Assert.Equal(1, Menu.I.levels[1].GetCurrentStars());
-		Assert.Equal(Menu.I.color_red_text, Menu.I.complete_stars[0].material.color);
-		Assert.NotEqual(Menu.I.color_red_text, Menu.I.complete_stars[1].material.color);
+		// The road's three zombies meet the level's three tasks: three stars lit by driving.
+		Assert.Equal(3, Menu.I.levels[1].GetCurrentStars());
+		Assert.All(Menu.I.complete_stars, star => Assert.Equal(Menu.I.color_red_text, star.material.color));
 
 		Tap("complete_to_garage");
 		Engine.Run(180);
@@ -249,23 +245,39 @@ public class RaceTests : System.IDisposable
 		Assert.Same(Menu.I.w_map, WindowGUI.current);
 	}
 
+	// Each level driven to its finish (at 50 m/s, so that level 3's boss throws too late; levels 11 and 12 by place
+	// in the map's list are the extreme and halloween ones, 14 the transport one): the finish's scene object runs, a
+	// halloween race saves the pumpkins it crushed and a transport race the fuel canisters car 2 brought.
 	[Theory]
 	[InlineData(1)]
 	[InlineData(2)]
 	[InlineData(3)]
 	[InlineData(4)]
 	[InlineData(5)]
+	[InlineData(11)]
+	[InlineData(12)]
+	[InlineData(14)]
 	public void EachLevelsFinishSceneObjectRuns(int level)
 	{
 		ToRace(level);
 		Finish finish = GameObject.Find("finish").GetComponent<Finish>();
 		GameObject obj = finish.obj_for_activate;
 		Vector3 start = obj.transform.position;
-		Scenes.Drive(600);
+		bool was_animated = finish.anim_1.enabled, was_shown = obj.activeSelf;
+		Scenes.Drive((int)finish.transform.position.z * 60 / 50 + 30, 50);
 		Engine.Run(1200);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);
+		Assert.Equal(Main.current_level.is_halloween ? 3 : 0, Main.current_level.GetPumpkins());
+		Assert.Equal(Main.current_level.is_transport ? 3 : 0, Main.current_level.GetFuelCanisters());
 		switch (finish.type)
 		{
+			case FinishType.bunker_standart:
+				// The bunker's doors opened; the tank fired its shot.
+				Assert.True(!was_animated && finish.anim_1.enabled && finish.anim_2.enabled);
+				break;
+			case FinishType.tank:
+				Assert.True(!was_animated && !was_shown && finish.anim_1.enabled && obj.activeSelf);
+				break;
 			case FinishType.barge:
 				Assert.True(obj.transform.position.z > start.z);
 				break;
@@ -310,7 +322,7 @@ public class RaceTests : System.IDisposable
 		Scenes.Drive(600);
 		Engine.Run(400);
 		Menu.is_coins_doubler = false;
-		Assert.Equal(10, Saved("co"));
+		Assert.Equal(40, Saved("co"));
 		Assert.True(Menu.I.complete_coins_doubler_icon.activeSelf);
 	}
 

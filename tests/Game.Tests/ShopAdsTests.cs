@@ -99,7 +99,7 @@ public class ShopAdsTests
 		if (window_button != null)
 			Tap(window_button);
 		else
-			// The halloween pack opens as the game's popup after a halloween race (the host has no such level).
+			// The halloween pack opens as the game's popup after the fifth halloween race.
 			Menu.I.w_halloween_pack.Show(false);
 		WindowGUI window = WindowGUI.current;
 		Tap(pack);
