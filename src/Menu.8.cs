@@ -150,7 +150,7 @@ public partial class Menu : MonoBehaviour {
             }
         }
         for (int i = 0; i < levels.Length; i++) {//with save a "l" + i   
-            string prefix = "l" + i;
+            string prefix = "l" + levels[i].id;
              if (!levels[i].is_random_lvl) {
                 if (levels[i].current_points > 0) {
                     key_with_int_values.Add(prefix);

@@ -80,6 +80,9 @@ public class ProfileTests
 		Main.SET_SecurePlayersPrefs("c2wh", 3);
 		Main.SET_SecurePlayersPrefs("l1", 750);
 		Menu.I.levels[1].current_points = 750;
+		// A level keys its saves by its id, not its place on the map (the extreme level 13 stands at place 11).
+		Main.SET_SecurePlayersPrefs("l13", 40);
+		System.Array.Find(Menu.I.levels, l => l.id == 13).current_points = 40;
 		string json = Menu.I.GETSaves();
 		Assert.DoesNotContain("\"c4", json);
 
@@ -90,6 +93,7 @@ public class ProfileTests
 		Assert.Equal(1, Main.GET_SecurePlayersPrefs("c2"));
 		Assert.Equal(3, Main.GET_SecurePlayersPrefs("c2wh"));
 		Assert.Equal(750, Main.GET_SecurePlayersPrefs("l1"));
+		Assert.Equal(40, Main.GET_SecurePlayersPrefs("l13"));
 	}
 
 	// The reset window's OK goes back to the main menu; the progress stays.
