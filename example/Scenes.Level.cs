@@ -273,12 +273,12 @@ public static partial class Scenes
 	}
 
 	// A player's tap on that very button: it stands in front of the menu camera on the menu's raycast layer
-	// while a touch begins and ends on it, then goes back to its place and layer. A button off screen, or
-	// whose collider is missing or switched off, is not tapped.
+	// while a touch begins and ends on it, then goes back to its place and layer. A button off screen, scaled to
+	// nothing, or whose collider is missing or switched off, is not tapped.
 	public static void Tap(GameObject button)
 	{
 		Collider col = button.GetComponent<Collider>();
-		if (!button.activeInHierarchy || col == null || !col.enabled)
+		if (!button.activeInHierarchy || col == null || !col.enabled || button.transform.lossyScale == Vector3.zero)
 		{
 			Console.WriteLine("no such button on screen: " + button.name);
 			return;
