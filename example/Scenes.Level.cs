@@ -333,7 +333,7 @@ public static partial class Scenes
 				Vector3 step = car.mytrans.forward * speed * Time.deltaTime;
 				BoxCollider[] holds = car.GetComponentsInChildren<BoxCollider>();
 				foreach (Rigidbody body in UnityEngine.Object.FindObjectsOfType<Rigidbody>())
-					if (!body.isKinematic && body != car.rig && holds.Any(box => box.enabled && Inside(box.bounds, body.transform.position)))
+					if (!body.isKinematic && body != car.rig && holds.Any(box => box.enabled && box.bounds.ClosestPoint(body.transform.position) == body.transform.position))
 						body.transform.position += step;
 				car.rig.velocity = car.mytrans.forward * speed;
 				car.mytrans.position += step;
@@ -349,10 +349,5 @@ public static partial class Scenes
 		}
 		Release();
 		Engine.Frame();
-	}
-
-	static bool Inside(Bounds box, Vector3 point)
-	{
-		return point.x >= box.min.x && point.x <= box.max.x && point.y >= box.min.y && point.y <= box.max.y && point.z >= box.min.z && point.z <= box.max.z;
 	}
 }
