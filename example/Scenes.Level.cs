@@ -203,6 +203,7 @@ public static partial class Scenes
 		main.expl_plus_small = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_small"));
 		main.expl_plus_big = Engine.Prefab(() => Pooled<WFX_AutoDestructShuriken>("expl_plus_big"));
 		main.wheels_dust = Engine.Prefab(() => new GameObject("wheels_dust", typeof(ParticleSystem)));
+		main.magnet_effect = Engine.Prefab(() => new GameObject("magnet_effect", typeof(ParticleSystem)));
 		for (int i = 0; i < main.zombie_parts_array.Length; i++)
 			main.zombie_parts_array[i] = Engine.Prefab(() => Pooled<ZombieParts>("zombie_parts"));
 	}

@@ -214,6 +214,11 @@ public static partial class Scenes
 		menu.map_panel_tasks = TaskLines(go, "map_panel_task");
 		menu.loader_panel_tasks = TaskLines(go, "loader_panel_task");
 		menu.map_tasks_textures = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		// The icons the settings' tilt toggle and the garage's upgrades/decals switch swap.
+		menu.tilt_accelerometer = new Texture2D(1, 1);
+		menu.tilt_buttons = new Texture2D(1, 1);
+		menu.upgrades_texture = new Texture2D(1, 1);
+		menu.decals_texture = new Texture2D(1, 1);
 		menu.replay_line_gui = ReplayLine();
 		Engine.FillReferences(menu);
 		menu.lvl_panel_tr.SetParent(menu.w_map.transform);

@@ -27,7 +27,7 @@ public static class MenuContent
 		Main.current_level = null;
 		Level.last_finished = -1;
 		Menu.is_first_load_garage = Menu.is_garage = true;
-		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = Menu.is_show_intro_1 = Menu.is_already_use_rewarded = false;
+		Menu.is_load_map = Menu.is_paused = Menu.is_coins_doubler = Menu.is_magnet_pumpkins = Menu.is_show_intro_1 = Menu.is_already_use_rewarded = false;
 		CarController.is_multiplayer = CarController.is_play_with_ghost = false;
 		ReplayController.current_replay = null;
 		ReplayController.is_friends_coroutine_working = BridgePHP.is_loading = RatingController.is_loading = false;

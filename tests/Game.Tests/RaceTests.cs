@@ -239,6 +239,8 @@ public class RaceTests : System.IDisposable
 		Assert.Equal(3, Menu.I.levels[1].GetCurrentStars());
 		Assert.All(Menu.I.complete_stars, star => Assert.Equal(Menu.I.color_red_text, star.material.color));
 
+		// The 5x offer the finish draws one time in four hides the results for 8 s.
+		Engine.Run(9 * 60);
 		Tap("complete_to_garage");
 		Engine.Run(180);
 		Assert.Equal("garage", SceneManager.GetActiveScene().name);
@@ -299,6 +301,24 @@ public class RaceTests : System.IDisposable
 				Assert.False(obj.activeSelf);
 				break;
 		}
+	}
+
+	// With the halloween pack paid, the car's magnet pulls a pumpkin within its reach nearer.
+	[Fact]
+	public void ThePaidHalloweenPacksMagnetPullsPumpkins()
+	{
+		ToRace(12, () =>
+		{
+			Menu.I.w_halloween_pack.Show(false);
+			AndroidJavaClass.NextChargePaid = true;
+			Tap("d8");
+		});
+		Scenes.Drive(60);
+		Transform pumpkin = GameObject.FindGameObjectsWithTag("pumpkin")[0].transform;
+		Vector3 magnet = CarController.I.mytrans.Find("magnet_effect(Clone)").position;
+		pumpkin.position = magnet + new Vector3(3, 0, 0);
+		Engine.Run(1);
+		Assert.InRange((pumpkin.position - CarController.I.mytrans.Find("magnet_effect(Clone)").position).magnitude, 0f, 2.8f);
 	}
 
 	[Fact]
