@@ -315,10 +315,10 @@ public class RaceTests : System.IDisposable
 		});
 		Scenes.Drive(60);
 		Transform pumpkin = GameObject.FindGameObjectsWithTag("pumpkin")[0].transform;
-		Vector3 magnet = CarController.I.mytrans.Find("magnet_effect(Clone)").position;
-		pumpkin.position = magnet + new Vector3(3, 0, 0);
+		Transform magnet = CarController.I.mytrans.Find("magnet_effect(Clone)");
+		pumpkin.position = magnet.position + new Vector3(3, 0, 0);
 		Engine.Run(1);
-		Assert.InRange((pumpkin.position - CarController.I.mytrans.Find("magnet_effect(Clone)").position).magnitude, 0f, 2.8f);
+		Assert.InRange((pumpkin.position - magnet.position).magnitude, 0f, 2.8f);
 	}
 
 	[Fact]
