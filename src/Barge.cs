@@ -35,7 +35,7 @@ public class Barge : MonoBehaviour
 		if(is_animate)
 		{
 			// аэроплан летит
-			trans.Translate(trans.forward * 2 * Time.deltaTime);
+			trans.Translate(trans.forward * 2 * Time.deltaTime, Space.World);
 
 			// дверка
             if (door_trans.eulerAngles.z < 360 && door_trans.eulerAngles.z > 260)

@@ -1186,10 +1186,7 @@ public class CarController : MonoBehaviour
 				vertexNumber += mf.sharedMesh.subMeshCount;
 			} 		
 		}	
-		// Each active renderer gets one slot, and a second slot when its mesh has two submeshes.
-		// Meshes with more than two submeshes get only one counted slot per extra submesh from the
-		// first loop, but only one extra slot in mf_arr, so the two counts only agree for one or
-		// two submeshes.
+		// Each active renderer gets one slot for each submesh of its mesh.
 		MeshFilter[] mf_arr = new MeshFilter[vertexNumber];
 		CombineInstance[] meshesToCombine = new CombineInstance[vertexNumber];
 
@@ -1200,7 +1197,7 @@ public class CarController : MonoBehaviour
 			if (mr != null && mr.enabled && mr.gameObject.activeInHierarchy) {
 				mf_arr[counter] = meshFilters [i];
 				counter++;
-				if (meshFilters [i].sharedMesh.subMeshCount == 2) {
+				for (int j = 1; j < meshFilters [i].sharedMesh.subMeshCount; j++) {
 					mf_arr [counter] = meshFilters [i];
 					counter++;
 				}
@@ -1208,18 +1205,16 @@ public class CarController : MonoBehaviour
 		}
 
 
-		// For a two-submesh mesh, the inner loop writes submesh 0 into slot i, then increments i
-		// so that submesh 1 lands in the next slot. The outer loop's own increment then skips past
-		// both slots.
+		// For a mesh of several submeshes, the inner loop writes each submesh into slot i, then
+		// increments i so that the next submesh lands in the next slot. The outer loop's own
+		// increment then skips past them all.
 		for (int i = 0; i < mf_arr.Length; i++) {
 			for (int j = 0; j < mf_arr[i].sharedMesh.subMeshCount; j++) {
 				meshesToCombine [i].subMeshIndex = j;
 				meshesToCombine [i].mesh = mf_arr [i].sharedMesh;
 				meshesToCombine [i].transform = myTransform * mf_arr [i].transform.localToWorldMatrix;
-				if (j == 0) {
-					if (mf_arr [i].sharedMesh.subMeshCount == 2) {
-						i++;
-					}
+				if (j < mf_arr [i].sharedMesh.subMeshCount - 1) {
+					i++;
 				}
 			}
 		}
@@ -2024,8 +2019,8 @@ public class CarController : MonoBehaviour
 			// Flips are paid out only once the rear probe wheel touches ground again. A crash
 			// before landing loses them.
 			if (flips_temp > 0) {
-				AddCoins (cost_flip, false);
-				total_flips++;
+				AddCoins (cost_flip * flips_temp, false);
+				total_flips += flips_temp;
 				ShowHint (Translate.I.DoTranslate ("FLIP") + (flips_temp > 1 ? " (x" + flips_temp + ")" : string.Empty), HintType.big, false);
 				SoundScript.PlayVoice (SoundScript.FlipVoice);
 				flips_temp = 0;
@@ -2733,7 +2728,7 @@ public class CarController : MonoBehaviour
 
         // Nearby bombs are cleared only for a crash revive, so the car does not blow up again at
         // once. A fuel revive leaves them in place.
-        if(!isShowAddFuel){
+        if(!isAddFuelState){
 			GameObject[] bomb_gos = GameObject.FindGameObjectsWithTag("bomb");
 			for (int i = 0; i < bomb_gos.Length; i++) {
 				if (Vector3.Distance (bomb_gos [i].transform.position, mytrans.position) < 15) {
@@ -3651,7 +3646,7 @@ public class CarController : MonoBehaviour
 	void SetDeltaTimeLabel(float _detla_time){
 		Menu.I.complete_delta_time_label.text = ((_detla_time < 0) ? "(-" : "(+") + 
 			string.Format ("{0}:{1:00.00})", 
-				(int)(_detla_time / 100f) / 60, 
+				(int)(Mathf.Sign(_detla_time) * _detla_time / 100f) / 60, 
 				(Mathf.Sign(_detla_time) * (float)_detla_time / 100f) % 60);
 		Menu.I.complete_delta_time_label.color = (_detla_time < 0) ? Menu.I.color_green_text : Menu.I.color_red_bright_text;
 		Menu.I.complete_delta_time_label.gameObject.SetActive (true);

@@ -71,7 +71,7 @@ public class DynamicObstacle : MonoBehaviour
     {
         // sqrMagnitude above 9 means faster than 3 units per second; slower contact does not hurt
         // zombies.
-        if (rig.velocity.sqrMagnitude > 9f && other.gameObject.tag == "zombie")
+        if (rig != null && rig.velocity.sqrMagnitude > 9f && other.gameObject.tag == "zombie")
         {
             other.enabled = false;
 

@@ -90,7 +90,7 @@ public class Helicopter : MonoBehaviour {
 			}
 		}
 		
-		if(timer>4.5f && dust.emit){
+		if(timer>4.5f && dust!=null && dust.emit){
 			dust.emit = false;
 		}
 		// The timer advances last, so the first frame sees 0.

@@ -211,10 +211,10 @@ public class Level : MonoBehaviour
 		if(!is_already_animated && road_renderer != null)
 		{
 
-			// The road animates only for the level just opened by last_finished. The second branch
-			// dereferences unlocked_after_lvl without a null check, so those levels need it set.
+			// The road animates only for the level just opened by last_finished; a level of the second
+			// kind without unlocked_after_lvl does not animate.
 			if(	(!is_random_lvl && !is_extreme && !is_halloween && !is_transport && last_finished+1 == id)
-				|| ((is_random_lvl || is_extreme || is_halloween || is_transport) && unlocked_after_lvl.id == last_finished)
+				|| ((is_random_lvl || is_extreme || is_halloween || is_transport) && unlocked_after_lvl != null && unlocked_after_lvl.id == last_finished)
 				)
 			{
 				SetVisibility(false);
@@ -416,9 +416,7 @@ public class Level : MonoBehaviour
 			{
 				if(this.tasks[i].type == TaskType.PumpkinsKill)
 				{
-					// The count is read from the current level's tasks rather than this one's, at
-					// the same index.
-					count = Main.current_level.tasks[i].count;
+					count = this.tasks[i].count;
 				}
 			}
 		}

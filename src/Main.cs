@@ -40,6 +40,7 @@ public class Main : MonoBehaviour
 	public Material ghost_car;
 	public Car[] cars;
 	public static GameObject instance_car;
+	public static GameObject instance_ghost_car;
 	public GameObject expl_big;
 	public GameObject expl_very_small_fast;
 	public GameObject expl_very_big_fast;

@@ -458,6 +458,7 @@ public partial class Menu : MonoBehaviour {
 	
 	public void RespawnCar() {
 		Destroy(Main.instance_car);
+		Destroy(Main.instance_ghost_car);
 		if(Main.instance_projector != null) {
 			Destroy(Main.instance_projector.gameObject);
 		}
@@ -477,7 +478,7 @@ public partial class Menu : MonoBehaviour {
 		if(!is_garage && CarController.is_play_with_ghost) {
 			// The ghost copy is placed 10 units behind the player's car along -Z and faces the
 			// same way.
-			Instantiate(Main.instance_car, Main.instance_car.transform.position - Vector3.forward * 10f, Main.instance_car.transform.rotation);
+			Main.instance_ghost_car = (GameObject)Instantiate(Main.instance_car, Main.instance_car.transform.position - Vector3.forward * 10f, Main.instance_car.transform.rotation);
 		}
 		
 		car_label.text = Car.Current.name;

@@ -257,7 +257,7 @@ public partial class Menu : MonoBehaviour {
 			yield return null;
 		}
 
-		Main.I.cars[Main.current_car_id].last_hp = current_hp;
+		Main.I.cars[car_id].last_hp = current_hp;
 		is_now_animating_hp = false;
 	}
 

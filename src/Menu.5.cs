@@ -636,6 +636,7 @@ public partial class Menu : MonoBehaviour
         Transform trans = lvl_panel_tr;
         Vector3 pos = trans.localPosition;
 		pos.x = (type == SlideWindow.Show) ? vector_cam.x + lvl_panel_border_point.localPosition.x : lvl_panel_hide_pos.x;
+        trans.localPosition = pos;
 
 		Vector3 new_main_block_pos = lvl_panel_main_content.position;
 		new_main_block_pos.y = ray_cam_top.origin.y;

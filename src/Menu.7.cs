@@ -780,6 +780,7 @@ public partial class Menu : MonoBehaviour
                 }
                 else
                 {
+                    if (vf != null) vf.enabled = false;
                     cam_menu.clearFlags = CameraClearFlags.Nothing;
                 }
             }

@@ -40,20 +40,20 @@ public class ReplayController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Writes y, z and a for each recorded point, with y and z rounded to two decimals and no
-	/// trailing separator. For example, (1.234, 5.678, 3) and (0.5, 2, 1) give
-	/// "1.23i5.68i3i0.5i2i1".
+	/// Writes y, z and a for each recorded point, with y and z rounded to two decimals, dots as
+	/// decimal marks whatever the device's culture, and no trailing separator. For example,
+	/// (1.234, 5.678, 3) and (0.5, 2, 1) give "1.23i5.68i3i0.5i2i1".
 	/// </summary>
 	public string GenerateJsonPath ()
 	{
 		StringBuilder result = new StringBuilder (string.Empty);
 		for (int i = 0; i < SplineController.path_recording.Count; i++) 
 		{
-			result.Append (Mathf.Round (SplineController.path_recording [i].y * 100f) / 100f);
+			result.Append ((Mathf.Round (SplineController.path_recording [i].y * 100f) / 100f).ToString (System.Globalization.CultureInfo.InvariantCulture));
 			result.Append (split_char);
-			result.Append (Mathf.Round (SplineController.path_recording [i].z * 100f) / 100f);
+			result.Append ((Mathf.Round (SplineController.path_recording [i].z * 100f) / 100f).ToString (System.Globalization.CultureInfo.InvariantCulture));
 			result.Append (split_char);
-			result.Append (SplineController.path_recording [i].a);
+			result.Append (SplineController.path_recording [i].a.ToString (System.Globalization.CultureInfo.InvariantCulture));
 			if (i < SplineController.path_recording.Count - 1)
 				result.Append (split_char);
 		}

@@ -144,11 +144,12 @@ public class Screenshoter : MonoBehaviour {
 				renderTexture = new RenderTexture(Screen.width, Screen.height, 24);
 			}
 			
-			// A single manual Render fills the texture, then the camera is deactivated.
+			// A single manual Render fills the texture, then the camera is deactivated and removed.
 			renderCamera.targetTexture = renderTexture;
 			renderCamera.Render();
 			
 			cam_to_render.SetActive(false);
+			Destroy(cam_to_render);
 			
 			// ShowInCompleteSmallPreview and StopAnimateElement clear this flag.
 			is_already_screenshoted_in_race = true;

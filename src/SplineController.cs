@@ -66,9 +66,9 @@ public class SplineController : MonoBehaviour
                         if(i % 3 == 0)
                         {
                             CarPath tmp_path = new CarPath();
-                            tmp_path.y = float.Parse(s[i]);
-                            tmp_path.z = float.Parse(s[i + 1]);
-                            tmp_path.a = short.Parse(s[i + 2]);
+                            tmp_path.y = float.Parse(s[i], System.Globalization.CultureInfo.InvariantCulture);
+                            tmp_path.z = float.Parse(s[i + 1], System.Globalization.CultureInfo.InvariantCulture);
+                            tmp_path.a = short.Parse(s[i + 2], System.Globalization.CultureInfo.InvariantCulture);
 
                             path.Add(tmp_path);
                         }

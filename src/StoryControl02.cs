@@ -227,8 +227,8 @@ public class StoryControl02 : MonoBehaviour
     /// </summary>
     private void SimulateLoad(RandomLoad randomLoad)
     {
-        // Runs a single pass over both lists with no refill. Each full drain advances _curTipIndex
-        // once, and the start button appears only once that index reaches the LoadTipsList count.
+        // Runs a single pass over both lists with no refill. The full drain passes every tip, so
+        // _curTipIndex goes to the LoadTipsList count and the start button appears.
         if (randomLoad.addProcess <= 0)
         {
             float pre = LoadProcess.fillAmount;
@@ -245,7 +245,7 @@ public class StoryControl02 : MonoBehaviour
                 }
                 else
                 {
-                    _curTipIndex++;
+                    _curTipIndex = LoadTipsList.Count;
 
                     if (_curTipIndex >= LoadTipsList.Count)
                     {
@@ -275,7 +275,7 @@ public class StoryControl02 : MonoBehaviour
                     }
                     else
                     {
-                        _curTipIndex++;
+                        _curTipIndex = LoadTipsList.Count;
 
                         if (_curTipIndex >= LoadTipsList.Count)
                         {

@@ -211,15 +211,21 @@ public class GarageMapSettingsTests : IDisposable
 	public void MapShowsTheLevelPanelRefusesLockedLevelsAndStartsTheLevel()
 	{
 		Start(false, ("l0", 100), ("l1", 250), ("l1t0", 1));
-		Tap("main_play");
 		Menu menu = Menu.I;
+		// An extreme level with no level set to open it is on the map all the same.
+		menu.levels[11].unlocked_after_lvl = null;
+		Tap("main_play");
 		Assert.Same(menu.w_map, WindowGUI.current);
 		// A locked level is not on the map to tap.
 		Assert.False(menu.levels[3].gameObject.activeSelf);
+		Assert.Equal(menu.map_point_orange, menu.levels[11].point_ren.material.color);
 
 		Tap("level_1/lvl_1");
 		Assert.Same(menu.levels[1], Main.current_level);
 		Assert.True(menu.lvl_panel_tr.gameObject.activeSelf);
+		// The panel stands against the right edge of the menu camera's view.
+		Vector3 edge = menu.w_map.transform.TransformPoint(menu.cam_menu.ViewportPointToRay(new Vector2(1f, 0)).origin);
+		Assert.Equal(edge.x + menu.lvl_panel_border_point.localPosition.x, menu.lvl_panel_tr.localPosition.x, 3);
 		Assert.Equal("250", menu.lvl_points.text);
 		Assert.Equal(Translate.I.DoTranslate("LEVEL") + " 1", menu.lvl_name.text);
 		Assert.Equal("1/1", menu.map_panel_tasks[0].text.text);

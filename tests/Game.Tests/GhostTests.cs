@@ -28,15 +28,36 @@ public class GhostTests
 		MenuContent.Boot();
 		Record();
 		Level level = Menu.I.levels[1];
-		level.SetReplayPathTEMP(ReplayController.I.GenerateJsonPath());
+		// On a device whose decimal mark is a comma the text is the same, as other devices read it.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			level.SetReplayPathTEMP(ReplayController.I.GenerateJsonPath());
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 		string text = level.GetReplayPathTEMP();
-		Assert.Equal(string.Join("i", 0.12f, 0f, 0, 0.5f, 4.57f, 12, 1.25f, 10f, -30, -0.5f, 15f, 359), text);
+		Assert.Equal("0.12i0i0i0.5i4.57i12i1.25i10i-30i-0.5i15i359", text);
 	}
 
 	[Fact]
 	public void GhostFollowsTheChosenReplayAndVanishesAtItsEnd()
 	{
-		MenuContent.Boot(menu => menu.levels[0].SetPoints(100));
+		MenuContent.Boot(menu =>
+		{
+			menu.levels[0].SetPoints(100);
+			// The car's body: a mesh of three submeshes, as a model with three materials has.
+			Engine.Prefab(() =>
+			{
+				GameObject body = new GameObject("body", typeof(MeshRenderer));
+				body.AddComponent<MeshFilter>().sharedMesh = new Mesh { subMeshCount = 3 };
+				body.transform.SetParent(Main.I.cars[0].prefab.transform);
+				return body;
+			});
+		});
 		Record();
 		MenuContent.Tap("main_play");
 		MenuContent.Tap("level_1/lvl_1");
@@ -52,6 +73,8 @@ public class GhostTests
 		MenuContent.Tap("intro_2_go");
 		GameObject ghost = SplineController.I.gameObject;
 		Assert.NotSame(CarController.I.gameObject, ghost);
+		// Its parts became one mesh of their submeshes.
+		Assert.NotNull(ghost.GetComponent<MeshFilter>());
 		// It read the replay's text: the same points, to two decimals.
 		Assert.Equal(recorded.Length, SplineController.path.Count);
 		for (int i = 0; i < recorded.Length; i++)

@@ -268,6 +268,9 @@ public class RaceTests : System.IDisposable
 		GameObject obj = finish.obj_for_activate;
 		Vector3 start = obj.transform.position;
 		bool was_animated = finish.anim_1.enabled, was_shown = obj.activeSelf;
+		// The helicopter may have no dust emitter.
+		if (finish.type == FinishType.mi6)
+			obj.GetComponent<Helicopter>().dust = null;
 		Scenes.Drive((int)finish.transform.position.z * 60 / 50 + 30, 50);
 		Engine.Run(1200);
 		Assert.Same(Menu.I.w_complete, WindowGUI.current);
@@ -286,6 +289,10 @@ public class RaceTests : System.IDisposable
 				Assert.True(obj.transform.position.z > start.z);
 				break;
 			case FinishType.mi6:
+				// It rose and its sound faded out by 7 s.
+				Assert.True(obj.transform.position.y > start.y);
+				Assert.Equal(0f, obj.GetComponent<AudioSource>().volume);
+				break;
 			case FinishType.space_rocket:
 				Assert.True(obj.transform.position.y > start.y);
 				break;

@@ -99,6 +99,8 @@ public class StoryTests
 	public void Story02ShowsTheNoticeBarsAndSlidesThenLoadsTheLoader()
 	{
 		StoryControl02 story = Start<StoryControl02>("story02");
+		// Two tips: the one pass over the bar's steps still ends with the start button.
+		story.LoadTipsList.Add("Waking the zombies");
 		Assert.True(story.baRongBaChi.activeSelf);
 		Seconds(2.1f);
 		Assert.False(story.baRongBaChi.activeSelf);
