@@ -13,7 +13,7 @@ public class Adunion4Unity
 	private AndroidJavaObject mAdnroidGameObj = null;
 	private AndroidJavaObject mActivity = null;
 
-	private readonly string AdndroidAdPackageName = "com.sdkUnity.UnityApiAddition";
+	private readonly string AndroidAdClassName = "com.sdkUnity.UnityApiAddition";
 	private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 	private readonly string AndroidPayClassName = "pay.unity.UnityPayAddition";
 	/// <summary>
@@ -48,7 +48,7 @@ public class Adunion4Unity
 
 		if (mAndroidAdClass == null)
 		{
-			mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
 		}
 
 		if (mAndroidPayClass == null)
