@@ -251,7 +251,7 @@ public class RatingController : MonoBehaviour
 						Vector3 pos = scroll_point.localPosition;
 						// Maps the scroll to the indicator position. With 30 players and scroll
 						// 19, t is 1, which puts it at scroll_bottom_pos.
-						pos.y = Mathf.Lerp(scroll_top_pos, scroll_bottom_pos, rating_scroll / (float)(all_players_count - max_visible_player_id));
+						pos.y = Mathf.Lerp(scroll_top_pos, scroll_bottom_pos, rating_scroll / (all_players_count - max_visible_player_id));
 						scroll_point.localPosition = pos;
 					}
 					else
@@ -288,7 +288,7 @@ public class RatingController : MonoBehaviour
 			if (!Main.isTouch)
 			{
 				//pressing mouse button
-				if (Input.GetMouseButton (0) && Physics.Raycast (Menu.I.cam_menu.ScreenPointToRay (Input.mousePosition), 40, (int)Menu.I.raycastLayers))
+				if (Input.GetMouseButton (0) && Physics.Raycast (Menu.I.cam_menu.ScreenPointToRay (Input.mousePosition), 40, Menu.I.raycastLayers))
 				{
 					//get the input movement
 					deltaY = 2f * Input.GetAxis ("Mouse Y") * Main.screen_mouse_mult * scroll_mult_count;
@@ -323,7 +323,7 @@ public class RatingController : MonoBehaviour
 			Touch firstTouch = Input.GetTouch (0);
 
 			//check if the first touch is the dragging one
-			if (firstTouch.phase == TouchPhase.Moved && Physics.Raycast (Menu.I.cam_menu.ScreenPointToRay (firstTouch.position), 40, (int)Menu.I.raycastLayers))
+			if (firstTouch.phase == TouchPhase.Moved && Physics.Raycast (Menu.I.cam_menu.ScreenPointToRay (firstTouch.position), 40, Menu.I.raycastLayers))
 			{//firstTouch is the dragging one:
 				Vector2 fixedDelta = Main.FixTouchDelta (firstTouch);
 				// deltaTime keeps the touch scroll speed independent of frame rate.
