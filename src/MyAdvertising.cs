@@ -89,8 +89,7 @@ public class MyAdvertising : MonoBehaviour {
     /// Always returns false, so callers act as if no promo ad were loaded.
     /// </summary>
     public bool ShowPromo(int value, bool is_test = false) {
-        bool is_adv_loaded = false;
-        return is_adv_loaded;
+        return false;
     }
 
     #region AdMob
