@@ -25,7 +25,7 @@ public enum SN_PLATFORM
 }
 
 /// <summary>
-/// Graphics level; saved under "GFX" as its number and read back with a cast (Menu.2.cs), and the
+/// Graphics level; saved under "GFX" as its number and read back with a cast (Menu.Lifecycle.cs), and the
 /// settings step through it with ++.
 /// </summary>
 public enum GFX
