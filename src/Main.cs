@@ -145,10 +145,9 @@ public class Main : MonoBehaviour
 		aspect_ratio = (float)Screen.width / (float)Screen.height;
 	}
 	
-	public static Vector2 FixTouchDelta(Touch aT)
+	public static Vector2 FixTouchDelta(Touch touch)
 	{
-		Vector2 myV = aT.deltaPosition;
-		return myV;
+		return touch.deltaPosition;
 	}
 	
 	/// <summary>
@@ -498,13 +497,13 @@ public class Main : MonoBehaviour
 		}
 		else
 		{
-			int lol = PlayerPrefs.GetInt(key);
+			int stored_value = PlayerPrefs.GetInt(key);
 			
 			InitAndroidID();
 			
-			if(PlayerPrefs.GetString(key + "_hash") == CalculateFastHash(lol + secret_my + android_id))
+			if(PlayerPrefs.GetString(key + "_hash") == CalculateFastHash(stored_value + secret_my + android_id))
 			{
-				return lol;
+				return stored_value;
 			}
 			else
 			{
