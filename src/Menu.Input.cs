@@ -327,14 +327,14 @@ public partial class Menu : MonoBehaviour {
 						JoystickSetNextButton(levels_JOYSTICK[0].point_ren.gameObject);
 					}
 				} else if(touchpad_delta_final.y < -min_value_y) {
-					int i_s = 0;
-					// This stops at the first inactive level, so i_s is the last level in the
-					// unbroken active run from index 0.
+					int last_active_index = 0;
+					// This stops at the first inactive level, so last_active_index is the last level in
+					// the unbroken active run from index 0.
 					for(int i=0; i<levels_JOYSTICK.Length && levels_JOYSTICK[i].gameObject.activeInHierarchy; i++) {
-						i_s = i;
+						last_active_index = i;
 					}
-					if(levels_JOYSTICK[i_s].gameObject.activeInHierarchy && current_button != levels_JOYSTICK[i_s].point_ren.gameObject) {
-						JoystickSetNextButton(levels_JOYSTICK[i_s].point_ren.gameObject);
+					if(levels_JOYSTICK[last_active_index].gameObject.activeInHierarchy && current_button != levels_JOYSTICK[last_active_index].point_ren.gameObject) {
+						JoystickSetNextButton(levels_JOYSTICK[last_active_index].point_ren.gameObject);
 					}
 				} else if(touchpad_delta_final.x > min_value) {
 					for(int i=0; i<levels_JOYSTICK.Length; i++) {

@@ -430,9 +430,7 @@ public partial class Menu : MonoBehaviour
 									// Promo 1 is offered only after an interstitial, with finite
 									// fuel and the global fuel used up.
 									if (Fuel.I != null && !Fuel.is_unlimit && Fuel.GetGlobalFuel() <= 0) {
-										var _is = adv_contoller.ShowPromo(1, false);
-
-										is_promo_pack5_show = _is;
+										is_promo_pack5_show = adv_contoller.ShowPromo(1, false);
 									}
 								}
 
@@ -442,18 +440,18 @@ public partial class Menu : MonoBehaviour
 									// 3 is saved only if it showed, so a failed show retries on
 									// the next return. After 3 the counter stops.
 									if (Main.HAS_KeyPlayersPrefs("first_donate_and_attempts")) {
-										int _v = Main.GET_SecurePlayersPrefs("first_donate_and_attempts", 0) + 1;
+										int attempts = Main.GET_SecurePlayersPrefs("first_donate_and_attempts", 0) + 1;
 
-										if (_v <= 3) {
-											if (_v == 3) {
-												var _is = adv_contoller.ShowPromo(2, false);
-												is_promo_pack5_show = _is;
-												if (_is) {
-													Main.SET_SecurePlayersPrefs("first_donate_and_attempts", _v);
+										if (attempts <= 3) {
+											if (attempts == 3) {
+												var is_shown = adv_contoller.ShowPromo(2, false);
+												is_promo_pack5_show = is_shown;
+												if (is_shown) {
+													Main.SET_SecurePlayersPrefs("first_donate_and_attempts", attempts);
 												}
 											} else {
-												Main.SET_SecurePlayersPrefs("first_donate_and_attempts", _v);
-												Main.DebugLog("Increment first_donate_and_attempts: " + _v);
+												Main.SET_SecurePlayersPrefs("first_donate_and_attempts", attempts);
+												Main.DebugLog("Increment first_donate_and_attempts: " + attempts);
 											}
 										}
 									}

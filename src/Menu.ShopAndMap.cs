@@ -290,8 +290,7 @@ public partial class Menu : MonoBehaviour
                 {
                     // GetCoins is read again for each item, and each item is compared against its
                     // own price at its current level.
-                    int C = GetCoins();
-                    if (C >= item.PriceFinal(current_lvl))
+                    if (GetCoins() >= item.PriceFinal(current_lvl))
                     {
                         donate_attention.SetActive(true);
                         if (item.UpObj != null)
