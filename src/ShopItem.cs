@@ -55,11 +55,11 @@ public class ShopItem : MonoBehaviour
 
         if(progress != null)
         {
-            Vector3 test_scale = progress.localScale;
+            Vector3 bar_scale = progress.localScale;
             // Bar width is the fraction of levels owned times the full width 1.34; with 2 of 4
             // levels it is 0.67.
-            test_scale.x = progress_scale * ((float)current_lvl / MaxLvl());
-            progress.localScale = test_scale;
+            bar_scale.x = progress_scale * ((float)current_lvl / MaxLvl());
+            progress.localScale = bar_scale;
         }
 
         // Split marks are instantiated only once per item; without the flag every refresh would

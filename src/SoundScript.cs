@@ -241,10 +241,10 @@ public class SoundScript : MonoBehaviour
             if(source == MenuMusic && with_random)
             {
                 System.Random rnd = new System.Random();
-                int test = rnd.Next(MenuMusicArray.Length);
-                MenuMusic = source = MenuMusicArray[test];
+                int track_index = rnd.Next(MenuMusicArray.Length);
+                MenuMusic = source = MenuMusicArray[track_index];
                 for(int i = 0; i < MenuMusicArray.Length; i++)
-                    if(i != test)
+                    if(i != track_index)
                         MenuMusicArray[i].clip.UnloadAudioData();
 
                 for(int i = 0; i < RaceMusicArray.Length; i++)
@@ -255,13 +255,13 @@ public class SoundScript : MonoBehaviour
                 // The volume is reset on the previous race source before a new one is chosen.
                 source.volume = 0.8f;
                 System.Random rnd = new System.Random();
-                int test = rnd.Next(RaceMusicArray.Length);
-                RaceMusic = source = RaceMusicArray[test];
+                int track_index = rnd.Next(RaceMusicArray.Length);
+                RaceMusic = source = RaceMusicArray[track_index];
                 for(int i = 0; i < MenuMusicArray.Length; i++)
                     MenuMusicArray[i].clip.UnloadAudioData();
 
                 for(int i = 0; i < RaceMusicArray.Length; i++)
-                    if(i != test)
+                    if(i != track_index)
                         RaceMusicArray[i].clip.UnloadAudioData();
             }
 
@@ -290,26 +290,26 @@ public class SoundScript : MonoBehaviour
     public static void PlayZombieRandom()
     {
         System.Random rnd = new System.Random();
-        int test = rnd.Next(ZombieRoar.Length);
+        int roar_index = rnd.Next(ZombieRoar.Length);
 
         // условие, чтобы не играл подряд один и тот же сэмпл
-        if(test == last_random_roar && last_time_roar > Time.time)
+        if(roar_index == last_random_roar && last_time_roar > Time.time)
         {
             // Up to five rerolls to avoid repeating the same roar within 2 s; with a single clip
             // the repeat stays.
             for(int i = 0; i < 5; i++)
             {
-                test = UnityEngine.Random.Range(0, ZombieRoar.Length);
-                if(test != last_random_roar)
+                roar_index = UnityEngine.Random.Range(0, ZombieRoar.Length);
+                if(roar_index != last_random_roar)
                 {
                     break;
                 }
             }
         }
 
-        last_random_roar = test;
+        last_random_roar = roar_index;
         last_time_roar = Time.time + 2.0f;
 
-        PlaySound(ZombieRoar[test]);
+        PlaySound(ZombieRoar[roar_index]);
     }
 }
