@@ -164,15 +164,15 @@ public class Main : MonoBehaviour
 			{
 				if(i == 1)
 				{
-					cars[i].price = Mathf.RoundToInt((float)cars[i].price / 130.0f) * 100;
+					cars[i].price = Mathf.RoundToInt(cars[i].price / 130.0f) * 100;
 				}
 				else if(i >= 4)
 				{
-					cars[i].price = Mathf.RoundToInt((float)cars[i].price / 180.0f) * 100;
+					cars[i].price = Mathf.RoundToInt(cars[i].price / 180.0f) * 100;
 				}
 				else
 				{
-					cars[i].price = Mathf.RoundToInt((float)cars[i].price / 150.0f) * 100;
+					cars[i].price = Mathf.RoundToInt(cars[i].price / 150.0f) * 100;
 				}
 			}
 			cars[i].upgrades_koef /= 2.0f;

@@ -474,11 +474,11 @@ public partial class Menu : MonoBehaviour {
 			}
 		}
 		
-		Main.instance_car = (GameObject)Instantiate(Car.Current.prefab);
+		Main.instance_car = Instantiate(Car.Current.prefab);
 		if(!is_garage && CarController.is_play_with_ghost) {
 			// The ghost copy is placed 10 units behind the player's car along -Z and faces the
 			// same way.
-			Main.instance_ghost_car = (GameObject)Instantiate(Main.instance_car, Main.instance_car.transform.position - Vector3.forward * 10f, Main.instance_car.transform.rotation);
+			Main.instance_ghost_car = Instantiate(Main.instance_car, Main.instance_car.transform.position - Vector3.forward * 10f, Main.instance_car.transform.rotation);
 		}
 		
 		car_label.text = Car.Current.name;

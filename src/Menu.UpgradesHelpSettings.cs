@@ -458,11 +458,11 @@ public partial class Menu : MonoBehaviour
             for (int i = 0; i < help_items.Length; i++)
             {
                 Vector3 temp_pos = tutorial_point_pos + Vector3.right * (i - help_items.Length * 0.5f + (help_items.Length % 2 == 0 ? 0.5f : 0)) * offset;
-                GameObject obj = (GameObject)Instantiate(help_point_big_prefab, temp_pos, Quaternion.identity);
+                GameObject obj = Instantiate(help_point_big_prefab, temp_pos, Quaternion.identity);
                 obj.transform.SetParent(help_points_container.transform);
                 if (i == help_page_index)
                 {
-                    GameObject obj1 = (GameObject)Instantiate(help_point_small_prefab, temp_pos - Vector3.forward * 1f, Quaternion.identity);
+                    GameObject obj1 = Instantiate(help_point_small_prefab, temp_pos - Vector3.forward * 1f, Quaternion.identity);
                     obj1.transform.SetParent(help_points_container.transform);
                 }
             }

@@ -127,7 +127,7 @@ public class Screenshoter : MonoBehaviour {
 			Ray mainRay;
 			 
 			//CREATE RENDER TEXTURE
-			GameObject cam_to_render = (GameObject) Instantiate(renderCamera_prefab, CarController.I.camtrans.position, renderCamera_prefab.transform.rotation);
+			GameObject cam_to_render = Instantiate(renderCamera_prefab, CarController.I.camtrans.position, renderCamera_prefab.transform.rotation);
 			renderCamera = cam_to_render.GetComponent<Camera>();
 			
 			foreach (Transform trans in cam_to_render.transform) {

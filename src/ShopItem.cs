@@ -41,9 +41,9 @@ public class ShopItem : MonoBehaviour
     {
         int price1 = 0;
         if(_lvl < price.Length)
-            price1 = (int)((float)(price[_lvl]) * Car.Current.upgrades_koef);
+            price1 = (int)(price[_lvl] * Car.Current.upgrades_koef);
 
-        price1 = (int)(Mathf.Round((float)price1 * 0.1f) * 10);
+        price1 = (int)(Mathf.Round(price1 * 0.1f) * 10);
 
         return price1;
     }
@@ -76,7 +76,7 @@ public class ShopItem : MonoBehaviour
                     Vector3 pos_split = split.transform.localPosition;
                     // MaxLvl - 1 marks placed evenly across -0.45..0.45; with 4 levels they sit at
                     // -0.225, 0, 0.225.
-                    pos_split.x = Mathf.Lerp(-0.45f, 0.45f, ((float)i + 1f) / MaxLvl());
+                    pos_split.x = Mathf.Lerp(-0.45f, 0.45f, (i + 1f) / MaxLvl());
                     pos_split.y = 0f;
                     pos_split.z = 0.25f;
                     split.transform.localPosition = pos_split;
