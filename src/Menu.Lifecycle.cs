@@ -520,7 +520,7 @@ public partial class Menu : MonoBehaviour
 				} else {
 					if (is_first_load_garage) {
 						// With quality levels 0 and 1, the menu camera skips clearing the screen.
-						if ((int)Main.GraphicsQuality < 2) {
+						if (Main.GraphicsQuality < GFX.ULTRA) {
 							cam_menu.clearFlags = CameraClearFlags.Nothing;
 						}
 

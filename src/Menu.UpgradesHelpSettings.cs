@@ -755,7 +755,7 @@ public partial class Menu : MonoBehaviour
     {
         if (is_toggle)
         {
-            if ((int)Main.GraphicsQuality < 2)
+            if (Main.GraphicsQuality < GFX.ULTRA)
             {
                 Main.GraphicsQuality++;
                 if (SystemInfo.deviceModel.Contains("Galaxy Nexus") && Main.GraphicsQuality == GFX.ULTRA)
