@@ -244,8 +244,8 @@ public class Achievement : MonoBehaviour
 			if(this.title != null) this.title.text = Translate.I.DoTranslate("ACH_" + id.ToString());
 			if(this.desc != null)
 			{
-				string to_tran = string.Empty;
-				to_tran = Translate.I.DoTranslate("ACH_" + id.ToString() + "_DESC");
+				string desc_text = string.Empty;
+				desc_text = Translate.I.DoTranslate("ACH_" + id.ToString() + "_DESC");
 				int cur_count = Achievement.GetCount((int)id);
 				// With count 0 the division gives infinity or NaN; the colour is used only when
 				// count is non-zero.
@@ -255,11 +255,11 @@ public class Achievement : MonoBehaviour
 
 				if(this.count != 0)
 				{
-					to_tran = to_tran.Replace("[x]", count.ToString());
-					to_tran = to_tran + "\n" + "<color=#" + hex_col + ">" + cur_count + "</color>/" + count;
+					desc_text = desc_text.Replace("[x]", count.ToString());
+					desc_text = desc_text + "\n" + "<color=#" + hex_col + ">" + cur_count + "</color>/" + count;
 				}
 
-				Main.SetText(this.desc, to_tran, 4.0f);
+				Main.SetText(this.desc, desc_text, 4.0f);
 			}
 		}
 	}
