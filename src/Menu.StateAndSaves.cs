@@ -71,9 +71,9 @@ public partial class Menu : MonoBehaviour {
     /// storage; moving these reads after the wipe would restore only the defaults of 0.
     /// </summary>
     public void ResetProfile(bool is_save_settings, bool is_send_analytics) {
-        int music_result = Main.GET_SecurePlayersPrefs("rm", 0);
-        int sound_result = Main.GET_SecurePlayersPrefs("isSound", 0);
-        int music_volume = Main.GET_SecurePlayersPrefs("isMusic", 0);
+        int rate_me_counter = Main.GET_SecurePlayersPrefs("rm", 0);
+        int is_sound = Main.GET_SecurePlayersPrefs("isSound", 0);
+        int is_music = Main.GET_SecurePlayersPrefs("isMusic", 0);
 
         int d2 = Main.GET_SecurePlayersPrefs("d2", 0);
         int d3 = Main.GET_SecurePlayersPrefs("d3", 0);
@@ -99,9 +99,9 @@ public partial class Menu : MonoBehaviour {
         // With is_save_settings false nothing is written back, so sound, language, notification
         // and purchase keys are lost along with progress.
         if (is_save_settings) {
-            Main.SET_SecurePlayersPrefs("rm", music_result);
-            Main.SET_SecurePlayersPrefs("isSound", sound_result);
-            Main.SET_SecurePlayersPrefs("isMusic", music_volume);
+            Main.SET_SecurePlayersPrefs("rm", rate_me_counter);
+            Main.SET_SecurePlayersPrefs("isSound", is_sound);
+            Main.SET_SecurePlayersPrefs("isMusic", is_music);
             Main.SET_SecurePlayersPrefs("isTiltWithButtons", Main.isTiltWithButtons ? 1 : 0);
             Main.SET_SecurePlayersPrefs("lang", Translate.lang_id);
             Main.SET_SecurePlayersPrefs("is_notifications", MyNotifications.is_active);
