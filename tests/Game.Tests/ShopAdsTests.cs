@@ -119,7 +119,7 @@ public class ShopAdsTests
 	{
 		Boot();
 		Tap("main_settings");
-		// The game hides the restore button in its settings (src/Menu.7.cs, first commit): its handler runs as a tap would.
+		// The game hides the restore button in its settings (src/Menu.UpgradesHelpSettings.cs, first commit): its handler runs as a tap would.
 		MenuContent.Click(Menu.I.restore_purchase_butt.transform.Find("restore_purchase").gameObject);
 		Assert.True(Menu.I.w_restore_purchases.gameObject.activeSelf);
 		Assert.Equal(Translate.I.DoTranslate("RESTORE_PURCHASES_FAIL"), Menu.I.w_restore_purchases_label.text.Replace("\n", " ").Trim());
