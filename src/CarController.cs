@@ -2326,7 +2326,7 @@ public class CarController : MonoBehaviour
 			if (!instance.gameObject.activeSelf) {
 				instance.tm.text = value_damage;
 				instance.scale_damage = scale_damage;
-				instance.speed_damage = Mathf.Lerp(1f, 6f, CurrentSpeed / (float)max_speed);
+				instance.speed_damage = Mathf.Lerp(1f, 6f, CurrentSpeed / max_speed);
 				instance.vector_damage = new Vector3(0, -Random.Range (0.15f, 0.35f), 1f);
 				instance.Animate ();
 				break;
@@ -3123,7 +3123,7 @@ public class CarController : MonoBehaviour
 			}
 
 			//HP
-			int best_hp = (int)Mathf.Lerp (100, Car.middle_hp, (float)new_distance / (float)level_length);
+			int best_hp = (int)Mathf.Lerp (100, Car.middle_hp, (float)new_distance / level_length);
 
 			if (is_good_car || Main.current_car_id == Main.I.cars.Length - 1) {
 				if (best_hp < last_car_hp || (is_finished && Car.min_hp < last_car_hp)) {
@@ -3647,7 +3647,7 @@ public class CarController : MonoBehaviour
 		Menu.I.complete_delta_time_label.text = ((_detla_time < 0) ? "(-" : "(+") + 
 			string.Format ("{0}:{1:00.00})", 
 				(int)(Mathf.Sign(_detla_time) * _detla_time / 100f) / 60, 
-				(Mathf.Sign(_detla_time) * (float)_detla_time / 100f) % 60);
+				(Mathf.Sign(_detla_time) * _detla_time / 100f) % 60);
 		Menu.I.complete_delta_time_label.color = (_detla_time < 0) ? Menu.I.color_green_text : Menu.I.color_red_bright_text;
 		Menu.I.complete_delta_time_label.gameObject.SetActive (true);
 
@@ -3684,7 +3684,7 @@ public class CarController : MonoBehaviour
 		yield return new WaitForSeconds (1.2f);
 		float _time = 0;
 		while (_time < 1.1f) {
-			tm.text = ((int)Mathf.Lerp(0, (float)value, _time)).ToString();
+			tm.text = ((int)Mathf.Lerp(0, value, _time)).ToString();
 			_time += Time.deltaTime * 2;
 
 			yield return null;
@@ -4125,7 +4125,7 @@ public class CarController : MonoBehaviour
 			zombie_combo++;
 		} else {
 			if (zombie_combo != 0) {
-				result_points = (int)(zombie_combo / 2) * cost_zombie_bonus;
+				result_points = (zombie_combo / 2) * cost_zombie_bonus;
 			}
 			zombie_combo = 0;
 		}

@@ -636,7 +636,7 @@ public class EndlessLevel : MonoBehaviour
         int offset_to_end = 10;
         // Density rises along the level, e.g. min 30, max 60, part 10 of 20 gives 45 slots over
         // 110 units.
-        int _count = (int)Mathf.Lerp(min_rate_spawn, max_rate_spawn, (float)current_parts / (float)max_parts);
+        int _count = (int)Mathf.Lerp(min_rate_spawn, max_rate_spawn, (float)current_parts / max_parts);
         float length_for_spawn = part_length - offset_to_end * 3;
         float particle_step = length_for_spawn / _count;
         int last_spawned_bar = 0, last_spawned_bar_indx = 5;

@@ -239,7 +239,7 @@ public class Fuel : MonoBehaviour {
 				tmp_scale.x = fuel_progress_bar_scale_x;
 			} else{
 				// Full width is 230. For example, 6/12 gives 115.
-				tmp_scale.x = fuel_progress_bar_scale_x*((float)current_value/(float)fuel_max);
+				tmp_scale.x = fuel_progress_bar_scale_x*((float)current_value/fuel_max);
 			}
 			fuel_progress_bar.localScale = tmp_scale;
 		}
