@@ -2658,7 +2658,7 @@ public class CarController : MonoBehaviour
 	    	car_materials_for_revive.Clear();
 	    	MeshRenderer[] mesh_refs = gameObject.GetComponentsInChildren<MeshRenderer>();
 	    	foreach (MeshRenderer go in mesh_refs) {
-	    		if (go.gameObject.layer != 10) {
+	    		if (go.gameObject.layer != (int)Physics_layers.wheel) {
 						Material[] mats = go.materials;
 					// The shared materials are saved before the crashed material is applied.
 					// ReviveCar puts them back.
@@ -2682,15 +2682,15 @@ public class CarController : MonoBehaviour
 	    	}
 
 			if (is_armor && armor_rotate != null && armor_go.transform != armor_rotate) {
-				ExplForce(armor_rotate, 150, points_for_fuel_canister, true, false);
+				ExplForce(armor_rotate, 150, 200, true, false);
 	    	}
 
 	    	if (is_gun) {
 	    		if (gun_go != null) {
-	    			ExplForce(gun_go.transform, 100, points_for_fuel_canister, true, false);
+	    			ExplForce(gun_go.transform, 100, 200, true, false);
 	    		}
 	    		if (gun_go_2 != null) {
-	    			ExplForce(gun_go_2.transform, 100, points_for_fuel_canister, true, false);
+	    			ExplForce(gun_go_2.transform, 100, 200, true, false);
 	    		}
 	    	}
 
