@@ -736,7 +736,7 @@ public class CarController : MonoBehaviour
 				//GUN
 				case "gun":
 					if (gun_go != null) {
-						is_gun = (lvl > 0 && true);
+						is_gun = (lvl > 0);
 						gun_go.SetActive (is_gun);
 						if (gun_go_2 != null) {
 							gun_go_2.SetActive (is_gun);
@@ -794,7 +794,7 @@ public class CarController : MonoBehaviour
 							}
 						}
 
-						is_nitro = (lvl > 0 && !is_transport_mode && true);
+						is_nitro = (lvl > 0 && !is_transport_mode);
 						nitro_go.SetActive (is_nitro);
 						// The starting nitro tank scales with the upgrade level. Half the max
 						// level gives 3000 out of 6000.
@@ -823,7 +823,7 @@ public class CarController : MonoBehaviour
 				//ARMOR
 				case "arm":
 					if (armor_go != null) {
-						is_armor = (lvl > 0 && true);
+						is_armor = (lvl > 0);
 						armor_go.SetActive (is_armor);		
 					}
 					break;
