@@ -609,8 +609,7 @@ public class CarController : MonoBehaviour
 
 
 
-				HelpItem[] help_items = Menu.I.help_items;
-				foreach (HelpItem hi in help_items) {
+				foreach (HelpItem hi in Menu.I.help_items) {
 					if (hi.arrow_go != null) {
 						hi.arrow_go.SetActive (false);
 					}
@@ -763,8 +762,7 @@ public class CarController : MonoBehaviour
 							Menu.I.ammo_icon_go.SetActive (is_gun);
 
 							bool is_active = false;
-							ShopItem[] shop_items_temp = Menu.I.shop_items;
-							foreach (ShopItem st in shop_items_temp) {
+							foreach (ShopItem st in Menu.I.shop_items) {
 								if (st.buy_button.name == "nit") {
 									int lvl_second = st.CurrentLvl (-1);
 									if (Main.current_car_id == 9) {
@@ -2950,16 +2948,15 @@ public class CarController : MonoBehaviour
 
     private void UpdateSuspensionGarage()
     {
-        WheelData[] array = wheels;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < wheels.Length; i++)
         {
-            WheelCollider wheelCollider = array[i].col;
+            WheelCollider wheelCollider = wheels[i].col;
 			RaycastHit raycastHit;
-			if (Physics.Raycast(array[i].col_transform.position, -mytrans.up, out raycastHit, 2f, 1<<(int)Physics_layers.floor))
+			if (Physics.Raycast(wheels[i].col_transform.position, -mytrans.up, out raycastHit, 2f, 1<<(int)Physics_layers.floor))
             {
-                Vector3 localPosition = array[i].transform.localPosition;
-                localPosition.y -= Vector3.Dot(array[i].transform.position - raycastHit.point, mytrans.up) - wheelCollider.radius;
-                array[i].transform.localPosition = localPosition;
+                Vector3 localPosition = wheels[i].transform.localPosition;
+                localPosition.y -= Vector3.Dot(wheels[i].transform.position - raycastHit.point, mytrans.up) - wheelCollider.radius;
+                wheels[i].transform.localPosition = localPosition;
             }
         }
     }

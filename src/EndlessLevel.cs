@@ -530,8 +530,7 @@ public class EndlessLevel : MonoBehaviour
 
             json.Append("]");
 
-            string sr = json.ToString();
-            Main.current_level.SetRandomLevelPath(sr);
+            Main.current_level.SetRandomLevelPath(json.ToString());
         }
     }
 
