@@ -1129,9 +1129,9 @@ public class CarController : MonoBehaviour
 				go.SetActive (false);
 			};
 		}
-		foreach (Decal go in decals) {
-			if (go != null) {
-				go.gameObject.SetActive (false);
+		foreach (Decal decal in decals) {
+			if (decal != null) {
+				decal.gameObject.SetActive (false);
 			}
 		}
 
@@ -1619,12 +1619,12 @@ public class CarController : MonoBehaviour
 						}
 						
 					}
-					foreach (ParticleSystem go in nitro_effects_new) {
+					foreach (ParticleSystem effect in nitro_effects_new) {
 
 						if (nitro_propeller == null) {
-							go.startColor = Color.white;
+							effect.startColor = Color.white;
 						}
-						ParticleSystem.EmissionModule emission = go.emission;
+						ParticleSystem.EmissionModule emission = effect.emission;
 						emission.enabled = true;
 					}
 
@@ -2655,18 +2655,18 @@ public class CarController : MonoBehaviour
 
 	    	car_materials_for_revive.Clear();
 	    	MeshRenderer[] mesh_refs = gameObject.GetComponentsInChildren<MeshRenderer>();
-	    	foreach (MeshRenderer go in mesh_refs) {
-	    		if (go.gameObject.layer != (int)Physics_layers.wheel) {
-						Material[] mats = go.materials;
+	    	foreach (MeshRenderer mr in mesh_refs) {
+	    		if (mr.gameObject.layer != (int)Physics_layers.wheel) {
+						Material[] mats = mr.materials;
 					// The shared materials are saved before the crashed material is applied.
 					// ReviveCar puts them back.
 					if (is_revive_available) {
-	    					car_materials_for_revive.Add (go, go.sharedMaterials);
+	    					car_materials_for_revive.Add (mr, mr.sharedMaterials);
 	    				}
 	    				for (int i = 0; i < mats.Length; i++) {
 	    					mats[i] = Main.I.crashed_car;
 	    				}
-	    				go.materials = mats;
+	    				mr.materials = mats;
 	    		}
 	    		
 	    	}
@@ -3325,10 +3325,10 @@ public class CarController : MonoBehaviour
 
 					accel = 0;
 					if (finish_script.obj_for_activate) {
-						AirBalloon ps = finish_script.obj_for_activate.GetComponent<AirBalloon> ();
-						if (ps) {
-							ps.enabled = true;
-							ps.Activate ();
+						AirBalloon balloon = finish_script.obj_for_activate.GetComponent<AirBalloon> ();
+						if (balloon) {
+							balloon.enabled = true;
+							balloon.Activate ();
 						}
 					} else {
 						Main.DebugLogError ("Not find air_balloon.");
@@ -3355,9 +3355,9 @@ public class CarController : MonoBehaviour
 
 					accel = 0f;
 					if (finish_script.obj_for_activate) {
-						Barge ps = finish_script.obj_for_activate.GetComponent<Barge> ();
-						if (ps) {
-							ps.enabled = true;
+						Barge barge = finish_script.obj_for_activate.GetComponent<Barge> ();
+						if (barge) {
+							barge.enabled = true;
 						}
 						SoundScript.PlaySound (SoundScript.ForestShip);
 					}
@@ -3370,9 +3370,9 @@ public class CarController : MonoBehaviour
 
 					accel = 0f;
 					if (finish_script.obj_for_activate) {
-						Helicopter ps = finish_script.obj_for_activate.GetComponent<Helicopter> ();
-						if (ps) {
-							ps.enabled = true;
+						Helicopter helicopter = finish_script.obj_for_activate.GetComponent<Helicopter> ();
+						if (helicopter) {
+							helicopter.enabled = true;
 						}
 					}
 
@@ -3397,9 +3397,9 @@ public class CarController : MonoBehaviour
 
 					if (finish_script.obj_for_activate) {
 						camtrans.gameObject.SetActive (false);
-						SpaceRocket ps = finish_script.obj_for_activate.GetComponent<SpaceRocket> ();
-						if (ps) {
-							ps.enabled = true;
+						SpaceRocket rocket = finish_script.obj_for_activate.GetComponent<SpaceRocket> ();
+						if (rocket) {
+							rocket.enabled = true;
 						}
 					}
 
@@ -3640,12 +3640,12 @@ public class CarController : MonoBehaviour
         yield break;
     }
 
-	void SetDeltaTimeLabel(float _detla_time){
-		Menu.I.complete_delta_time_label.text = ((_detla_time < 0) ? "(-" : "(+") + 
+	void SetDeltaTimeLabel(float _delta_time){
+		Menu.I.complete_delta_time_label.text = ((_delta_time < 0) ? "(-" : "(+") + 
 			string.Format ("{0}:{1:00.00})", 
-				(int)(Mathf.Sign(_detla_time) * _detla_time / 100f) / 60, 
-				(Mathf.Sign(_detla_time) * _detla_time / 100f) % 60);
-		Menu.I.complete_delta_time_label.color = (_detla_time < 0) ? Menu.I.color_green_text : Menu.I.color_red_bright_text;
+				(int)(Mathf.Sign(_delta_time) * _delta_time / 100f) / 60, 
+				(Mathf.Sign(_delta_time) * _delta_time / 100f) % 60);
+		Menu.I.complete_delta_time_label.color = (_delta_time < 0) ? Menu.I.color_green_text : Menu.I.color_red_bright_text;
 		Menu.I.complete_delta_time_label.gameObject.SetActive (true);
 
 	}
@@ -3964,7 +3964,7 @@ public class CarController : MonoBehaviour
 					return;
 				}
 
-				float _points = CurrentSpeed;
+				float _speed = CurrentSpeed;
 				int result_cost = 0;
 				int damage = 0;
 				switch (temp_type) {
@@ -4024,7 +4024,7 @@ public class CarController : MonoBehaviour
 
 						// Bounce-back is skipped near top speed, above 90% of max_speed. Armor
 						// cancels it unless the zombie always pushes back.
-						if (_points < max_speed * 0.9f) {
+						if (_speed < max_speed * 0.9f) {
 							float force = zpa.zombie.impulse;
 
 							if (zpa.zombie.always_impulse || !is_armor) {
@@ -4035,7 +4035,7 @@ public class CarController : MonoBehaviour
 						// The splatter bonus needs more than splatter_bonus_speed (max_speed by
 						// default), so the usual route is nitro. It then waits 8 s before it can
 						// fire again.
-						if (_points > splatter_bonus_speed && Time.time > splatter_bonus_last_time) {
+						if (_speed > splatter_bonus_speed && Time.time > splatter_bonus_last_time) {
 							result_cost += cost_zombie_bonus;
 							SoundScript.PlayVoice (SoundScript.SplatterBonusVoice);
 							splatter_bonus_last_time = Time.time + 8;
@@ -4091,7 +4091,7 @@ public class CarController : MonoBehaviour
 
 
 				bool is_explosion_to_camera = false;
-				if (damage_type == DamageType.Fire && _points > 25 && !is_destroyed_wheels && wheels[0].floorcontact) {
+				if (damage_type == DamageType.Fire && _speed > 25 && !is_destroyed_wheels && wheels[0].floorcontact) {
 					is_explosion_to_camera = true;
 				}else if (temp_type == ZombieType.tank) {
 					is_explosion_to_camera = true;
