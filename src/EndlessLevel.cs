@@ -637,7 +637,7 @@ public class EndlessLevel : MonoBehaviour
         // 110 units.
         int _count = (int)Mathf.Lerp(min_rate_spawn, max_rate_spawn, (float)current_parts / max_parts);
         float length_for_spawn = part_length - offset_to_end * 3;
-        float particle_step = length_for_spawn / _count;
+        float spawn_step = length_for_spawn / _count;
         int last_spawned_bar = 0, last_spawned_bar_indx = 5;
         is_possible_respawn_boss = false;
 
@@ -645,9 +645,9 @@ public class EndlessLevel : MonoBehaviour
         int boss_zombie_need_spawn = 2;
         // Slot count is length over step, which is _count again; i is pushed forward after each
         // stack, barrel or boss to leave space.
-        for (int i = 0; i < (int)(length_for_spawn / particle_step); i++)
+        for (int i = 0; i < (int)(length_for_spawn / spawn_step); i++)
         {
-            Vector3 _pos = new Vector3(MyRandom(-0.4f,0.65f), 15f, start_pos.z + offset_to_end + particle_step * i + MyRandom(-particle_step / 2.5f, particle_step / 2.5f));
+            Vector3 _pos = new Vector3(MyRandom(-0.4f,0.65f), 15f, start_pos.z + offset_to_end + spawn_step * i + MyRandom(-spawn_step / 2.5f, spawn_step / 2.5f));
             RaycastHit hit = new RaycastHit();
             // Mask 1 << 15 hits only layer 15, the ground.
             if (Physics.Raycast(_pos, -Vector3.up, out hit, 30f, 1 << 15))
@@ -762,7 +762,7 @@ public class EndlessLevel : MonoBehaviour
     bool RespawnZombieBoss(Vector3 pos, GameObject alternative_zombie)
     {
         
-        bool flag = true;
+        bool is_flat = true;
         float comparedPosHeight = 0f;
         Vector3 ori = Vector3.zero;
         for (int i = 0; i < 4; i++)
@@ -780,7 +780,7 @@ public class EndlessLevel : MonoBehaviour
                 {
                     if (comparedPosHeight - hit.point.y > 0.5f || comparedPosHeight - hit.point.y < -0.5f)
                     {
-                        flag = false;
+                        is_flat = false;
                         break;
                     }
                 }
@@ -794,7 +794,7 @@ public class EndlessLevel : MonoBehaviour
         // ori stays zero unless the last sample hits, which keeps the sign near the origin.
         Vector3 signPos = new Vector3(2.5f, ori.y - 0.5f, ori.z);
 
-        if (is_can_respawn_zombie_boss == 1 && flag)
+        if (is_can_respawn_zombie_boss == 1 && is_flat)
         {
             // Respawn Boss Zombie               
             {
@@ -820,7 +820,7 @@ public class EndlessLevel : MonoBehaviour
                 InstanceZombie(alternative_zombie, _pos2, alternative_zombie.transform.rotation);
             }
         }
-        return flag;
+        return is_flat;
     }
 
     void InstanceZombie(GameObject _prefab, Vector3 _pos, Quaternion _rot)
