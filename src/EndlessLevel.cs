@@ -89,10 +89,10 @@ public class EndlessLevel : MonoBehaviour
         if (Main.current_level != null && !Main.current_level.is_random_lvl_test && !is_endless)
         {
             random_values.Clear();
-            int[] c = new int[0];
+            int[] saved_values = new int[0];
             try
             {
-                c = JsonReader.Deserialize<int[]>(Main.current_level.GetRandomLevelPath());
+                saved_values = JsonReader.Deserialize<int[]>(Main.current_level.GetRandomLevelPath());
             }
             catch(System.Exception e)
             {
@@ -100,8 +100,8 @@ public class EndlessLevel : MonoBehaviour
             }
             // A failed or empty path falls back to a fresh random run, since is_random_path
             // becomes true when nothing was loaded.
-            if (c == null) c = new int[0];
-            foreach (int d in c) random_values.Add(d);                
+            if (saved_values == null) saved_values = new int[0];
+            foreach (int value in saved_values) random_values.Add(value);                
 
            
 
