@@ -160,7 +160,7 @@ public class AirplaneFinish : MonoBehaviour
 			{
 				// Zombies spawn in a line behind the car, 20, 22, 24 units and so on, each with up
 				// to one unit of random sideways jitter.
-				zombies_instances[i] = (GameObject)Instantiate(Main.I.zombie_run_reverse_prefab, CarController.I.mytrans.position - Vector3.forward * (20 + i * 2) + Vector3.right * Random.Range(-1f, 1f), Main.I.zombie_run_reverse_prefab.transform.rotation);
+				zombies_instances[i] = Instantiate(Main.I.zombie_run_reverse_prefab, CarController.I.mytrans.position - Vector3.forward * (20 + i * 2) + Vector3.right * Random.Range(-1f, 1f), Main.I.zombie_run_reverse_prefab.transform.rotation);
                 if (i == 0 && zombies_instances[i] != null)
                 {
                     trans_first_zombie = zombies_instances[i].transform;

@@ -414,7 +414,7 @@ public class CarController : MonoBehaviour
 
 		if ((int)Main.GraphicsQuality > 0) {
 			try{
-				GameObject projector = (GameObject)Instantiate (Main.I.projector);
+				GameObject projector = Instantiate (Main.I.projector);
 				Main.instance_projector = projector.transform;
 				UpdateProjector ();
 				Projector p = projector.GetComponent<Projector>();
@@ -586,7 +586,7 @@ public class CarController : MonoBehaviour
 
 					if (Main.I != null) {
 						if (Menu.is_magnet_pumpkins) {
-							magnet_effect_instance = (GameObject)Instantiate (Main.I.magnet_effect, mytrans);
+							magnet_effect_instance = Instantiate (Main.I.magnet_effect, mytrans);
 							magnet_effect_trans = magnet_effect_instance.transform;
 							magnet_effect_trans.localPosition = new Vector3 (0, magnet_delta_y, magnet_delta_z);
 							magnet_effect_emission = magnet_effect_instance.GetComponent<ParticleSystem> ().emission;
@@ -952,7 +952,7 @@ public class CarController : MonoBehaviour
 	ParticleSystem InstanceDust(Transform wheel_target, bool is_front){
 		Transform dust_trans;
 		try {
-			GameObject dust_go = (GameObject)Instantiate (Main.I.wheels_dust);
+			GameObject dust_go = Instantiate (Main.I.wheels_dust);
 			dust_trans = dust_go.transform;
 			dust_trans.position = new Vector3 (wheel_target.position.x + wheelRadius / 2, wheel_target.position.y - wheelRadius / ((is_front) ? 1f : 1.5f), wheel_target.position.z + 0.1f);
 			dust_go.transform.SetParent (mytrans);
@@ -2135,13 +2135,13 @@ public class CarController : MonoBehaviour
 	void WeaponBulletInit(){
 
 		if (weapon_type == Weapon.Gun && (int)Main.GraphicsQuality > 0) {
-			GameObject go_bullet = (GameObject)Instantiate (Main.I.bullet_trail);
+			GameObject go_bullet = Instantiate (Main.I.bullet_trail);
 			bullet_1 = go_bullet.GetComponent<objDestructorTrail> ();
 
-			GameObject go_bullet2 = (GameObject)Instantiate (go_bullet);
+			GameObject go_bullet2 = Instantiate (go_bullet);
 			bullet_2 = go_bullet2.GetComponent<objDestructorTrail> ();			
 
-			GameObject go_bullet_impact_ground = (GameObject)Instantiate (Main.I.bullet_impact_ground);
+			GameObject go_bullet_impact_ground = Instantiate (Main.I.bullet_impact_ground);
 			bullet_impact_ground = go_bullet_impact_ground.GetComponent<WFX_AutoDestructShuriken> ();
 		}
 
@@ -2159,11 +2159,11 @@ public class CarController : MonoBehaviour
 			int length = 6;
 			blood_small_instances = new SpriteSheetAnimation[length];
 			for (int i = 0; i < length; i++) {
-				GameObject blood_small_temp = (GameObject)Instantiate (Main.I.blood_small);
+				GameObject blood_small_temp = Instantiate (Main.I.blood_small);
 				blood_small_instances[i] = blood_small_temp.GetComponent<SpriteSheetAnimation> ();
 			}
 
-			GameObject blood_big_temp = (GameObject)Instantiate (Main.I.blood_big);
+			GameObject blood_big_temp = Instantiate (Main.I.blood_big);
 			blood_big_instance = blood_big_temp.GetComponent<SpriteSheetAnimation> ();
 		}
 	}
@@ -2194,10 +2194,10 @@ public class CarController : MonoBehaviour
 	}
 
 	void ExplosionsInit(){
-		GameObject expl_fast_small_go = (GameObject)Instantiate (Main.I.expl_very_small_fast, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
+		GameObject expl_fast_small_go = Instantiate (Main.I.expl_very_small_fast, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
 		instance_expl_fast_small = expl_fast_small_go.GetComponent<WFX_AutoDestructShuriken> ();
 
-		GameObject expl_fast_big_go = (GameObject)Instantiate (Main.I.expl_very_big_fast, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
+		GameObject expl_fast_big_go = Instantiate (Main.I.expl_very_big_fast, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
 		instance_expl_fast_big = expl_fast_big_go.GetComponent<WFX_AutoDestructShuriken> ();
 
 
@@ -2205,14 +2205,14 @@ public class CarController : MonoBehaviour
 		int length_small = 2;
 		instance_expl_plus_small = new WFX_AutoDestructShuriken[length_small];
 		for (int i = 0; i < length_small; i++) {
-			GameObject expl_plus_small_go = (GameObject)Instantiate (Main.I.expl_plus_small, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
+			GameObject expl_plus_small_go = Instantiate (Main.I.expl_plus_small, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
 			instance_expl_plus_small[i] = expl_plus_small_go.GetComponent<WFX_AutoDestructShuriken> ();
 		}
 
 		int length_big = 3;
 		instance_expl_plus_big = new WFX_AutoDestructShuriken[length_big];
 		for (int i = 0; i < length_big; i++) {
-			GameObject expl_plus_big_go = (GameObject)Instantiate (Main.I.expl_plus_big, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
+			GameObject expl_plus_big_go = Instantiate (Main.I.expl_plus_big, new Vector3 (0, 0, -30), Quaternion.Euler (0, -50, 0));
 			instance_expl_plus_big[i] = expl_plus_big_go.GetComponent<WFX_AutoDestructShuriken> ();
 		}
 	}
@@ -2264,7 +2264,7 @@ public class CarController : MonoBehaviour
 		if (Main.I != null) {
 			zombies_parts_instances = new GameObject[Main.I.zombie_parts_array.Length];
 			for (int i = 0; i < zombies_parts_instances.Length; i++) {
-				zombies_parts_instances [i] = (GameObject)Instantiate (Main.I.zombie_parts_array [i]);
+				zombies_parts_instances [i] = Instantiate (Main.I.zombie_parts_array [i]);
 			}
 		}
 	}
@@ -2290,7 +2290,7 @@ public class CarController : MonoBehaviour
 				break;
 			}
 
-			GameObject instance = (GameObject)Instantiate (zombies_parts_instances [(int)zpa.parts_type], pos, rot);
+			GameObject instance = Instantiate (zombies_parts_instances [(int)zpa.parts_type], pos, rot);
 			if (is_explosion_to_camera) {
 				ZombieParts zp = instance.GetComponent<ZombieParts> ();
 				if (zpa.parts_type == ZombieTypeParts.zombie_tank_parts) {
@@ -2304,7 +2304,7 @@ public class CarController : MonoBehaviour
 
 	void PumpkinCrushInit(){
 		if (Main.I != null) {
-			pumpkin_crush_instance = (GameObject)Instantiate (Main.I.pumpkin_crush);
+			pumpkin_crush_instance = Instantiate (Main.I.pumpkin_crush);
 		}
 	}
 
@@ -2636,7 +2636,7 @@ public class CarController : MonoBehaviour
 	    	StartCoroutine ("CameraShake");			    	
 	    	VibroExplosion ();
 
-	    	GameObject expl_go = (GameObject)Instantiate (Main.I.expl_big, mytrans.position, Quaternion.Euler (0, -50, 0));
+	    	GameObject expl_go = Instantiate (Main.I.expl_big, mytrans.position, Quaternion.Euler (0, -50, 0));
 	    	if (expl_go.transform) {
 	    		instance_expl_big = expl_go.transform;
 	    	}
@@ -2801,7 +2801,7 @@ public class CarController : MonoBehaviour
 		// With a revive possible, a detached copy is blown away and the original is hidden, so
 		// ReviveCar can show the part again. Otherwise the real part is turned into debris.
 		if (is_revive_available) {
-			GameObject go_temp = (GameObject)Instantiate (_original_trans.gameObject, mytrans);
+			GameObject go_temp = Instantiate (_original_trans.gameObject, mytrans);
 			go_temp.transform.parent = null;
 			_original_trans.gameObject.SetActive (false);
 
@@ -4391,7 +4391,7 @@ public class CarController : MonoBehaviour
 			}
 		}
 
-		GameObject crush_go = (GameObject)Instantiate (pumpkin_crush_instance, tr.position, tr.rotation);
+		GameObject crush_go = Instantiate (pumpkin_crush_instance, tr.position, tr.rotation);
 		crush_go.SetActive (true);
 		Destroy (tr.gameObject);
 		pumpkins_kill++;

@@ -230,7 +230,7 @@ public class RatingController : MonoBehaviour
 						// Flags step down 0.405 units per drawn row. A row with an unknown country
 						// gets no flag but still advances count, so later flags stay level with
 						// their rows.
-						GameObject g = (GameObject)Instantiate(flag_prefab, flag_container.TransformPoint(flag_prefab.transform.position - Vector3.up * ((count-1) * 0.405f)), flag_prefab.transform.rotation);
+						GameObject g = Instantiate(flag_prefab, flag_container.TransformPoint(flag_prefab.transform.position - Vector3.up * ((count-1) * 0.405f)), flag_prefab.transform.rotation);
 						g.GetComponent<Renderer>().material.mainTexture = BridgePHP.I.GetCountryTextureFromID(current_rating[i].country_id);
 						g.transform.SetParent(flag_container);
 					}

@@ -228,7 +228,7 @@ public class ReplayController : MonoBehaviour
 			{
 				float first_line_indent = 0.8f;
 				float second_line_indent = 0.55f;
-				GameObject replay_line_go = (GameObject)Instantiate (Menu.I.replay_line_gui, Menu.I.replay_lines_container.transform.TransformPoint (
+				GameObject replay_line_go = Instantiate (Menu.I.replay_line_gui, Menu.I.replay_lines_container.transform.TransformPoint (
 						Menu.I.replay_line_gui.transform.position.x, 
 						-(first_line_indent + second_line_indent * count), 
 						0), Quaternion.identity);
